@@ -1,0 +1,39 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses one box collider size while held and another on the ground.
+/// </summary>
+public class ResizeCollider : InteractableObject
+{
+	public Vector2 m_GroundOffset;
+	public Vector2 m_GroundSize;
+
+	public Vector2 m_PickedOffset;
+	public Vector2 m_PickedSize;
+
+	protected override void Start ()
+	{
+		base.Start ();
+
+		// Ground shape is captured from the collider at start, so inspector values for it are
+		// overwritten.
+		m_GroundOffset = GetComponent<BoxCollider2D> ().offset;
+		m_GroundSize = GetComponent<BoxCollider2D>().size;
+	}
+
+	public override void ActionDown (Vector3 mousePosition)
+	{
+		base.ActionDown(mousePosition);
+
+		GetComponent<BoxCollider2D> ().offset = m_PickedOffset;
+		GetComponent<BoxCollider2D>().size = m_PickedSize;
+	}
+
+	public override void ActionUp (Vector3 mousePosition)
+	{
+		base.ActionUp(mousePosition);
+
+		GetComponent<BoxCollider2D> ().offset = m_GroundOffset;
+		GetComponent<BoxCollider2D>().size = m_GroundSize;
+	}
+}
