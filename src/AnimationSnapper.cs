@@ -20,7 +20,7 @@ public class AnimationSnapper : SnapperHolder
 
     protected override void AddSnappEvent(Snapper go)
     {
-        go.AddEvent(Snapper.ActionType.Up, gameObject, delegate ()
+        go.AddEvent(ActionType.Up, gameObject, delegate ()
         {
             Character c = go.GetComponent<Character>();
             // A character already locked by another animation refuses this snap.
@@ -53,7 +53,7 @@ public class AnimationSnapper : SnapperHolder
 
         // On drag-down, undo the pose and lock and restore gravity and ordering. The handler
         // removes itself so it runs once.
-        go.AddEvent(Snapper.ActionType.Down, gameObject, delegate ()
+        go.AddEvent(ActionType.Down, gameObject, delegate ()
         {
             if (m_LockAnimation)
                 c.m_LockedAnimation = false;
@@ -73,7 +73,7 @@ public class AnimationSnapper : SnapperHolder
 
             // Reparent to this holder's floor so the character stays in the scene hierarchy.
             go.transform.SetParent(App._Instance.m_Camera.m_FloorObjects[m_Floor].transform);
-            go.RemoveEvent(Snapper.ActionType.Down, this.gameObject);
+            go.RemoveEvent(ActionType.Down, this.gameObject);
 
         }, 1);
 
@@ -89,7 +89,7 @@ public class AnimationSnapper : SnapperHolder
         if (c == null)
             return;
 
-        if (m_Emotion != ExpressionType.Empty)
+        if (m_Emotion != ExpressionType.Neutral)
             c.PlayFacialExpression(m_Emotion, new Color(), false);
     }
 

@@ -1,9 +1,5 @@
 using UnityEngine;
 
-public enum AllignType {
-    All, X, Y
-}
-
 /// <summary>
 /// Keeps this object aligned with the camera on the chosen axes; z and any axis not followed stay
 /// at their start values.

@@ -20,7 +20,7 @@ public class LimitedPositionMount : MountRefactor
     {
         // When re-enabled while still mounted, the mounted character's facial expression is shown
         // again.
-        if (m_IsMounted && m_Emotion != EmotionType.NONE)
+        if (m_IsMounted && m_Emotion != ExpressionType.Neutral)
         {
             m_Trigger.m_Parent.PlayFacialExpression(m_Emotion, new Color());
         }

@@ -66,7 +66,7 @@ public class RunTrackSnapper : AnimationSnapper {
 		// Speeds 1 to 3 play the snapper's emotion, 4 plays a laugh, and 0 plays nothing.
 		if (m_SpeedButton.m_TargetSpeed != Mathf.RoundToInt (0) && m_SpeedButton.m_TargetSpeed != Mathf.RoundToInt (4)) 
 		{
-			if (m_Emotion != ExpressionType.None) 
+			if (m_Emotion != ExpressionType.Neutral) 
 			{
 				c.PlayFacialExpression (m_Emotion, default(Color),false);
 			}

@@ -181,7 +181,7 @@ public class SnapperHolder : InteractableObject {
             m_SkippedStartSnap = true;
             return;
         }
-        if(m_SnapSound == CustomSoundType.NoSound)
+        if(m_SnapSound == CustomSoundType.Null)
             return;
         App._Instance.m_Sounds.PlayOneShot(m_SnapSound);
     }

@@ -30,7 +30,7 @@ public class ToggleDoors : InteractableObject {
 		m_OpenTween.Reset();
 		m_OpenTween.enabled = true;
 
-		App._Instance.m_Sounds.PlayOneShot(open ? CustomSoundType.DoorOpen : CustomSoundType.DoorClose);
+		App._Instance.m_Sounds.PlayOneShot(open ? CustomSoundType.DoorsOpen : CustomSoundType.DoorsClose);
 	}
 
 }

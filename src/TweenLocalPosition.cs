@@ -107,7 +107,7 @@ public class TweenLocalPosition : UITweener
 	/// <summary>
 	/// Here duration comes before delay, the reverse of TweenPosition's delayed overload.
 	/// </summary>
-	static public TweenLocalPosition Begin (GameObject go, float duration,float delay, Vector3 from,Vector3 pos,UITweener.OnFinished del, UITweener.Method method)
+	static public TweenLocalPosition Begin (GameObject go, float duration,float delay, Vector3 from,Vector3 pos,UITweener.OnFinished del = null, UITweener.Method method = UITweener.Method.Linear)
 	{
 		TweenLocalPosition comp = UITweener.Begin<TweenLocalPosition>(go, duration);
 		comp.from = from;

@@ -54,7 +54,7 @@ public class TweenPosition : UITweener
 	/// <summary>
 	/// onFinished is assigned, so it replaces any earlier callback on the component.
 	/// </summary>
-	static public TweenPosition Begin (GameObject go, float duration, Vector3 pos, Vector3 from,UITweener.OnFinished del, UITweener.Method method)
+	static public TweenPosition Begin (GameObject go, float duration, Vector3 pos, Vector3 from,UITweener.OnFinished del, UITweener.Method method = UITweener.Method.Linear)
 	{
 		TweenPosition comp = UITweener.Begin<TweenPosition>(go, duration);
 		comp.from = from;

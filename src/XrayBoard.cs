@@ -126,7 +126,7 @@ public class XrayBoard : InteractableObject
 
     protected virtual void PlaySnapSound()
     {
-        if (m_SnapSound == CustomSoundType.None)
+        if (m_SnapSound == CustomSoundType.Null)
             return;
 
         App._Instance.m_Sounds.PlayOneShot(m_SnapSound);

@@ -6,7 +6,7 @@ public class YogaBall : GravityObject
     {
         if (!m_DisabledGravity)
         {
-            var list = App._Instance.m_Gravity.GetRays(this);
+            var list = App._Instance.m_Gravity.GetRays(this, Vector3.zero);
             var distance = App._Instance.m_Gravity.GetMinimumDistance(list);
             // Near a surface, under 1.3 units, the ball eases in; from higher up it bounces on
             // landing.
