@@ -78,6 +78,7 @@ public class IAP : MonoBehaviour, IStoreListener
     private void Start()
     {
         m_Instance = this;
+        SubscribeRuntimePermision();
         
         if (m_StoreController == null)
         {  
@@ -150,6 +151,7 @@ public class IAP : MonoBehaviour, IStoreListener
     
     public void SaveKey(string key)
     {
+        m_PurchaseInfo.SetUnlocked(key);
         Save();
         
         PlayerPrefs.SetInt(key,1);

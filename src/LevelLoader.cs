@@ -7,7 +7,7 @@ public class LevelLoader : MonoBehaviour {
 	public Renderer m_Progress;
 
 	void Start () {
-		SceneManager.LoadSceneAsync("BG", LoadSceneMode.Single);
+		StartCoroutine(AsynchronousLoad("BG"));
     }
 
 	/// <summary>

@@ -118,7 +118,10 @@ public class RateAndReview : MonoBehaviour
 		// The prompt opens when the app goes into pause, not at the moment the play time is
 		// reached.
 		if(pauseStatus && m_TimeToShow && CanShowRate())
+		{
 			OpenPart(RatePopUps.Init,true);
+			SetShowed();
+		}
 	}
 
 	void Update()
@@ -134,7 +137,6 @@ public class RateAndReview : MonoBehaviour
 		else
 		{
 			m_TimeToShow = true;
-			SetShowed();
 		}
 	}
 

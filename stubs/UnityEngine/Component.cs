@@ -208,6 +208,7 @@ namespace UnityEngine
         readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal object m_Waiting;
         internal float m_WakeTime;
+        internal int m_YieldFrame;
         internal bool m_Done;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
@@ -232,6 +233,8 @@ namespace UnityEngine
             object w = m_Waiting;
             if (w is WaitForEndOfFrame) return phase == Engine.Phase.EndOfFrame;
             if (phase == Engine.Phase.EndOfFrame) return false;
+            // What yields in a frame goes on in a later one (end of frame aside).
+            if (Time.frameCount == m_YieldFrame) return false;
             if (w is WaitForFixedUpdate) return phase == Engine.Phase.Fixed;
             if (phase == Engine.Phase.Fixed) return false;
             if (w == null) return true;
@@ -270,6 +273,7 @@ namespace UnityEngine
                 object y = top.Current;
                 if (y is IEnumerator nested && !(y is CustomYieldInstruction)) { m_Stack.Push(nested); continue; }
                 m_Waiting = y;
+                m_YieldFrame = Time.frameCount;
                 if (y is WaitForSeconds ws) m_WakeTime = Time.time + ws.m_Seconds;
                 else if (y is WaitForSecondsRealtime wr) m_WakeTime = Time.realtimeSinceStartup + wr.waitTime;
                 return;

@@ -29,11 +29,9 @@ namespace UnityEngine
 
         public GameObject(string name, params Type[] components) : this(name, true)
         {
-            foreach (Type t in components)
-            {
-                if (t == typeof(RectTransform)) ReplaceTransform(new RectTransform());
-                else if (t != typeof(Transform)) AttachComponent((Component)Activator.CreateInstance(t, true));
-            }
+            using (Engine.DeferActivation())
+                foreach (Type t in components)
+                    if (t != typeof(Transform)) AddComponent(t);
             RefreshActivation();
         }
 

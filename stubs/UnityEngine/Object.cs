@@ -70,20 +70,20 @@ namespace UnityEngine
             return null;
         }
 
-        public static T[] FindObjectsOfType<T>() where T : Object
+        public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object
         {
             List<T> list = new List<T>();
-            foreach (Object o in FindObjectsOfType(typeof(T))) list.Add((T)o);
+            foreach (Object o in FindObjectsOfType(typeof(T), includeInactive)) list.Add((T)o);
             return list.ToArray();
         }
 
-        /// <summary>Loaded objects of the type that are active in the hierarchy (assets are not tracked).</summary>
-        public static Object[] FindObjectsOfType(Type type)
+        /// <summary>Loaded objects of the type (active in the hierarchy unless includeInactive; assets are not tracked).</summary>
+        public static Object[] FindObjectsOfType(Type type, bool includeInactive = false)
         {
             List<Object> list = new List<Object>();
             foreach (GameObject go in GameObject.s_All.ToArray())
             {
-                if (!go || !go.activeInHierarchy) continue;
+                if (!go || (!includeInactive && !go.activeInHierarchy)) continue;
                 if (type.IsAssignableFrom(typeof(GameObject))) { list.Add(go); continue; }
                 foreach (Component c in go.m_Components)
                     if (c && type.IsInstanceOfType(c)) list.Add(c);
@@ -125,7 +125,7 @@ namespace UnityEngine
             using (Engine.DeferActivation())
             {
                 clone = CloneHierarchy(source, map);
-                foreach (KeyValuePair<object, object> pair in map)
+                foreach (KeyValuePair<object, object> pair in new List<KeyValuePair<object, object>>(map))
                     if (pair.Key is Component c) CopyFields(c, pair.Value, map, false);
                 clone.name = source.name + "(Clone)";
                 Transform t = clone.transform;

@@ -1,5 +1,9 @@
 using System;
+using System.IO;
+using Player;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -18,6 +22,52 @@ public static class World
     {
         SceneManager.RegisterScene(TestScene, "Test", build);
         SceneManager.Load(TestScene);
+    }
+
+    /// <summary>A device that never ran the game: an empty data folder, nothing paid, 1920x1080.</summary>
+    public static string FreshDevice()
+    {
+        // A new run of the app: nothing loaded, not even what the last run kept across scenes, and
+        // the store connection it made gone.
+        foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>(true))
+            if (t != null && t.parent == null) UnityEngine.Object.DestroyImmediate(t.gameObject);
+        foreach (string field in new[] { "m_StoreController", "m_StoreExtensionProvider" })
+            typeof(IAP).GetField(field, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+        InitRemoteConfigBase.m_DataFetched = false;
+        string dir = Path.Combine(Path.GetTempPath(), "hospital-" + Guid.NewGuid().ToString("N"));
+        Application.persistentDataPath = dir;
+        TestStore.ClearPaid();
+        Screen.SetResolution(1920, 1080, true);
+        return dir;
+    }
+
+    /// <summary>Starts the game as the player does (scene 0, which loads "BG") on a fresh device and
+    /// runs until the title shows.</summary>
+    public static Hospital StartGame()
+    {
+        FreshDevice();
+        Scenes.Register();
+        SceneManager.Load(0);
+        Run(1.5f);
+        return Scenes.Hospital;
+    }
+
+    /// <summary>Starts the game and opens the hospital on a floor (0 to 3) from the title.</summary>
+    public static Hospital EnterFloor(int floor, string side = "Left")
+    {
+        Hospital h = StartGame();
+        Click("BG/Intro/GUI/PlayScale/Play");
+        Run(1f);
+        Click("BG/Intro/GUI/Levels/Floor" + (floor + 1) + "_" + side);
+        Run(1.5f);
+        return h;
+    }
+
+    /// <summary>The event system's click on a UI object, by path from its root.</summary>
+    public static void Click(string path)
+    {
+        EventSystem.Click(Make.Find(path));
+        Run(1f / 60f);
     }
 
     /// <summary>Runs frames of 1/60 s until the given game time has passed.</summary>
