@@ -46,9 +46,8 @@ public class AnimationToPNG : MonoBehaviour {
     }
     [ContextMenu("init cameras")]
     public void initCameras () {
-        // Screen.width / Screen.height is integer division; e.g. 1920x1080 gives 1920 / (1 × 2 ×
-        // 74.48) ≈ 12.89.
-        cameraSize = Screen.width / ((Screen.width / Screen.height) * 2 * pixelsToWorldUnit);
+        // Half the screen height in world units; e.g. 1080 / (2 × 74.48) ≈ 7.25.
+        cameraSize = Screen.width / ((1f * Screen.width / Screen.height) * 2 * pixelsToWorldUnit);
         m_BlackCam = new GameObject("Black Camera");
         m_BlackCam.transform.localPosition = new Vector3(0, 0, -1);
         blackCam = m_BlackCam.AddComponent<Camera>();
@@ -74,7 +73,7 @@ public class AnimationToPNG : MonoBehaviour {
 
         System.IO.Directory.CreateDirectory(realFolder);
         originaltimescaleTime = Time.timeScale;
-        cameraSize = Screen.width / ((Screen.width / Screen.height) * 2 * pixelsToWorldUnit);
+        cameraSize = Screen.width / ((1f * Screen.width / Screen.height) * 2 * pixelsToWorldUnit);
 
         // m_WhiteCam and m_BlackCam must already be set, e.g. by initCameras.
         whiteCam = m_WhiteCam.GetComponent<Camera>();
