@@ -70,6 +70,27 @@ public static class World
         Run(1f / 60f);
     }
 
+    /// <summary>Finger 0 goes down on (or moves to) the screen point over a world position, for a frame.</summary>
+    public static void Touch(Vector3 world)
+    {
+        Input.SetTouch(0, Camera.main.WorldToScreenPoint(world));
+        Run(1f / 60f);
+    }
+
+    /// <summary>Finger 0 goes down over a world position and moves in steps (a frame each) to another.</summary>
+    public static void Drag(Vector3 from, Vector3 to, int steps = 10)
+    {
+        Touch(from);
+        for (int i = 1; i <= steps; i++) Touch(Vector3.Lerp(from, to, (float)i / steps));
+    }
+
+    /// <summary>Finger 0 lifts; the release is seen in the next frame.</summary>
+    public static void Lift()
+    {
+        Input.ReleaseTouch(0);
+        Run(1f / 60f);
+    }
+
     /// <summary>Runs frames of 1/60 s until the given game time has passed.</summary>
     public static void Run(float seconds, float frame = 1f / 60f)
     {
