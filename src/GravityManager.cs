@@ -147,7 +147,7 @@ public class GravityManager : MainComponent
             {
                 go.transform.SetParent(hit.transform);
             }
-            else if (App._Instance.m_Camera.m_ElevatorCollider != hit.transform)
+            else if (App._Instance.m_Camera.m_ElevatorCollider.transform != hit.transform)
             {
                 go.transform.SetParent(hit.transform);
             }
