@@ -31,14 +31,13 @@ public class CharRepositioning : MainComponent
 		AddSortingCharacters();
 
 		// Neighbours closer than 0.12 in z have the later one moved forward by 0.07, and the scan
-		// starts over. Resetting to 0 skips index 0 on the next pass, because i++ runs right
-		// after.
+		// starts over from the first pair.
 		for(int i = 0; i < m_SortingCharacterList.Count - 1; i++)
 		{
 			if(Mathf.Abs(m_SortingCharacterList[i].transform.position.z - m_SortingCharacterList[i+1].transform.position.z) < 0.12f)
 			{
 				m_SortingCharacterList[i+1].transform.position -= new Vector3(0, 0, 0.07f);
-				i = 0;
+				i = -1;
 			}
 		}
 		
