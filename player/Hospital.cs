@@ -247,7 +247,10 @@ namespace Player
         {
             GameObject button = Make.Button("GiftButton", m_App.transform.Find("GUI"), new Vector3(-94.5f, 330f, 0f)).gameObject;
             button.SetActive(false);
-            XmasEvent xmas = Make.Node("XmasEvent", m_App.transform, typeof(XmasEvent)).GetComponent<XmasEvent>();
+            // The event listens from the scene's start, as remote config answers then; its button and
+            // the spots the gifts appear at belong to the game.
+            XmasEvent xmas = Make.Node("XmasEvent", m_Game.transform.parent, typeof(XmasEvent)).GetComponent<XmasEvent>();
+            Transform spots = Make.Node("GiftSpots", m_Game.transform).transform;
             xmas.m_ButtonObject = button.GetComponent<Button>();
             xmas.m_ButtonText = Make.UI("Count", button.transform, Vector3.zero, typeof(Text)).GetComponent<Text>();
             GameObject gift = Make.Node("Gift", m_Prefabs, typeof(GravityObject), typeof(GiftOpen));
@@ -263,7 +266,7 @@ namespace Player
             for (int i = 0; i < 9; i++)
             {
                 xmas.m_Gifts.Add(gift);
-                CameraAlign spot = Make.Node("GiftSpot" + i, xmas.transform, typeof(CameraAlign)).GetComponent<CameraAlign>();
+                CameraAlign spot = Make.Node("GiftSpot" + i, spots, typeof(CameraAlign)).GetComponent<CameraAlign>();
                 spot.m_AllignType = AllignType.All;
                 spot.m_OffsetX = -5f + i * 1.2f;
                 spot.m_OffsetY = 3f;

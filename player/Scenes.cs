@@ -39,10 +39,10 @@ namespace Player
         }
 
         /// <summary>The app's services, kept for the whole run (scene 0 comes back on Reload, they do not):
-        /// the store, remote config, the ads, the cross-promotion video and the rate prompt.</summary>
+        /// the store, the ads, the cross-promotion video and the rate prompt.</summary>
         static void BuildServices()
         {
-            GameObject services = Make.Node("Services", null, typeof(IAP), typeof(InitRemoteConfigBase), typeof(AdsController),
+            GameObject services = Make.Node("Services", null, typeof(IAP), typeof(AdsController),
                 typeof(AdsInitialize), typeof(CrossPromoteVideo), typeof(RateAndReview));
             UnityEngine.Object.DontDestroyOnLoad(services);
             services.GetComponent<AdsInitialize>().m_Data.m_Data = new List<AdsInitialize.AdNetwork>
@@ -69,6 +69,7 @@ namespace Player
             Make.Tween<TweenTextColor>(fade, 0.4f);
 
             BuildPanels(canvas);
+            Make.Node("RemoteConfig", root, typeof(InitRemoteConfigBase));
 
             Hospital = new Hospital(root, camera);
             Title.Build(root, canvas, Hospital);

@@ -1,52 +1,23 @@
 using System;
 using Firebase.RemoteConfig;
+using Player;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J30 the rate prompt, J31 the Christmas gifts.</summary>
+/// <summary>J30 the rate prompt, J31 the Christmas gifts, from the player's scenes.</summary>
 public class TitleServicesTests
 {
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent.transform);
-        return go;
-    }
-
-    static GameObject LoadRatePrompt()
-    {
-        GameObject prompt = null;
-        World.Load(() =>
-        {
-            GameObject root = new GameObject("Rate"), canvas = Child(root, "Canvas");
-            prompt = Child(canvas, "Rate step 1");
-            prompt.AddComponent<TweenScale>().enabled = false;
-            Child(prompt, "YesButton").AddComponent<Button>();
-            Child(prompt, "NoButton").AddComponent<Button>();
-            prompt.SetActive(false);
-            GameObject fader = Child(canvas, "Fader");
-            fader.AddComponent<Text>();
-            fader.AddComponent<TweenTextColor>().enabled = false;
-            fader.SetActive(false);
-            RateAndReview rate = new GameObject("RateAndReview").AddComponent<RateAndReview>();
-            rate.m_Root = root;
-            rate.m_TranslateText = new LocalizedText[0];
-        });
-        return prompt;
-    }
-
     [Fact]
     public void AfterThePlayTimeAPauseOpensTheRatePromptOnceInThreeDays()
     {
-        World.FreshDevice();
-        GameObject prompt = LoadRatePrompt();
-        World.Run(299f, 0.25f);
+        World.StartGame();
+        GameObject prompt = Make.Find("Services/Rate/Canvas/Rate step 1");
+        World.Run(297f, 0.25f);
         Engine.SendApplicationPause(true);
         Assert.False(prompt.activeSelf);
 
-        World.Run(2f, 0.25f);
+        World.Run(3f, 0.25f);
         Engine.SendApplicationPause(true);
         Assert.True(prompt.activeSelf);
         EventSystem.Click(prompt.transform.Find("NoButton").gameObject);
@@ -54,7 +25,8 @@ public class TitleServicesTests
         Assert.False(prompt.activeSelf);
 
         // A restart the same day: the play time passes again, no prompt.
-        prompt = LoadRatePrompt();
+        World.StartGame(false);
+        prompt = Make.Find("Services/Rate/Canvas/Rate step 1");
         World.Run(301f, 0.25f);
         Engine.SendApplicationPause(true);
         Assert.False(prompt.activeSelf);
@@ -64,43 +36,33 @@ public class TitleServicesTests
     public void OnAnEventDayTheButtonSummonsThatDaysGifts()
     {
         FirebaseRemoteConfig.SetValue("ActivateXmasEvent", "1");
+        World.FreshDevice();
+        Scenes.Register();
+        UnityEngine.SceneManagement.SceneManager.Load(0);
+        // XmasEvent counts from the day it took at its start: the device's day is 26 December 2018
+        // when remote config answers.
         XmasEvent xmas = null;
-        World.Load(() =>
+        while (xmas == null || !xmas.m_Today.Equals(DateTime.Today))
         {
-            App app = PurchaseTests.SleepingApp();
-            GameObject prefabs = new GameObject("Prefabs");
-            prefabs.SetActive(false);
-            GameObject gift = Child(prefabs, "Gift");
-            gift.AddComponent<GravityObject>().m_UseGravity = false;
-            app.m_Particles = new GameObject("Particles").AddComponent<Particles>();
-            app.m_Particles.m_Particles = new GameObject[(int)ParticleType.GiftOpen + 1];
-            app.m_Particles.m_Particles[(int)ParticleType.GiftOpen] = Child(prefabs, "GiftOpen");
-
-            xmas = new GameObject("XmasEvent").AddComponent<XmasEvent>();
-            xmas.m_ButtonObject = new GameObject("GiftButton").AddComponent<Button>();
-            xmas.m_ButtonObject.gameObject.AddComponent<Image>();
-            xmas.m_ButtonObject.gameObject.SetActive(false);
-            xmas.m_ButtonText = new GameObject("GiftCount").AddComponent<Text>();
-            for (int i = 0; i < 4; i++)
-            {
-                xmas.m_Gifts.Add(gift);
-                xmas.m_GiftPositions.Add(new GameObject("GiftSpot" + i).transform);
-            }
-        });
-        World.Run(0f);
-
-        // XmasEvent counts from m_Today, the date it took at start: the device's day becomes
-        // 26 December 2018 before the remote config answers.
+            World.Run(1f / 60f);
+            xmas = UnityEngine.Object.FindObjectOfType<XmasEvent>();
+        }
         xmas.m_Today = new DateTime(2018, 12, 26);
-        new GameObject("RemoteConfig").AddComponent<InitRemoteConfigBase>();
-        World.Run(0.1f);
+        World.Run(1.5f);
         FirebaseRemoteConfig.SetValue("ActivateXmasEvent", null);
         Assert.True(xmas.m_ButtonObject.gameObject.activeSelf);
         Assert.Equal("3", xmas.m_ButtonText.text);
 
-        EventSystem.Click(xmas.m_ButtonObject.gameObject);
+        World.Click("BG/Intro/GUI/PlayScale/Play");
+        World.Run(1f);
+        World.Click("BG/Intro/GUI/Levels/Floor2_Left");
+        World.Run(1.5f);
+        World.Click("BG/Game/App/GUI/GiftButton");
         World.Run(3f);
-        Assert.Equal(3, App._Instance.m_Camera.m_FloorObjects[0].transform.childCount);
+        GiftOpen[] gifts = Scenes.Hospital.Floor(1).GetComponentsInChildren<GiftOpen>();
+        Assert.Equal(3, gifts.Length);
+        // They fell onto the floor strip.
+        Assert.All(gifts, g => Assert.True(g.transform.position.y < Hospital.FloorRect(1).y + 3.5f));
         Assert.False(xmas.m_ButtonObject.interactable);
         Assert.Equal("4", xmas.m_ButtonText.text);
     }

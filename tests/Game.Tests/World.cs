@@ -10,12 +10,13 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The tests' host: builds a test's objects as a scene (so their fields are set before Awake, as a
-/// loaded scene's are) and runs frames.
+/// The tests' host: starts the game as the player does, or builds a test's own objects as a scene
+/// (so their fields are set before Awake, as a loaded scene's are), and runs frames and input.
 /// </summary>
 public static class World
 {
     const int TestScene = 99;
+    const float Frame = 1f / 60f;
 
     /// <summary>Unloads what is loaded and builds a new scene with the given code.</summary>
     public static void Load(Action build)
@@ -24,38 +25,47 @@ public static class World
         SceneManager.Load(TestScene);
     }
 
-    /// <summary>A device that never ran the game: an empty data folder, nothing paid, 1920x1080.</summary>
-    public static string FreshDevice()
+    /// <summary>A new run of the app on the same device: nothing loaded, not even what the last run
+    /// kept across scenes, and the store connection it made gone.</summary>
+    public static void NewRun()
     {
-        // A new run of the app: nothing loaded, not even what the last run kept across scenes, and
-        // the store connection it made gone.
         foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>(true))
             if (t != null && t.parent == null) UnityEngine.Object.DestroyImmediate(t.gameObject);
         foreach (string field in new[] { "m_StoreController", "m_StoreExtensionProvider" })
             typeof(IAP).GetField(field, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
         InitRemoteConfigBase.m_DataFetched = false;
+        Screen.SetResolution(1920, 1080, true);
+    }
+
+    /// <summary>A device that never ran the game: an empty data folder, nothing paid.</summary>
+    public static string FreshDevice()
+    {
         string dir = Path.Combine(Path.GetTempPath(), "hospital-" + Guid.NewGuid().ToString("N"));
         Application.persistentDataPath = dir;
         TestStore.ClearPaid();
-        Screen.SetResolution(1920, 1080, true);
+        NewRun();
         return dir;
     }
 
-    /// <summary>Starts the game as the player does (scene 0, which loads "BG") on a fresh device and
-    /// runs until the title shows.</summary>
-    public static Hospital StartGame()
+    /// <summary>Starts the game as the player does (scene 0, which loads "BG") and runs until the
+    /// title shows; on a fresh device unless fresh is false (a restart).</summary>
+    public static Hospital StartGame(bool fresh = true)
     {
-        FreshDevice();
+        if (fresh) FreshDevice();
+        else NewRun();
         Scenes.Register();
         SceneManager.Load(0);
         Run(1.5f);
         return Scenes.Hospital;
     }
 
-    /// <summary>Starts the game and opens the hospital on a floor (0 to 3) from the title.</summary>
+    /// <summary>Starts the game and opens the hospital on a floor (0 to 3) from the title. Floor 1 is
+    /// free; for the others the test buys all floors first (its own call marks the purchase paid).</summary>
     public static Hospital EnterFloor(int floor, string side = "Left")
     {
-        Hospital h = StartGame();
+        FreshDevice();
+        if (floor != 1) TestStore.MarkPaid("unlock_all_floors");
+        Hospital h = StartGame(false);
         Click("BG/Intro/GUI/PlayScale/Play");
         Run(1f);
         Click("BG/Intro/GUI/Levels/Floor" + (floor + 1) + "_" + side);
@@ -67,13 +77,22 @@ public static class World
     public static void Click(string path)
     {
         EventSystem.Click(Make.Find(path));
-        Run(1f / 60f);
+        Run(Frame);
     }
 
-    /// <summary>Runs frames of 1/60 s until the given game time has passed.</summary>
-    public static void Run(float seconds, float frame = 1f / 60f)
+    /// <summary>A finger goes down on the object as the main camera shows it, and lifts.</summary>
+    public static void Tap(GameObject target)
     {
-        int frames = Mathf.Max(1, Mathf.CeilToInt(seconds / frame));
+        Input.SetTouch(0, Camera.main.WorldToScreenPoint(target.transform.position));
+        Run(Frame);
+        Input.ReleaseTouch(0);
+        Run(Frame * 2);
+    }
+
+    /// <summary>Runs frames (of 1/60 s unless given) until the given game time has passed.</summary>
+    public static void Run(float seconds, float frame = Frame)
+    {
+        int frames = Mathf.Max(1, Mathf.CeilToInt(seconds / frame - 0.001f));
         for (int i = 0; i < frames; i++) Engine.RunFrame(frame);
     }
 }
