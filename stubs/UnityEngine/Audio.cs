@@ -112,7 +112,14 @@ namespace UnityEngine
 
         internal override void OnActivate()
         {
-            if (playOnAwake && clip != null) Play();
+            if (enabled && playOnAwake && clip != null) Play();
+        }
+
+        /// <summary>Enabling the source plays it when it plays on awake; disabling it stops it.</summary>
+        internal override void OnEnabledChanged(bool value)
+        {
+            if (value) OnActivate();
+            else Stop();
         }
 
         internal override void OnDeactivate() { Stop(); }

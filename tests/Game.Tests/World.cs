@@ -41,11 +41,12 @@ public static class World
         return dir;
     }
 
-    /// <summary>Starts the game as the player does (scene 0, which loads "BG") on a fresh device and
-    /// runs until the title shows.</summary>
-    public static Hospital StartGame()
+    /// <summary>Starts the game as the player does (scene 0, which loads "BG") on a fresh device, with
+    /// the given products marked paid by the test, and runs until the title shows.</summary>
+    public static Hospital StartGame(params string[] paid)
     {
         FreshDevice();
+        foreach (string id in paid) TestStore.MarkPaid(id);
         Scenes.Register();
         SceneManager.Load(0);
         Run(1.5f);
@@ -53,9 +54,9 @@ public static class World
     }
 
     /// <summary>Starts the game and opens the hospital on a floor (0 to 3) from the title.</summary>
-    public static Hospital EnterFloor(int floor, string side = "Left")
+    public static Hospital EnterFloor(int floor, string side = "Left", params string[] paid)
     {
-        Hospital h = StartGame();
+        Hospital h = StartGame(paid);
         Click("BG/Intro/GUI/PlayScale/Play");
         Run(1f);
         Click("BG/Intro/GUI/Levels/Floor" + (floor + 1) + "_" + side);
@@ -67,6 +68,20 @@ public static class World
     public static void Click(string path)
     {
         EventSystem.Click(Make.Find(path));
+        Run(1f / 60f);
+    }
+
+    /// <summary>Finger 0 goes down on (or moves to) a world point, for one frame.</summary>
+    public static void Touch(Vector3 world)
+    {
+        Input.SetTouch(0, Camera.main.WorldToScreenPoint(world));
+        Run(1f / 60f);
+    }
+
+    /// <summary>Finger 0 lifts, for one frame.</summary>
+    public static void Release()
+    {
+        Input.ReleaseTouch(0);
         Run(1f / 60f);
     }
 
