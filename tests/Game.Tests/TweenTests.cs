@@ -88,4 +88,16 @@ public class TweenTests
         World.Run(0.6f);
         Assert.Equal(1, impacts);
     }
+
+    [Fact]
+    public void TweenCameraRectBlendsTheViewportRect()
+    {
+        GameObject go = Box();
+        Camera camera = go.AddComponent<Camera>();
+        TweenCameraRect.Begin(go, 0.5f, new Rect(0f, 0f, 1f, 0.3f), new Rect(0f, 0f, 1f, 1f));
+        World.Run(0.25f);
+        Assert.InRange(camera.rect.height, 0.55f, 0.75f);
+        World.Run(0.5f);
+        Assert.Equal(new Rect(0f, 0f, 1f, 0.3f), camera.rect);
+    }
 }
