@@ -80,13 +80,26 @@ public static class World
         Run(Frame);
     }
 
+    /// <summary>Finger 0 goes down on (or moves to) a world point, for one frame.</summary>
+    public static void Touch(Vector3 world)
+    {
+        Input.SetTouch(0, Camera.main.WorldToScreenPoint(world));
+        Run(Frame);
+    }
+
+    /// <summary>Finger 0 lifts, for one frame.</summary>
+    public static void Release()
+    {
+        Input.ReleaseTouch(0);
+        Run(Frame);
+    }
+
     /// <summary>A finger goes down on the object as the main camera shows it, and lifts.</summary>
     public static void Tap(GameObject target)
     {
-        Input.SetTouch(0, Camera.main.WorldToScreenPoint(target.transform.position));
+        Touch(target.transform.position);
+        Release();
         Run(Frame);
-        Input.ReleaseTouch(0);
-        Run(Frame * 2);
     }
 
     /// <summary>Runs frames (of 1/60 s unless given) until the given game time has passed.</summary>
