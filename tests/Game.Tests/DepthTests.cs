@@ -17,22 +17,22 @@ public class DepthTests
         World.Drag(teddy.transform.position, new Vector3(2.8f, 12.1f, 0f));
         World.Run(0.5f);
         float held = teddy.transform.position.z;
-        World.Lift();
+        World.Release();
         Assert.Equal(held + 5f, teddy.transform.position.z, 3);
         Assert.True(teddy.transform.position.z < ball.transform.position.z);
         World.Touch(new Vector3(2.8f, 12.4f, 0f));
         Assert.True(teddy.m_Pressed);
         Assert.False(ball.m_Pressed);
-        World.Lift();
+        World.Release();
 
         // Put down behind it, the ball is nearer and takes the touch.
         World.Drag(teddy.transform.position, new Vector3(2.8f, 12.6f, 0f));
-        World.Lift();
+        World.Release();
         Assert.True(teddy.transform.position.z > ball.transform.position.z);
         World.Touch(new Vector3(2.8f, 12.5f, 0f));
         Assert.True(ball.m_Pressed);
         Assert.False(teddy.m_Pressed);
-        World.Lift();
+        World.Release();
     }
 
     [Fact]

@@ -19,7 +19,7 @@ public class DragTests
         // Held a moment, it rides the pick offset (0.2) above the point where it was grabbed.
         Assert.Equal(4.9f, teddy.transform.position.x, 2);
         Assert.Equal(17.2f, teddy.transform.position.y, 2);
-        World.Lift();
+        World.Release();
         Assert.True(teddy.m_IsFalling);
         World.Run(1f);
         Assert.False(teddy.m_IsFalling);
@@ -41,14 +41,14 @@ public class DragTests
         Vector3 from = stretcher.transform.position;
         World.Drag(from, from + new Vector3(1f, 0f, 0f), 30);
         World.Run(0.2f);
-        World.Lift();
+        World.Release();
         float x = stretcher.transform.position.x;
         World.Run(1f);
         Assert.Equal(x, stretcher.transform.position.x, 3);
 
         from = stretcher.transform.position;
         World.Drag(from, from + new Vector3(3f, 0f, 0f), 5);
-        World.Lift();
+        World.Release();
         x = stretcher.transform.position.x;
         World.Run(0.3f);
         Assert.True(stretcher.transform.position.x > x + 0.5f);
@@ -71,7 +71,7 @@ public class DragTests
         GravityObject teddy = Toy("Teddy").GetComponent<GravityObject>();
         Transform tray = Toy("Tray").transform, top = tray.Find("Top");
         World.Drag(teddy.transform.position, top.position + new Vector3(0f, 0.2f, 0f));
-        World.Lift();
+        World.Release();
         World.Run(0.5f);
         Assert.Same(top, teddy.transform.parent);
         Assert.True(teddy.m_IsHolding);
@@ -79,14 +79,14 @@ public class DragTests
 
         Vector3 onTray = teddy.transform.position - tray.position;
         World.Drag(tray.position, tray.position + new Vector3(-1.5f, 2f, 0f));
-        World.Lift();
+        World.Release();
         World.Run(1f);
         Assert.Equal(13.5f + 0.1f, tray.position.y, 2);
         Assert.Equal(onTray.x, (teddy.transform.position - tray.position).x, 2);
         Assert.Equal(onTray.y, (teddy.transform.position - tray.position).y, 2);
 
         World.Drag(teddy.transform.position, teddy.transform.position + new Vector3(1.5f, 1f, 0f));
-        World.Lift();
+        World.Release();
         World.Run(1f);
         Assert.False(teddy.m_IsHolding);
         Assert.Same(Ground, teddy.transform.parent);
@@ -100,19 +100,19 @@ public class DragTests
         GravityObject ball = Toy("Ball").GetComponent<GravityObject>(), teddy = Toy("Teddy").GetComponent<GravityObject>();
         teddy.m_CanChangeFloor = false;
         World.Drag(ball.transform.position, new Vector3(16.5f, 12.2f, 0f));
-        World.Lift();
+        World.Release();
         World.Drag(teddy.transform.position, new Vector3(15.5f, 12.2f, 0f));
-        World.Lift();
+        World.Release();
         // A drag on the empty wall brings the elevator into view.
         World.Drag(new Vector3(17f, 18f, 0f), new Vector3(6f, 18f, 0f));
         World.Run(0.5f);
-        World.Lift();
+        World.Release();
         World.Run(1f);
 
         World.Drag(ball.transform.position, new Vector3(19.6f, 12.2f, 0f));
-        World.Lift();
+        World.Release();
         World.Drag(teddy.transform.position, new Vector3(20.4f, 12.2f, 0f));
-        World.Lift();
+        World.Release();
         Assert.Same(elevator, ball.transform.parent);
         Assert.NotSame(elevator, teddy.transform.parent);
         float ballY = ball.transform.position.y, teddyY = teddy.transform.position.y;
@@ -150,7 +150,7 @@ public class DragTests
         Assert.Equal(0f, bottle.transform.eulerAngles.z, 1);
 
         World.Drag(bottle.transform.position, new Vector3(5.5f, 12.6f, 0f));
-        World.Lift();
+        World.Release();
         World.Run(1f);
         Assert.Equal(90f, bottle.transform.eulerAngles.z, 1);
         Assert.Equal(0.8f, bottle.m_Bottom.m_Width, 2);
@@ -159,7 +159,7 @@ public class DragTests
         // Let go with its right side past the shelf's end (x 7.9), it slides back onto the shelf.
         World.Drag(bottle.transform.position, new Vector3(7.85f, 16.2f, 0f));
         World.Run(0.5f);
-        World.Lift();
+        World.Release();
         World.Run(1f);
         Assert.Same(shelf, bottle.transform.parent);
         Assert.Equal(0f, bottle.transform.eulerAngles.z, 1);
@@ -173,18 +173,18 @@ public class DragTests
         World.EnterFloor(1);
         Transform book = Toy("Book").transform;
         World.Drag(book.position, new Vector3(4.5f, 15f, 0f));
-        World.Lift();
+        World.Release();
         World.Run(1f);
         Assert.Equal(90f, book.eulerAngles.z, 1);
         World.Touch(book.position);
         Assert.Equal(0f, book.eulerAngles.z, 1);
-        World.Lift();
+        World.Release();
         Assert.Equal(90f, book.eulerAngles.z, 1);
 
         BoxCollider2D blanket = Toy("Blanket").GetComponent<BoxCollider2D>();
         World.Touch(blanket.transform.position);
         Assert.Equal(new Vector2(0.5f, 0.5f), blanket.size);
-        World.Lift();
+        World.Release();
         Assert.Equal(new Vector2(1f, 0.3f), blanket.size);
     }
 
@@ -194,12 +194,12 @@ public class DragTests
         World.EnterFloor(1);
         YogaBall ball = Toy("Ball").GetComponent<YogaBall>();
         World.Drag(ball.transform.position, ball.transform.position + new Vector3(0f, 0.8f, 0f));
-        World.Lift();
+        World.Release();
         Assert.Equal(UITweener.Method.EaseIn, ball.m_FallMethod);
         World.Run(1f);
 
         World.Drag(ball.transform.position, new Vector3(5f, 18f, 0f));
-        World.Lift();
+        World.Release();
         Assert.Equal(UITweener.Method.BounceIn, ball.m_FallMethod);
         // It lands at the first impact and bounces on.
         World.Run(0.45f);
@@ -221,7 +221,7 @@ public class DragTests
         World.Drag(lamp.transform.position, new Vector3(8f, 12f, 0f));
         Assert.Equal(3f, Vector2.Distance(socket, lamp.transform.position), 2);
         // Put down at the cord's full length, it is pulled back in to 80%.
-        World.Lift();
+        World.Release();
         World.Run(1f);
         Assert.Equal(2.4f, Vector2.Distance(socket, lamp.transform.position), 2);
 
@@ -229,15 +229,15 @@ public class DragTests
         World.Drag(device.transform.position, new Vector3(9f, 17f, 0f));
         Assert.True(Vector2.Distance(device.m_BreathMask.transform.position, device.transform.position) <= 1.001f);
         Assert.True(Vector2.Distance(device.m_HeartBeatClip.transform.position, device.transform.position) <= 1.001f);
-        World.Lift();
+        World.Release();
         // While a character wears its mask, the device may not change floor.
         device.m_BreathMask.m_IsMounted = true;
         World.Touch(device.transform.position);
         Assert.False(device.m_CanChangeFloor);
-        World.Lift();
+        World.Release();
         device.m_BreathMask.m_IsMounted = false;
         World.Touch(device.transform.position);
         Assert.True(device.m_CanChangeFloor);
-        World.Lift();
+        World.Release();
     }
 }

@@ -14,7 +14,7 @@ public class InputTests
             Input.SetTouch(0, new Vector2(x, y));
             World.Run(1f / 60f);
         }
-        World.Lift();
+        World.Release();
     }
 
     [Fact]
@@ -30,7 +30,7 @@ public class InputTests
         World.Touch(lamp.transform.position);
         Assert.True(wired.m_Pressed);
         Assert.True(lamp.GetComponent<OrderOtherObject>().m_Pressed);
-        World.Lift();
+        World.Release();
         Assert.False(wired.m_Pressed);
         Assert.Equal(1, clicks);
 
@@ -42,7 +42,7 @@ public class InputTests
         Assert.Equal(start.x + 1f, lamp.transform.position.x, 2);
         Assert.Equal(lamp.transform.position.z, cord.position.z, 3);
         Assert.NotEqual(cordZ, cord.position.z);
-        World.Lift();
+        World.Release();
         Assert.Equal(1, clicks);
         Assert.Equal(cordZ, cord.position.z, 3);
     }
@@ -55,11 +55,11 @@ public class InputTests
         arm.enabled = false;
         World.Touch(arm.transform.position);
         Assert.Equal(0f, arm.transform.localEulerAngles.z, 1);
-        World.Lift();
+        World.Release();
         arm.enabled = true;
         World.Touch(arm.transform.position);
         Assert.Equal(320f, arm.transform.localEulerAngles.z, 1);
-        World.Lift();
+        World.Release();
         Assert.Equal(0f, arm.transform.localEulerAngles.z, 1);
 
         // From the teddy the ball is 1.5 away and the book 2.8: a press takes the nearest whatever
@@ -73,7 +73,7 @@ public class InputTests
         teddy.AddEvent(ActionType.Up, book, () => ran += "up-book ", 3f);
         teddy.AddEvent(ActionType.Up, book, () => ran += "again ", 3f);
         World.Touch(teddy.transform.position);
-        World.Lift();
+        World.Release();
         Assert.Equal("down-ball up-book ", ran);
     }
 
@@ -104,7 +104,7 @@ public class InputTests
         GravityObject teddy = Toy("Teddy").GetComponent<GravityObject>();
         World.Touch(teddy.transform.position);
         Assert.True(teddy.m_Pressed);
-        World.Lift();
+        World.Release();
     }
 
     [Fact]
@@ -118,7 +118,7 @@ public class InputTests
         World.Run(1f);
         Assert.True(cam.position.x > x + 0.2f);
         Assert.Equal(ballX + cam.position.x - x, ball.transform.position.x, 2);
-        World.Lift();
+        World.Release();
         World.Run(1f);
 
         // The teddy's arm is a part (ChildCollider) that only turns, at the left edge.
@@ -128,6 +128,6 @@ public class InputTests
         World.Touch(arm.position);
         World.Run(1f);
         Assert.True(cam.position.x < x - 0.2f);
-        World.Lift();
+        World.Release();
     }
 }
