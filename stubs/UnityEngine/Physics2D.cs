@@ -338,6 +338,9 @@ namespace UnityEngine
         {
             s_All.RemoveAll(c => c.m_Destroyed);
             List<Collider2D> live = s_All.FindAll(c => c.Live);
+            // Each shape is placed once a frame, not once for every pair it is tested against.
+            Dictionary<Collider2D, List<Vector2>> shapes = new Dictionary<Collider2D, List<Vector2>>();
+            Func<Collider2D, List<Vector2>> shape = c => shapes.TryGetValue(c, out List<Vector2> p) ? p : shapes[c] = c.WorldPolygon();
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < live.Count; i++)
             {
@@ -346,9 +349,10 @@ namespace UnityEngine
                     Collider2D a = live[i], b = live[j];
                     if (!a.isTrigger && !b.isTrigger) continue;
                     if (a.gameObject == b.gameObject) continue;
+                    if (!Geometry2D.Overlap(a, b, shape)) continue;
                     Rigidbody2D ra = a.attachedRigidbody;
                     if (ra != null && ra == b.attachedRigidbody) continue;
-                    if (Geometry2D.Overlap(a, b)) now.Add(a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a));
+                    now.Add(a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a));
                 }
             }
             foreach ((Collider2D, Collider2D) pair in new List<(Collider2D, Collider2D)>(s_Touching))
@@ -447,13 +451,14 @@ namespace UnityEngine
 
         static float Cross(Vector2 a, Vector2 b) { return a.x * b.y - a.y * b.x; }
 
-        internal static bool Overlap(Collider2D a, Collider2D b)
+        internal static bool Overlap(Collider2D a, Collider2D b, Func<Collider2D, List<Vector2>> shape = null)
         {
+            if (shape == null) shape = c => c.WorldPolygon();
             bool ca = a.IsCircle(out Vector2 pa, out float ra), cb = b.IsCircle(out Vector2 pb, out float rb);
             if (ca && cb) return (pa - pb).sqrMagnitude <= (ra + rb) * (ra + rb);
-            if (ca) return CirclePolygon(pa, ra, b.WorldPolygon());
-            if (cb) return CirclePolygon(pb, rb, a.WorldPolygon());
-            List<Vector2> A = a.WorldPolygon(), B = b.WorldPolygon();
+            if (ca) return CirclePolygon(pa, ra, shape(b));
+            if (cb) return CirclePolygon(pb, rb, shape(a));
+            List<Vector2> A = shape(a), B = shape(b);
             if (A.Count == 0 || B.Count == 0) return false;
             for (int i = 0, j = A.Count - 1; i < A.Count; j = i++)
                 for (int k = 0, l = B.Count - 1; k < B.Count; l = k++)

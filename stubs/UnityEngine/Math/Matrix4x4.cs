@@ -304,17 +304,22 @@ namespace UnityEngine
 
         public static Matrix4x4 operator *(Matrix4x4 lhs, Matrix4x4 rhs)
         {
-            Matrix4x4 r = new Matrix4x4();
-            for (int row = 0; row < 4; row++)
-            {
-                for (int col = 0; col < 4; col++)
-                {
-                    double sum = 0;
-                    for (int k = 0; k < 4; k++) sum += (double)lhs[row, k] * rhs[k, col];
-                    r[row, col] = (float)sum;
-                }
-            }
+            // Written out on the fields (the indexers made every transform query slow).
+            Matrix4x4 a = lhs, b = rhs, r;
+            r.m00 = Dot(a.m00, a.m01, a.m02, a.m03, b.m00, b.m10, b.m20, b.m30); r.m01 = Dot(a.m00, a.m01, a.m02, a.m03, b.m01, b.m11, b.m21, b.m31);
+            r.m02 = Dot(a.m00, a.m01, a.m02, a.m03, b.m02, b.m12, b.m22, b.m32); r.m03 = Dot(a.m00, a.m01, a.m02, a.m03, b.m03, b.m13, b.m23, b.m33);
+            r.m10 = Dot(a.m10, a.m11, a.m12, a.m13, b.m00, b.m10, b.m20, b.m30); r.m11 = Dot(a.m10, a.m11, a.m12, a.m13, b.m01, b.m11, b.m21, b.m31);
+            r.m12 = Dot(a.m10, a.m11, a.m12, a.m13, b.m02, b.m12, b.m22, b.m32); r.m13 = Dot(a.m10, a.m11, a.m12, a.m13, b.m03, b.m13, b.m23, b.m33);
+            r.m20 = Dot(a.m20, a.m21, a.m22, a.m23, b.m00, b.m10, b.m20, b.m30); r.m21 = Dot(a.m20, a.m21, a.m22, a.m23, b.m01, b.m11, b.m21, b.m31);
+            r.m22 = Dot(a.m20, a.m21, a.m22, a.m23, b.m02, b.m12, b.m22, b.m32); r.m23 = Dot(a.m20, a.m21, a.m22, a.m23, b.m03, b.m13, b.m23, b.m33);
+            r.m30 = Dot(a.m30, a.m31, a.m32, a.m33, b.m00, b.m10, b.m20, b.m30); r.m31 = Dot(a.m30, a.m31, a.m32, a.m33, b.m01, b.m11, b.m21, b.m31);
+            r.m32 = Dot(a.m30, a.m31, a.m32, a.m33, b.m02, b.m12, b.m22, b.m32); r.m33 = Dot(a.m30, a.m31, a.m32, a.m33, b.m03, b.m13, b.m23, b.m33);
             return r;
+        }
+
+        static float Dot(double a0, double a1, double a2, double a3, double b0, double b1, double b2, double b3)
+        {
+            return (float)(a0 * b0 + a1 * b1 + a2 * b2 + a3 * b3);
         }
 
         public static Vector4 operator *(Matrix4x4 lhs, Vector4 vector)
