@@ -27,7 +27,7 @@ namespace Player
             int idleIndex = 0, int upper = -1, int lower = -1, bool sick = false, ConditionType condition = ConditionType.None)
         {
             // Character first: registrations go to the first InteractableObject (InteractableObject.AddEvent).
-            GameObject go = Player.Make.Node(name, parent, position, typeof(Animator), typeof(Character), typeof(Snapper), typeof(SickMode));
+            GameObject go = Inactive(name, parent, position, typeof(Animator), typeof(Character), typeof(Snapper), typeof(SickMode));
             go.tag = "Character";
             go.transform.localScale = Vector3.one * (inPanel ? PanelScale : GameScale);
             Player.Make.Box(go, new Vector2(0.5f, Height));
@@ -111,6 +111,7 @@ namespace Player
             Trigger<MouthToothTrigger>("SootherTrigger", head.transform, new Vector3(0f, -0.07f, 0f), new Vector2(0.1f, 0.08f), MountType.Mouth, MountType.Tooth);
 
             if (inPanel) SetInPanel(c);
+            go.SetActive(true);
             return c;
         }
 
@@ -141,7 +142,7 @@ namespace Player
         /// </summary>
         public static Baby MakeBaby(Hospital h, string name, Transform parent, Vector3 position)
         {
-            GameObject go = Player.Make.Node(name, parent, position, typeof(Animator), typeof(Baby), typeof(Snapper));
+            GameObject go = Inactive(name, parent, position, typeof(Animator), typeof(Baby), typeof(Snapper));
             go.tag = "Baby";
             Player.Make.Sprite(go, 1f);
             Player.Make.Box(go, new Vector2(0.8f, 1f));
@@ -154,7 +155,18 @@ namespace Player
             Player.Make.Sprite(mouth, 0.1f);
             mouth.GetComponent<BabyMouth>().m_Baby = b;
             Particles("WetParticle", go.transform, Vector3.zero);
+            go.SetActive(true);
             return b;
+        }
+
+        /// <summary>Built inactive and switched on when whole, so that a character made while the game
+        /// runs wakes with its children and fields in place, as a scene's objects do.</summary>
+        static GameObject Inactive(string name, Transform parent, Vector3 position, params Type[] components)
+        {
+            GameObject go = Player.Make.Node(name, parent, position);
+            go.SetActive(false);
+            foreach (Type t in components) go.AddComponent(t);
+            return go;
         }
 
         /// <summary>

@@ -76,4 +76,41 @@ public class SelectionTests
         int slot = s.m_CharactersInGUI.IndexOf(c);
         Assert.Equal(new Vector3(slot * s.m_CharacterPlacementSpace - 5f, -0.1f, 0f), c.transform.localPosition);
     }
+
+    [Fact]
+    public void ThePanelClosesTenSecondsAfterTheLastTouchInIt()
+    {
+        CharSelectionRefactor s = Open();
+        Input.SetTouch(0, new Vector2(960f, 20f));
+        World.Run(11f);
+        Assert.True(s.m_Opened);
+        Input.ReleaseTouch(0);
+        World.Run(9.5f);
+        Assert.True(s.m_Opened);
+        World.Run(0.6f);
+        Assert.False(s.m_Opened);
+        World.Run(1f);
+        Assert.False(s.m_Parent.activeSelf);
+        Assert.Equal(new Vector3(94.5f, 87.5f, 0f), Make.Find("BG/Game/App/GUI/Selection/Button").transform.localPosition);
+        Assert.Equal(new Vector3(-80f, 94f, 0f), Make.Find("BG/Game/App/GUI/Down").transform.localPosition);
+        Assert.Equal(Hospital.FloorRect(1).y + 5f, Camera.main.transform.position.y, 3);
+    }
+
+    [Fact]
+    public void WhileThePanelIsOpenADragInTheBottomStripScrollsItAndAboveItPansTheHospital()
+    {
+        CharSelectionRefactor s = Open();
+        Transform main = Camera.main.transform, panel = s.m_Camera.transform;
+        float mainX = main.position.x, panelX = panel.position.x;
+        Drag(new Vector2(900f, 900f), new Vector2(300f, 900f));
+        World.Run(2f);
+        Assert.True(main.position.x > mainX + 1f);
+        Assert.Equal(panelX, panel.position.x, 3);
+
+        mainX = main.position.x;
+        Drag(new Vector2(500f, 300f), new Vector2(1400f, 300f));
+        World.Run(1f);
+        Assert.Equal(mainX, main.position.x, 3);
+        Assert.True(panel.position.x < panelX - 1f);
+    }
 }
