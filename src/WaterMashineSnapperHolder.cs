@@ -64,7 +64,7 @@ public class WaterMashineSnapperHolder : SnapperHolder
         {
             m_Tween.Reset();
             m_Tween.enabled = true;
-            tempSound = App._Instance.m_Sounds.CreateAudioShot(m_FillSound);
+            tempSound = App._Instance.m_Sounds.CreateAudioShot(m_AnimationSound);
         }
         else
         {

@@ -160,7 +160,9 @@ public class EffectTests
             particles.CreateParticle(type, at, parent, 0.5f);
             particles.CreateParticle(type, at, Vector3.one * 2f, parent);
         }
-        ParticleSystem[] made = Object.FindObjectsOfType<ParticleSystem>();
+        // The effects are copies of the manager's prefabs; the floor's own particle systems stay.
+        System.Func<ParticleSystem[]> effects = () => System.Array.FindAll(Object.FindObjectsOfType<ParticleSystem>(), p => p.name.EndsWith("(Clone)"));
+        ParticleSystem[] made = effects();
         Assert.Equal(3 * System.Enum.GetValues(typeof(ParticleType)).Length, made.Length);
         foreach (ParticleSystem p in made)
         {
@@ -169,9 +171,9 @@ public class EffectTests
             Assert.Equal(new Vector3((int)type, 12f, -1f), p.transform.parent == null ? p.transform.position : p.transform.localPosition);
         }
         World.Run(1f);
-        Assert.Equal(2 * made.Length / 3, Object.FindObjectsOfType<ParticleSystem>().Length);
+        Assert.Equal(2 * made.Length / 3, effects().Length);
         World.Run(1.1f);
-        Assert.Empty(Object.FindObjectsOfType<ParticleSystem>());
+        Assert.Empty(effects());
     }
 
     [Fact]
