@@ -1,9 +1,9 @@
 // Floor 3, x 1..8: the storeroom, where items snap into holders (J09). On the floor: a bath with a
 // spot for a character and one for a baby, a stretcher, and a parked van with a sliding door, a
-// back seat (a bather sits on it), an inner bed and a slot the stretcher goes into. Above them four
+// back seat (a bather sits on it), an inner bunk bed and a slot the stretcher goes into. Above them four
 // shelves: (A) an incubator with a baby in it, a baby bed, two cups that stack, a plate and a
 // cookie, a rice bowl; (B) a med kit and a medicine bag with what goes in them, a water machine and
-// a glass, a recycling bin, a magnet and a fridge door; (C) a basket and an apple, a pot and a
+// a glass, a magnet and a fridge door, a recycling bin; (C) a basket and an apple, a pot and a
 // potato, a light box and an x-ray photo, a band-aid box and a band-aid, a ring stand and a ring, a
 // shrimp and a pie; (D) a towel hook with a towel, a towel, a flag holder and a flag, a drip stand
 // and a blood bag, diapers, pampers and a soother. Holders sit just behind what they take (z 0.3),
@@ -122,7 +122,8 @@ namespace Player
             door.m_SoundOpen = Make.Clip("DoorOpen");
             door.m_SoundClose = Make.Clip("DoorClose");
 
-            CarBedAnimationSnapper bed = Ward.Seat<CarBedAnimationSnapper>(van.transform, "Bed", new Vector3(0.4f, 1.6f, -0.5f), "Lay", 1.4f);
+            // The inner bed is a bunk above the stretcher's place, clear of the back seat.
+            CarBedAnimationSnapper bed = Ward.Seat<CarBedAnimationSnapper>(van.transform, "Bed", new Vector3(-0.8f, 2.5f, -0.5f), "Lay", 1f);
             door.m_StretchersInner = bed;
             SnapperBackSeat seat = Ward.Seat<SnapperBackSeat>(van.transform, "BackSeat", new Vector3(0.9f, 0.5f, -0.5f), "Sit", 0.8f);
             seat.m_Door = door;
@@ -150,7 +151,6 @@ namespace Player
             onStretcher.m_SnapParent = Make.Node("Mattress", stretcher.transform, new Vector3(0f, 0.2f, -0.1f)).transform;
             onStretcher.m_MyOffset = new Vector3(0f, 0.2f, 0f);
             onStretcher.m_ColliderSettings = new Rect(0f, -0.25f, 0.8f, 0.3f);
-            stretcher.GetComponent<Stretchers>().m_inner = onStretcher;
         }
 
         /// <summary>The baby lies in the incubator (whose lid shuts it in); it takes diapers, pampers and
@@ -242,7 +242,6 @@ namespace Player
             GameObject glass = Item("Glass", new Vector3(5.6f, ShelfB, 0f), new Vector2(0.3f, 0.4f), typeof(GravityObject), typeof(Snapper), typeof(LiquidContainer));
             glass.tag = "Glass";
             Mesh("PotWater", glass.transform, 0f);
-            glass.GetComponent<LiquidContainer>().m_CanRecieveWater = true;
         }
 
         /// <summary>The med kit opens and shuts with a tap and takes its tools in their own places while
@@ -256,7 +255,6 @@ namespace Player
             MedKit medKit = kit.GetComponent<MedKit>();
             medKit.m_CanOrder = false;
             medKit.m_MyOffset = new Vector3(0f, 0f, -0.1f);
-            medKit.m_SnapSound = CustomSoundType.SnapSound;
             medKit.m_SoundOn = Make.Clip("KitOpen");
             medKit.m_SoundOff = Make.Clip("KitClose");
             Ward.Source(kit, "Kit");
@@ -279,7 +277,8 @@ namespace Player
             GameObject pills = Item("Pills", new Vector3(4.1f, ShelfB, 0f), new Vector2(0.2f, 0.3f), typeof(GravityObject), typeof(InMedicineBagPosition));
             pills.GetComponent<InMedicineBagPosition>().m_Offset = new Vector3(0f, 0.1f, 0f);
 
-            GameObject bin = Make.Node("RecyclingBin", m_Room, new Vector3(6.3f, ShelfB + 0.4f, 0.3f), typeof(RecyclingBin));
+            // The bin takes anything let go over it (characters too), so it stands where none reach.
+            GameObject bin = Make.Node("RecyclingBin", m_Room, new Vector3(7.8f, ShelfB + 0.4f, 0.3f), typeof(RecyclingBin));
             Make.Sprite(bin, 0.7f);
             Make.Box(bin, new Vector2(0.7f, 0.8f), true);
             bin.GetComponent<RecyclingBin>().m_CanOrder = false;
@@ -290,7 +289,7 @@ namespace Player
 
             // The magnet mounts on the fridge door (by its tag) and comes off again; its place is its
             // top, above its shape, so the line to the door starts outside it.
-            GameObject magnet = Make.Node("Magnet", m_Room, new Vector3(7.1f, ShelfB + 0.35f, 0f), typeof(MountOnly), typeof(GravityObject));
+            GameObject magnet = Make.Node("Magnet", m_Room, new Vector3(6.3f, ShelfB + 0.35f, 0f), typeof(MountOnly), typeof(GravityObject));
             Make.Sprite(magnet, 0.3f);
             Make.Box(magnet, new Vector2(0.3f, 0.3f)).offset = new Vector2(0f, -0.2f);
             magnet.GetComponent<ObjectBottom>().m_Center = new Vector3(0f, -0.35f, 0f);
@@ -298,7 +297,7 @@ namespace Player
             m.m_AvailableTags.Add("Fridge");
             m.m_IsUnmountable = true;
             m.m_Position = new Vector3(0f, 0.2f, -0.1f);
-            GameObject fridge = Make.Node("FridgeDoor", m_Room, new Vector3(7.9f, ShelfB + 0.6f, 0.3f));
+            GameObject fridge = Make.Node("FridgeDoor", m_Room, new Vector3(7f, ShelfB + 0.6f, 0.3f));
             fridge.tag = "Fridge";
             Make.Sprite(fridge, 0.8f);
             Make.Box(fridge, new Vector2(0.6f, 1f), true);

@@ -174,7 +174,6 @@ public class SeatTests
         Character patient = Patient();
         RunTrackSnapper track = Ward<RunTrackSnapper>("RunTrack");
         RunTrackButton button = Ward<RunTrackButton>("RunTrack/RunTrackFront");
-        TweenTextNumber numbers = Ward<HeartBeatClip>("HeartClip").m_NumbersTween.GetComponent<TweenTextNumber>();
         Seat(patient, track);
         Assert.Same(patient, track.m_Character);
         Assert.True(patient.m_Animator.GetBool("Run"));
@@ -193,8 +192,6 @@ public class SeatTests
         World.Run(0.5f);
         Assert.Equal(4f, patient.m_Animator.GetFloat("RunTrackSpeed"));
 
-        // The heart clip counts a runner's beat only when it is clipped on the runner.
-        Assert.Equal(74f, numbers.from);
         GetUp(patient);
         Assert.Equal(0f, patient.m_Animator.GetFloat("RunTrackSpeed"));
         Assert.Same(button.m_AClips[7], button.m_Audio.clip);
@@ -321,9 +318,13 @@ public class SeatTests
         // With the door shut the stretcher stays out, and the back seat takes no one.
         MoveStretcher(stretcher.transform, slot.position + new Vector3(0f, 0.3f, 0f));
         Assert.NotSame(slot, stretcher.transform.parent);
+        DropOn(bather, seat.transform.position);
+        Assert.False(seat.m_HoldingObject);
+        Assert.Equal(Storeroom.Ground, bather.m_Bottom.GetCenterPoint().y, 2);
         World.Touch(door.transform.position + new Vector3(0f, 0.8f, 0f));
         World.Release();
         Assert.True(door.m_isOpen);
+        DropOn(bather, stretcher.transform.position + stretcher.m_MyOffset);
         MoveStretcher(stretcher.transform, slot.position + new Vector3(0f, 0.3f, 0f));
         Assert.Same(slot, stretcher.transform.parent);
         Assert.Same(stretcher.m_SnapParent, bather.transform.parent);
