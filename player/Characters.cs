@@ -13,6 +13,9 @@ namespace Player
         public const float GameScale = 3.92f, PanelScale = 2.5f;
         /// <summary>A character is 0.8 units tall at scale 1, its pivot at the middle.</summary>
         public const float Height = 0.8f;
+        /// <summary>The hair trigger's own layer: the hair spray and dryer aim their rays at it past the
+        /// body's collider (Character.SetLayerRecursively leaves other layers alone).</summary>
+        public const int HairLayer = 11;
 
         const string Spine3 = "Body1/Spine1/Spine2/Spine3";
 
@@ -50,6 +53,8 @@ namespace Player
 
             Transform t = go.transform;
             Sprite("Body0", t, Vector3.zero, 0.5f);
+            // The top of the head, which the height ruler slides to (HeightRulerSnapper).
+            Player.Make.Node("HeightTop", t, new Vector3(0f, 0.45f, 0f));
             Sprite("Skirt", t, new Vector3(0f, -0.1f, 0f), 0.3f).SetActive(false);
             Trigger<CharacterTriggerBody>("BodyTrigger", t, new Vector3(0f, 0f, 0f), new Vector2(0.4f, 0.3f), MountType.Body, MountType.Necklace, MountType.Instrument);
             GameObject shoes = Player.Make.Node("ShoeTrigger", t, typeof(ShoeTrigger));
@@ -107,7 +112,9 @@ namespace Player
             Particles("Particle_eating", mouth.transform, Vector3.zero);
             Transform hair = Player.Make.Node("Hair", head.transform, new Vector3(0f, 0.1f, 0f), typeof(Animator)).transform;
             Sprite("Hair1", hair, Vector3.zero, 0.3f);
-            Player.Make.Box(Player.Make.Node("HairTrigger", head.transform, new Vector3(0f, 0.1f, 0.01f)), new Vector2(0.3f, 0.1f), true);
+            // The styles the dryer hood gives (HairDryer picks a child named "Afro..."), hidden until then.
+            for (int i = 1; i <= 2; i++) Sprite("Afro" + i, hair, new Vector3(0f, 0.03f, 0f), 0.4f).SetActive(false);
+            Player.Make.Box(Player.Make.Node("HairTrigger", head.transform, new Vector3(0f, 0.1f, 0.01f)), new Vector2(0.3f, 0.1f), true).gameObject.layer = HairLayer;
             Trigger<MouthToothTrigger>("SootherTrigger", head.transform, new Vector3(0f, -0.07f, 0f), new Vector2(0.1f, 0.08f), MountType.Mouth, MountType.Tooth);
 
             if (inPanel) SetInPanel(c);

@@ -66,9 +66,21 @@ public class HeightRulerSnapper : SnapperHolder {
 	{
 		base.PlaySnapSound ();
 
-		// Stopping every coroutine here ends any slide that is still running once the snap sound
-		// plays.
+		// Once the character is in place (the snap sound plays), any slide still running ends and
+		// the ruler slides to the head.
 		StopAllCoroutines();
+		StartCoroutine(MoveTowardsHead());
+	}
+
+	/// <summary>
+	/// When the character is taken off, the ruler slides back up.
+	/// </summary>
+	public override void OnReleased(Snapper g)
+	{
+		base.OnReleased (g);
+
+		StopAllCoroutines();
+		StartCoroutine(MoveTowardsTop());
 	}
 
 }
