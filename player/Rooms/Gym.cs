@@ -158,23 +158,25 @@ namespace Player
             blower.m_CharacterLayer = 1 << Characters.HairLayer;
             Hand(blower, "Particle_flow", "Blow");
 
-            // The towel dries a wet character or baby and, like the broom, wipes dirt ("Clean").
+            // The towel dries a wet character or baby it is rubbed on (its collider meets theirs as a
+            // trigger) and, like the broom, wipes dirt ("Clean").
             GameObject towel = Item("Towel", new Vector3(16.6f, 36.8f, 0f), new Vector2(0.8f, 0.5f), typeof(Towel), typeof(GravityObject), typeof(AudioSource));
             towel.tag = "Clean";
+            towel.GetComponent<BoxCollider2D>().isTrigger = true;
             Source(towel, "Rub", true).enabled = false;
             Towel t = towel.GetComponent<Towel>();
             t.m_CleanSound = Source(Make.Node("CleanSound", towel.transform, typeof(AudioSource)), "Clean", false);
             t.m_Particle = Make.Node("TowelPuff", h.m_Prefabs, typeof(ParticleSystem));
 
             // The toothbrush foams while it has paste; the tube puts paste back on it.
-            GameObject brush = Item("ToothBrush", new Vector3(17.3f, 36.2f, 0f), new Vector2(0.5f, 0.15f), typeof(ToothBrush), typeof(GravityObject), typeof(AudioSource));
+            GameObject brush = Item("ToothBrush", new Vector3(17.2f, 36.2f, 0f), new Vector2(0.5f, 0.15f), typeof(ToothBrush), typeof(GravityObject), typeof(AudioSource));
             brush.tag = "ToothBrush";
             Source(brush, "Brushing", true).enabled = false;
             Make.Sprite(Make.Node("toothpaste", brush.transform, new Vector3(0.15f, 0.1f, -0.01f)), 0.15f);
             Particles("ToothBrush_Particle", brush.transform);
-            Item("Toothpaste", new Vector3(17.9f, 36.2f, 0f), new Vector2(0.2f, 0.5f), typeof(Toothpaste), typeof(GravityObject));
+            Item("Toothpaste", new Vector3(17.7f, 36.2f, 0f), new Vector2(0.2f, 0.5f), typeof(Toothpaste), typeof(GravityObject)).GetComponent<BoxCollider2D>().isTrigger = true;
 
-            GameObject broom = Item("Broom", new Vector3(18.1f, 35.5f, 0f), new Vector2(0.4f, 2f), typeof(Broom), typeof(GravityObject), typeof(AudioSource));
+            GameObject broom = Item("Broom", new Vector3(18.2f, 35.5f, 0f), new Vector2(0.4f, 2f), typeof(Broom), typeof(GravityObject), typeof(AudioSource));
             broom.tag = "Clean";
             Source(broom, "Sweep", true);
         }
