@@ -1,8 +1,8 @@
-// Floor 3, x 9..18: the gym's measuring and grooming corner (J24, J25). A height ruler with its stand,
-// sliding top and bar; scales with a character pad and a baby pad under one display; a visitor and a
-// baby; a hair salon chair with its dryer hood; a hand dryer, hair spray and perfume, a towel, a
-// toothbrush and toothpaste, a pen and a paper on the wall; a baby bath; dirt that appears at random
-// spots, fallen leaves and a broom. Sounds and art are blank placeholders.
+// Floor 3, x 10..18 (the robot parks at 9.5): the gym's measuring and grooming corner (J24, J25). A
+// height ruler with its stand, sliding top and bar; scales with a character pad and a baby pad under
+// one display; a visitor and a baby; a hair salon chair with its dryer hood; a hand dryer, hair spray
+// and perfume, a towel, a toothbrush and toothpaste, a pen and a paper on the wall; a baby bath; dirt
+// that appears at random spots, fallen leaves and a broom. Sounds and art are blank placeholders.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -12,15 +12,15 @@ namespace Player
     public class Gym : Room
     {
         /// <summary>The floor line of the ruler's stand and the reading's top: 2.00 four units above it.</summary>
-        public const float StandY = 33.6f, RulerX = 9.6f;
+        public const float StandY = 33.6f, RulerX = 10.5f;
 
         Transform m_Room;
 
         public override void Build(Hospital h)
         {
             m_Room = Make.Node("Gym", h.Floor(3).transform).transform;
-            Characters.Make(h, "Visitor", m_Room, new Vector3(14f, 32.6f + Characters.Height / 2f * Characters.GameScale, 0f));
-            Characters.MakeBaby(h, "Baby", m_Room, new Vector3(16.1f, 32.7f, 0f));
+            Characters.Make(h, "Visitor", m_Room, new Vector3(14.7f, 32.6f + Characters.Height / 2f * Characters.GameScale, 0f));
+            Characters.MakeBaby(h, "Baby", m_Room, new Vector3(16.3f, 32.7f, 0f));
             BuildRuler();
             BuildScales();
             BuildSalon();
@@ -61,14 +61,14 @@ namespace Player
         {
             // The platform reads a little while pressed; its pads weigh a character or a baby, one at a
             // time, and the display counts to the weight.
-            GameObject scales = Thing("Scales", m_Room, new Vector3(12.2f, 33.4f, 0f), new Vector2(1.6f, 0.2f), typeof(ScalesInteraction), typeof(ObjectBottom));
+            GameObject scales = Thing("Scales", m_Room, new Vector3(13.2f, 33.4f, 0f), new Vector2(1.6f, 0.2f), typeof(ScalesInteraction), typeof(ObjectBottom));
             scales.GetComponent<ObjectBottom>().m_Center = new Vector3(0f, -0.1f, 0f);
             GameObject plate = Make.Node("Plate", scales.transform, new Vector3(0f, 0.1f, -0.05f));
             Make.Sprite(plate, 1.5f);
             TweenLocalPosition sink = Make.Tween<TweenLocalPosition>(plate, 0.2f);
             sink.from = plate.transform.localPosition;
             sink.to = plate.transform.localPosition + new Vector3(0f, -0.05f, 0f);
-            GameObject display = Make.Node("ScalesDisplay", m_Room, new Vector3(12.2f, 37.2f, 4f), typeof(TextMesh));
+            GameObject display = Make.Node("ScalesDisplay", m_Room, new Vector3(13.2f, 37.2f, 4f), typeof(TextMesh));
             TextMesh text = display.GetComponent<TextMesh>();
             TweenTextNumber count = Make.Tween<TweenTextNumber>(display, 1f);
 
@@ -102,7 +102,7 @@ namespace Player
         {
             // The salon chair and the dryer hood over it: a click lowers the hood, which styles the
             // seated character's hair and rises again.
-            Transform salon = Make.Node("Salon", m_Room, new Vector3(15.6f, 34.4f, 0f)).transform;
+            Transform salon = Make.Node("Salon", m_Room, new Vector3(16.2f, 34.4f, 0f)).transform;
             Make.Sprite(Make.Node("ChairSprite", salon, new Vector3(0f, 0.5f, 1f)), 1f);
             ChairDryer chair = Trigger("DryerChair", Vector3.zero, new Vector2(1f, 2.6f), typeof(ChairDryer), salon).GetComponent<ChairDryer>();
             Holder(chair, "Character");
@@ -122,7 +122,7 @@ namespace Player
         void BuildBath()
         {
             // A tap on the empty bath splashes; the baby sits in it.
-            GameObject bath = Thing("BabyBath", m_Room, new Vector3(17.3f, 33f, 0f), new Vector2(1.4f, 0.7f), typeof(BabyBathInteraction), typeof(ObjectBottom), typeof(AudioSource));
+            GameObject bath = Thing("BabyBath", m_Room, new Vector3(17.6f, 33f, 0f), new Vector2(1.4f, 0.7f), typeof(BabyBathInteraction), typeof(ObjectBottom), typeof(AudioSource));
             bath.GetComponent<ObjectBottom>().m_Center = new Vector3(0f, -0.35f, 0f);
             Source(bath, "Splash", false);
             BabySnapperHolder seat = Trigger("BathSeat", new Vector3(0f, 0.1f, 5f), new Vector2(0.8f, 0.8f), typeof(BabySnapperHolder), bath.transform).GetComponent<BabySnapperHolder>();
@@ -133,9 +133,9 @@ namespace Player
         void BuildWallItems(Hospital h)
         {
             // The pen writes on the paper: it wears the paper's mask away.
-            GameObject pen = Item("Pen", new Vector3(10.9f, 36.8f, 0f), new Vector2(0.15f, 0.6f), typeof(Pen), typeof(GravityObject), typeof(AudioSource));
+            GameObject pen = Item("Pen", new Vector3(11.3f, 36.8f, 0f), new Vector2(0.15f, 0.6f), typeof(Pen), typeof(GravityObject), typeof(AudioSource));
             Source(pen, "Scribble", true).enabled = false;
-            GameObject paper = Item("Paper", new Vector3(11.6f, 36.8f, 0f), new Vector2(0.8f, 1f), typeof(GravityObject));
+            GameObject paper = Item("Paper", new Vector3(12.1f, 36.8f, 0f), new Vector2(0.8f, 1f), typeof(GravityObject));
             paper.tag = "Doc";
             paper.GetComponent<BoxCollider2D>().isTrigger = true;
             GameObject mask = Make.Node("Mask", paper.transform, new Vector3(0f, 0f, -0.01f), typeof(MeshFilter), typeof(MeshRenderer));
@@ -144,23 +144,23 @@ namespace Player
 
             // Held items that aim at the hair (its own layer) or at a character (Default); they sit on the
             // Dragged layer, out of their own rays.
-            HairSpray spray = Item("HairSpray", new Vector3(13.2f, 36.6f, 0f), new Vector2(0.25f, 0.5f), typeof(HairSpray), typeof(AudioSource)).GetComponent<HairSpray>();
+            HairSpray spray = Item("HairSpray", new Vector3(13.6f, 36.6f, 0f), new Vector2(0.25f, 0.5f), typeof(HairSpray), typeof(AudioSource)).GetComponent<HairSpray>();
             spray.m_Color = new Color(1f, 0.4f, 0.7f);
             spray.m_CharacterLayer = 1 << Characters.HairLayer;
             Hand(spray, "Particle_spray", "Spray");
-            Parfume perfume = Item("Perfume", new Vector3(13.7f, 36.6f, 0f), new Vector2(0.3f, 0.4f), typeof(Parfume), typeof(AudioSource)).GetComponent<Parfume>();
+            Parfume perfume = Item("Perfume", new Vector3(14.1f, 36.6f, 0f), new Vector2(0.3f, 0.4f), typeof(Parfume), typeof(AudioSource)).GetComponent<Parfume>();
             perfume.m_SprayEmotion = ExpressionType.Smile;
             perfume.m_CharacterLayer = 1 << (int)Layers.Default;
             perfume.m_Loop = true;
             Hand(perfume, "Particle_flow", "Perfume");
-            HairDryerMovable blower = Item("HandDryer", new Vector3(14.3f, 36.9f, 0f), new Vector2(0.5f, 0.4f), typeof(HairDryerMovable), typeof(AudioSource)).GetComponent<HairDryerMovable>();
+            HairDryerMovable blower = Item("HandDryer", new Vector3(14.6f, 36.9f, 0f), new Vector2(0.5f, 0.4f), typeof(HairDryerMovable), typeof(AudioSource)).GetComponent<HairDryerMovable>();
             blower.m_SprayEmotion = ExpressionType.Smile;
             blower.m_CharacterLayer = 1 << Characters.HairLayer;
             Hand(blower, "Particle_flow", "Blow");
 
             // The towel dries a wet character or baby it is rubbed on (its collider meets theirs as a
             // trigger) and, like the broom, wipes dirt ("Clean").
-            GameObject towel = Item("Towel", new Vector3(16.6f, 36.8f, 0f), new Vector2(0.8f, 0.5f), typeof(Towel), typeof(GravityObject), typeof(AudioSource));
+            GameObject towel = Item("Towel", new Vector3(16.9f, 36.8f, 0f), new Vector2(0.8f, 0.5f), typeof(Towel), typeof(GravityObject), typeof(AudioSource));
             towel.tag = "Clean";
             towel.GetComponent<BoxCollider2D>().isTrigger = true;
             Source(towel, "Rub", true).enabled = false;
@@ -169,14 +169,14 @@ namespace Player
             t.m_Particle = Make.Node("TowelPuff", h.m_Prefabs, typeof(ParticleSystem));
 
             // The toothbrush foams while it has paste; the tube puts paste back on it.
-            GameObject brush = Item("ToothBrush", new Vector3(17.2f, 36.2f, 0f), new Vector2(0.5f, 0.15f), typeof(ToothBrush), typeof(GravityObject), typeof(AudioSource));
+            GameObject brush = Item("ToothBrush", new Vector3(17.5f, 36.2f, 0f), new Vector2(0.5f, 0.15f), typeof(ToothBrush), typeof(GravityObject), typeof(AudioSource));
             brush.tag = "ToothBrush";
             Source(brush, "Brushing", true).enabled = false;
             Make.Sprite(Make.Node("toothpaste", brush.transform, new Vector3(0.15f, 0.1f, -0.01f)), 0.15f);
             Particles("ToothBrush_Particle", brush.transform);
-            Item("Toothpaste", new Vector3(17.7f, 36.2f, 0f), new Vector2(0.2f, 0.5f), typeof(Toothpaste), typeof(GravityObject)).GetComponent<BoxCollider2D>().isTrigger = true;
+            Item("Toothpaste", new Vector3(17.95f, 36.2f, 0f), new Vector2(0.2f, 0.5f), typeof(Toothpaste), typeof(GravityObject)).GetComponent<BoxCollider2D>().isTrigger = true;
 
-            GameObject broom = Item("Broom", new Vector3(18.2f, 35.5f, 0f), new Vector2(0.4f, 2f), typeof(Broom), typeof(GravityObject), typeof(AudioSource));
+            GameObject broom = Item("Broom", new Vector3(18.3f, 35.5f, 0f), new Vector2(0.4f, 2f), typeof(Broom), typeof(GravityObject), typeof(AudioSource));
             broom.tag = "Clean";
             Source(broom, "Sweep", true);
         }
@@ -189,7 +189,7 @@ namespace Player
             Make.Sprite(stain, 0.6f);
             Make.Box(Make.Node("Dirt", stain.transform, typeof(Dirt)), new Vector2(0.6f, 0.4f), true);
             GameObject spots = Make.Node("DirtSpots", m_Room, typeof(DirtPositions));
-            float[] xs = { 10.8f, 12.9f, 15.2f, 17f };
+            float[] xs = { 11.2f, 13.3f, 15.4f, 17.3f };
             List<Transform> positions = new List<Transform>();
             for (int i = 0; i < xs.Length; i++)
                 positions.Add(Make.Node("Spot" + i, spots.transform, new Vector3(xs[i], 32.2f - i % 2 * 0.2f, 1f)).transform);
@@ -198,17 +198,19 @@ namespace Player
             dirt.m_DirtReference = stain;
             for (int i = 0; i < 2; i++)
             {
-                GameObject leaf = Make.Node("Fallen", m_Room, new Vector3(13f + i * 0.5f, 32f - i * 0.1f, 1f));
+                GameObject leaf = Make.Node("Fallen", m_Room, new Vector3(13.4f + i * 0.5f, 32f - i * 0.1f, 1f));
                 Make.Sprite(leaf, 0.3f);
                 Make.Box(leaf, new Vector2(0.3f, 0.2f), true);
             }
         }
 
-        /// <summary>A held item of the ArmsUp kind: its particle child, its sound, held in the right hand.</summary>
+        /// <summary>A held item of the ArmsUp kind: its particle child, its sound, held in the right hand
+        /// (on the hand itself: a scene's unset path is empty).</summary>
         static void Hand(ArmsUpMount item, string particle, string sound)
         {
             item.gameObject.layer = (int)Layers.Dragged;
             item.m_Type = MountType.RightHand;
+            item.m_CustomParentPath = "";
             Particles(particle, item.transform);
             Source(item.gameObject, sound, true);
         }

@@ -207,7 +207,7 @@ public class CleaningTests
         World.Tap(bath);
         World.Run(0.2f);
         Assert.True(bath.GetComponent<AudioSource>().isPlaying);
-        Assert.Single(Object.FindObjectsOfType<ParticleSystem>().Where(p => p.name == "WaterEffect(Clone)"));
+        Assert.Single(Object.FindObjectsOfType<ParticleSystem>(), p => p.name == "WaterEffect(Clone)");
 
         GameObject baby = Find("Baby");
         World.Drag(baby.transform.position, Find("BabyBath/BathSeat").transform.position + new Vector3(0f, 0.6f, 0f));

@@ -48,7 +48,7 @@ public class MeasureTests
         Transform plate = Find("Scales/Plate").transform;
 
         // Pressed, the platform reads 1 to 4 and sinks; let go, it counts back to 0.
-        World.Touch(Find("Scales").transform.position + new Vector3(0.6f, -0.05f, 0f));
+        World.Touch(Find("Scales").transform.position + new Vector3(-0.6f, -0.05f, 0f));
         World.Run(1.5f);
         Assert.InRange(float.Parse(display.text), 1f, 4f);
         Assert.Equal(0.05f, 0.1f - plate.localPosition.y, 3);
