@@ -342,12 +342,15 @@ namespace UnityEngine
             Dictionary<Collider2D, List<Vector2>> shapes = new Dictionary<Collider2D, List<Vector2>>();
             Func<Collider2D, List<Vector2>> shape = c => shapes.TryGetValue(c, out List<Vector2> p) ? p : shapes[c] = c.WorldPolygon();
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
+            // And its box: two shapes whose boxes are apart cannot meet, which spares most pairs the full test.
+            Rect[] boxes = live.ConvertAll(c => Geometry2D.Box(shape(c))).ToArray();
             for (int i = 0; i < live.Count; i++)
             {
                 for (int j = i + 1; j < live.Count; j++)
                 {
                     Collider2D a = live[i], b = live[j];
                     if (!a.isTrigger && !b.isTrigger) continue;
+                    if (!Geometry2D.BoxesMeet(boxes[i], boxes[j])) continue;
                     if (a.gameObject == b.gameObject) continue;
                     if (!Geometry2D.Overlap(a, b, shape)) continue;
                     Rigidbody2D ra = a.attachedRigidbody;
@@ -450,6 +453,18 @@ namespace UnityEngine
         }
 
         static float Cross(Vector2 a, Vector2 b) { return a.x * b.y - a.y * b.x; }
+
+        internal static Rect Box(List<Vector2> poly)
+        {
+            Vector2 min = new Vector2(float.MaxValue, float.MaxValue), max = new Vector2(float.MinValue, float.MinValue);
+            foreach (Vector2 p in poly) { min = Vector2.Min(min, p); max = Vector2.Max(max, p); }
+            return Rect.MinMaxRect(min.x, min.y, max.x, max.y);
+        }
+
+        internal static bool BoxesMeet(Rect a, Rect b)
+        {
+            return a.xMin <= b.xMax && b.xMin <= a.xMax && a.yMin <= b.yMax && b.yMin <= a.yMax;
+        }
 
         internal static bool Overlap(Collider2D a, Collider2D b, Func<Collider2D, List<Vector2>> shape = null)
         {
