@@ -136,6 +136,9 @@ public class LiquidContainer : InteractableObject
 
         if (IsCloseEnough())
         {
+            // Latches m_Distance, so drifting out of reach below ends the pour once.
+            IsCloseTrigger();
+
             // Tinting copies the liquid colour in the direction of flow, so a cup that takes from
             // a red pot turns red.
             if (m_Material != null || m_IsBloodBag)

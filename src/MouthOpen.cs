@@ -36,6 +36,10 @@ public class MouthOpen : InteractableObject {
             if(oc != null)
                 col = oc.m_Color;
 
+            // Food this character may not eat (CanEatFood) is refused: the mouth stays shut.
+            CanEatFood food = c.GetComponent<CanEatFood>();
+            if(food != null && !food.CanEat(m_Character)) return;
+
             if(mo.m_Pressed == true) {
 
                 m_InTriggerObject = mo;

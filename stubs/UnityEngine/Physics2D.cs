@@ -2,7 +2,7 @@
 // transforms, ray queries against them with layer masks, and each frame the trigger messages
 // (Enter once, Stay while, Exit when they part, are disabled or destroyed) between overlapping
 // colliders of which one is a trigger. Colliders on the same Rigidbody2D do not meet. There is no
-// simulation of bodies; 3D physics has no colliders in this 2D game.
+// simulation of bodies; 3D colliders keep only their bounds, and 3D queries meet nothing.
 using System;
 using System.Collections.Generic;
 
@@ -500,12 +500,28 @@ namespace UnityEngine
         public Transform transform { get { return null; } }
     }
 
-    /// <summary>3D collider: this 2D game has none placed, so 3D queries meet nothing.</summary>
+    /// <summary>3D collider: only its bounds are kept (LaserHeal reads a box's); no 3D query meets it.</summary>
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
-        public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+        public Bounds bounds { get { return WorldBounds(); } }
+        internal virtual Bounds WorldBounds() { return new Bounds(transform.position, Vector3.zero); }
+    }
+
+    /// <summary>A 3D box: its bounds enclose the box (center, size) placed by the transform.</summary>
+    public class BoxCollider : Collider
+    {
+        public Vector3 center;
+        public Vector3 size = Vector3.one;
+
+        internal override Bounds WorldBounds()
+        {
+            Bounds b = new Bounds(transform.TransformPoint(center), Vector3.zero);
+            for (int i = 0; i < 8; i++)
+                b.Encapsulate(transform.TransformPoint(center + Vector3.Scale(size * 0.5f, new Vector3(i % 2 * 2 - 1, i / 2 % 2 * 2 - 1, i / 4 * 2 - 1))));
+            return b;
+        }
     }
 
     public static class Physics
