@@ -45,10 +45,12 @@ public class TreatmentTests
         World.Release();
         Assert.True(flu.m_SickMode.m_IsSick);
 
-        // Nose drops cure the flu after two seconds on the head.
+        // Nose drops, tilted and dripping while held, cure the flu after two seconds on the head.
         GameObject drops = Room("NoseDrops");
         World.Drag(drops.transform.position, Head(flu));
         World.Run(1.5f);
+        Assert.Equal(35f, drops.transform.eulerAngles.z, 1);
+        Assert.True(drops.transform.Find("Particle").GetComponent<ParticleSystem>().isPlaying);
         Assert.True(flu.m_SickMode.m_IsSick);
         World.Run(0.6f);
         Assert.False(flu.m_SickMode.m_IsSick);
@@ -97,7 +99,7 @@ public class TreatmentTests
     }
 
     [Fact]
-    public void TheThermometerReadsAndTheHammerPaddlesAndScissorsDoTheirParts()
+    public void TheThermometerReadsAndTheHammerPaddlesSprayAndScissorsDoTheirParts()
     {
         World.EnterFloor(2);
         Character patient = Room("FluPatient").GetComponent<Character>();
@@ -128,6 +130,16 @@ public class TreatmentTests
         Assert.False(patient.m_Animator.GetBool("ElectrickShock"));
         Assert.False(paddles.m_HeartTween.activeSelf);
         Assert.Equal(wall, paddles.transform.position);
+
+        DentistSpray spray = Room("Spray").GetComponent<DentistSpray>();
+        ParticleSystem mist = spray.transform.Find("Particles").GetComponent<ParticleSystem>();
+        wall = spray.transform.position;
+        World.Drag(wall, Head(patient));
+        Assert.True(mist.emission.enabled);
+        World.Release();
+        Assert.False(mist.emission.enabled);
+        World.Run(0.4f);
+        Assert.Equal(wall, spray.transform.position);
 
         Transform blade = Room("Scissors/Scizzors2").transform;
         World.Touch(blade.parent.position);
