@@ -35,6 +35,8 @@ public class DrinkBoxGroup : InteractableObject {
         v1 = m_Drinks[0].transform.position;
         v2 = m_Drinks[1].transform.position;
         v3 = m_Drinks[2].transform.position;
+        m_Particle1 = transform.Find("Particle1").gameObject;
+        m_Particle2 = transform.Find("Particle2").gameObject;
     }
 
     public override void ActionDown(Vector3 mousePosition) {
@@ -44,6 +46,7 @@ public class DrinkBoxGroup : InteractableObject {
         if (m_CanCreate) {
             m_CanCreate = false;
             StartCoroutine(Animate());
+            StartCoroutine(AnimateParticles());
             App._Instance.m_Sounds.PlayOneShot(m_Sound);
         }
     }

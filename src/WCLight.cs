@@ -33,7 +33,7 @@ public class WCLight : InteractableObject
         }
         else
         {
-            m_Audio.clip = m_SoundOn;
+            m_Audio.clip = m_SoundOff;
             m_Audio.Play();
             m_spriteOn.SetActive(false);
             m_spriteOff.SetActive(true);

@@ -117,6 +117,13 @@ namespace UnityEngine
 
         internal override void OnDeactivate() { Stop(); }
 
+        /// <summary>Enabling a source that plays on awake starts it, as the engine does; disabling stops it.</summary>
+        internal override void OnEnabledChanged(bool value)
+        {
+            if (value) OnActivate();
+            else Stop();
+        }
+
         /// <summary>Plays the clip from a new object at the point, which goes away when the clip ends.</summary>
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f)
         {

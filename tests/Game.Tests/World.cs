@@ -42,10 +42,11 @@ public static class World
     }
 
     /// <summary>Starts the game as the player does (scene 0, which loads "BG") on a fresh device and
-    /// runs until the title shows.</summary>
-    public static Hospital StartGame()
+    /// runs until the title shows; paid: the test has bought all floors first.</summary>
+    public static Hospital StartGame(bool paid = false)
     {
         FreshDevice();
+        if (paid) TestStore.MarkPaid("unlock_all_floors");
         Scenes.Register();
         SceneManager.Load(0);
         Run(1.5f);
@@ -53,9 +54,9 @@ public static class World
     }
 
     /// <summary>Starts the game and opens the hospital on a floor (0 to 3) from the title.</summary>
-    public static Hospital EnterFloor(int floor, string side = "Left")
+    public static Hospital EnterFloor(int floor, string side = "Left", bool paid = false)
     {
-        Hospital h = StartGame();
+        Hospital h = StartGame(paid);
         Click("BG/Intro/GUI/PlayScale/Play");
         Run(1f);
         Click("BG/Intro/GUI/Levels/Floor" + (floor + 1) + "_" + side);
@@ -68,6 +69,46 @@ public static class World
     {
         EventSystem.Click(Make.Find(path));
         Run(1f / 60f);
+    }
+
+    /// <summary>A finger goes down on an object (its collider's centre), as InputProcess receives it.</summary>
+    public static void Down(GameObject go)
+    {
+        Collider2D c = go.GetComponent<Collider2D>();
+        Input.SetTouch(0, Camera.main.WorldToScreenPoint(c != null ? c.bounds.center : go.transform.position));
+        Run(1f / 60f);
+    }
+
+    /// <summary>The finger moves to a world point (in steps, a frame each).</summary>
+    public static void Move(Vector3 world, int steps = 10)
+    {
+        Vector2 from = Input.GetTouch(0).position, to = Camera.main.WorldToScreenPoint(world);
+        for (int i = 1; i <= steps; i++)
+        {
+            Input.SetTouch(0, Vector2.Lerp(from, to, (float)i / steps));
+            Run(1f / 60f);
+        }
+    }
+
+    public static void Up()
+    {
+        Input.ReleaseTouch(0);
+        Run(2f / 60f);
+    }
+
+    public static void Tap(GameObject go)
+    {
+        Down(go);
+        Up();
+    }
+
+    /// <summary>Drags an object by its centre so that its centre ends over a world point, and lets go.</summary>
+    public static void Drag(GameObject go, Vector3 to)
+    {
+        Down(go);
+        Move(to);
+        Run(0.3f);
+        Up();
     }
 
     /// <summary>Runs frames of 1/60 s until the given game time has passed.</summary>
