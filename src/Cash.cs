@@ -91,6 +91,7 @@ public class Cash : InteractableObject {
                 var ts = m_TriggerLight.GetComponent<TweenScale>();
                 ts.onFinished = () => { ts.gameObject.SetActive(false); };
                 ts.Reset();
+                ts.enabled = true;
                 ts.gameObject.SetActive(true);
                 App._Instance.m_Sounds.PlayOneShot(CustomSoundType.CashBeep);
             }
