@@ -118,7 +118,7 @@ namespace Player
             grow.from = Vector3.one;
             grow.to = Vector3.one * 1.3f;
             grow.callWhenFinished = "Explode";
-            GameObject toy = Item("Ball", pack.transform, Vector3.zero, 0.4f);
+            GameObject toy = Item("Ball", pack.transform, new Vector3(0f, 0.3f, 0f), 0.4f);
             toy.SetActive(false);
             OpenablePack p = pack.GetComponent<OpenablePack>();
             p.m_Object = toy;

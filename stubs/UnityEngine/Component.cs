@@ -57,7 +57,8 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        [NonSerialized] internal bool m_Enabled = true;
+        // Serialized: a copy (Instantiate) keeps the original's enabled state, as in the engine.
+        internal bool m_Enabled = true;
 
         public bool enabled
         {

@@ -99,16 +99,16 @@ public class ShopTests
             Assert.True(drinks[i].GetComponent<BoxCollider2D>().enabled);
             Assert.Equal(-90f, drinks[i].transform.eulerAngles.z - 360f, 1);
             if (i < 2) Assert.Equal((Vector2)front, (Vector2)drinks[i + 1].transform.position);
+            if (i > 0) continue;
+            // Taken from the tray, a drink turns upright and belongs to the floor.
+            World.Drag(drinks[0], tray + new Vector3(2f, 0.5f, 0f));
+            World.Run(1f);
+            Assert.Equal(0f, drinks[0].transform.eulerAngles.z, 1);
+            Assert.Equal("GroundLeft", drinks[0].transform.parent.name);
         }
         World.Tap(box.gameObject);
         World.Run(1f);
         Assert.Equal(3, drinks.Count(d => d.GetComponent<BoxCollider2D>().enabled));
-
-        // Taken from the tray, a drink turns upright and belongs to the floor.
-        World.Drag(drinks[0], tray + new Vector3(2f, 0.5f, 0f));
-        World.Run(1f);
-        Assert.Equal(0f, drinks[0].transform.eulerAngles.z, 1);
-        Assert.Equal("GroundLeft", drinks[0].transform.parent.name);
     }
 
     [Fact]
