@@ -112,7 +112,7 @@ namespace UnityEngine
 
         internal override void OnActivate()
         {
-            if (playOnAwake && clip != null) Play();
+            if (playOnAwake && clip != null && enabled) Play();
         }
 
         internal override void OnDeactivate() { Stop(); }
