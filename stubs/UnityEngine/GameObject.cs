@@ -57,7 +57,7 @@ namespace UnityEngine
                 old.m_Parent.m_Children[i] = t;
                 t.m_Parent = old.m_Parent;
             }
-            foreach (Transform c in old.m_Children) { c.m_Parent = t; t.m_Children.Add(c); }
+            foreach (Transform c in old.m_Children) { c.m_Parent = t; t.m_Children.Add(c); c.Invalidate(); }
             old.m_Destroyed = true;
             m_Transform = t;
             return t;

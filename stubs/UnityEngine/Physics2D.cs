@@ -49,6 +49,12 @@ namespace UnityEngine
             return new Vector2(p.x, p.y);
         }
 
+        internal static Vector2 Point(Matrix4x4 m, Vector2 local)
+        {
+            Vector3 p = m.MultiplyPoint3x4(new Vector3(local.x, local.y, 0f));
+            return new Vector2(p.x, p.y);
+        }
+
         public Bounds bounds
         {
             get
@@ -93,10 +99,11 @@ namespace UnityEngine
         internal override List<Vector2> WorldPolygon()
         {
             Vector2 h = size * 0.5f;
+            Matrix4x4 m = transform.localToWorldMatrix;
             return new List<Vector2>
             {
-                Point(offset + new Vector2(-h.x, -h.y)), Point(offset + new Vector2(h.x, -h.y)),
-                Point(offset + new Vector2(h.x, h.y)), Point(offset + new Vector2(-h.x, h.y))
+                Point(m, offset + new Vector2(-h.x, -h.y)), Point(m, offset + new Vector2(h.x, -h.y)),
+                Point(m, offset + new Vector2(h.x, h.y)), Point(m, offset + new Vector2(-h.x, h.y))
             };
         }
     }
@@ -164,7 +171,8 @@ namespace UnityEngine
         internal override List<Vector2> WorldPolygon()
         {
             List<Vector2> list = new List<Vector2>();
-            if (m_Paths.Count > 0) foreach (Vector2 p in m_Paths[0]) list.Add(Point(offset + p));
+            Matrix4x4 m = transform.localToWorldMatrix;
+            if (m_Paths.Count > 0) foreach (Vector2 p in m_Paths[0]) list.Add(Point(m, offset + p));
             return list;
         }
 
@@ -334,19 +342,47 @@ namespace UnityEngine
         }
 
         /// <summary>Runs once a frame: finds the overlapping pairs and sends the trigger messages.</summary>
+        /// <summary>A collider placed for this frame: its outline (or circle) and its bounding box.</summary>
+        class Placed
+        {
+            public Collider2D m_Collider;
+            public List<Vector2> m_Polygon;
+            public Vector2 m_Min, m_Max;
+        }
+
+        static Placed Place(Collider2D c)
+        {
+            Placed p = new Placed { m_Collider = c };
+            if (c.IsCircle(out Vector2 center, out float r))
+            {
+                p.m_Min = center - Vector2.one * r;
+                p.m_Max = center + Vector2.one * r;
+                return p;
+            }
+            p.m_Polygon = c.WorldPolygon();
+            p.m_Min = new Vector2(float.MaxValue, float.MaxValue);
+            p.m_Max = new Vector2(float.MinValue, float.MinValue);
+            foreach (Vector2 v in p.m_Polygon) { p.m_Min = Vector2.Min(p.m_Min, v); p.m_Max = Vector2.Max(p.m_Max, v); }
+            return p;
+        }
+
+        /// <summary>Runs once a frame: finds the overlapping pairs (boxes swept along x first) and sends
+        /// the trigger messages.</summary>
         internal static void Simulate()
         {
             s_All.RemoveAll(c => c.m_Destroyed);
-            List<Collider2D> live = s_All.FindAll(c => c.Live);
-            // Each shape is placed once a frame, not once for every pair it is tested against.
+            List<Placed> live = s_All.FindAll(c => c.Live).ConvertAll(Place);
+            live.Sort((a, b) => a.m_Min.x.CompareTo(b.m_Min.x));
             Dictionary<Collider2D, List<Vector2>> shapes = new Dictionary<Collider2D, List<Vector2>>();
-            Func<Collider2D, List<Vector2>> shape = c => shapes.TryGetValue(c, out List<Vector2> p) ? p : shapes[c] = c.WorldPolygon();
+            foreach (Placed p in live) if (p.m_Polygon != null) shapes[p.m_Collider] = p.m_Polygon;
+            Func<Collider2D, List<Vector2>> shape = c => shapes[c];
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < live.Count; i++)
             {
-                for (int j = i + 1; j < live.Count; j++)
+                for (int j = i + 1; j < live.Count && live[j].m_Min.x <= live[i].m_Max.x; j++)
                 {
-                    Collider2D a = live[i], b = live[j];
+                    if (live[j].m_Min.y > live[i].m_Max.y || live[j].m_Max.y < live[i].m_Min.y) continue;
+                    Collider2D a = live[i].m_Collider, b = live[j].m_Collider;
                     if (!a.isTrigger && !b.isTrigger) continue;
                     if (a.gameObject == b.gameObject) continue;
                     if (!Geometry2D.Overlap(a, b, shape)) continue;

@@ -14,6 +14,18 @@ namespace UnityEngine
         internal Vector3 m_LocalScale = Vector3.one;
         [System.NonSerialized] internal Transform m_Parent;
         [System.NonSerialized] internal readonly List<Transform> m_Children = new List<Transform>();
+        // The world matrix and its inverse, kept until this transform or one above it changes.
+        [System.NonSerialized] Matrix4x4 m_World, m_WorldInverse;
+        [System.NonSerialized] bool m_WorldValid, m_InverseValid;
+
+        /// <summary>Forgets the kept matrices of this transform and everything below it.</summary>
+        internal void Invalidate()
+        {
+            m_InverseValid = false;
+            if (!m_WorldValid) return;
+            m_WorldValid = false;
+            foreach (Transform child in m_Children) child.Invalidate();
+        }
 
         public bool hasChanged { get; set; }
 
@@ -35,9 +47,9 @@ namespace UnityEngine
 
         public int childCount { get { return m_Children.Count; } }
 
-        public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; hasChanged = true; } }
-        public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; hasChanged = true; } }
-        public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; hasChanged = true; } }
+        public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; hasChanged = true; Invalidate(); } }
+        public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; hasChanged = true; Invalidate(); } }
+        public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; hasChanged = true; Invalidate(); } }
 
         public Vector3 localEulerAngles
         {
@@ -49,12 +61,29 @@ namespace UnityEngine
         {
             get
             {
-                Matrix4x4 local = Matrix4x4.TRS(m_LocalPosition, m_LocalRotation, m_LocalScale);
-                return m_Parent == null ? local : m_Parent.localToWorldMatrix * local;
+                if (!m_WorldValid)
+                {
+                    Matrix4x4 local = Matrix4x4.TRS(m_LocalPosition, m_LocalRotation, m_LocalScale);
+                    m_World = m_Parent == null ? local : m_Parent.localToWorldMatrix * local;
+                    m_WorldValid = true;
+                }
+                return m_World;
             }
         }
 
-        public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
+        public Matrix4x4 worldToLocalMatrix
+        {
+            get
+            {
+                Matrix4x4 world = localToWorldMatrix;
+                if (!m_InverseValid)
+                {
+                    m_WorldInverse = world.inverse;
+                    m_InverseValid = true;
+                }
+                return m_WorldInverse;
+            }
+        }
 
         public Vector3 position
         {
@@ -113,7 +142,7 @@ namespace UnityEngine
                 position = pos;
                 rotation = rot;
                 Vector3 ps = parent == null ? Vector3.one : parent.lossyScale;
-                m_LocalScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+                localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
             }
             else SetParentRaw(parent);
             hasChanged = true;
@@ -128,6 +157,7 @@ namespace UnityEngine
         {
             if (m_Parent != null) m_Parent.m_Children.Remove(this);
             m_Parent = parent;
+            Invalidate();
             if (parent != null)
             {
                 parent.m_Children.Add(this);
