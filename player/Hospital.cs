@@ -49,8 +49,9 @@ namespace Player
                 typeof(Particles), typeof(BubblesController));
             m_AppScript = m_App.GetComponent<App>();
 
-            BuildFloors();
+            // The elevator comes first: where it stands over a floor's ground, a drop meets it first.
             BuildElevator();
+            BuildFloors();
             BuildManagers();
             BuildGUI();
             BuildSelection();
@@ -68,10 +69,12 @@ namespace Player
                 Rect r = FloorRect(i);
                 GameObject floor = Make.Node("Floor" + i, floors);
                 m_Floors.Add(floor);
-                // The floor strip things stand on, either side of the elevator shaft.
+                // The floor strip things stand on, either side of the elevator shaft, and in the shaft
+                // just below the elevator's floor, for what may not ride it.
                 float left = ElevatorX - 1.5f, right = FloorWidth - ElevatorX - 1.5f;
                 Ground("GroundLeft", floor.transform, new Vector3(left / 2f, r.y + 1.5f, 0f), new Vector2(left, 3f));
                 Ground("GroundRight", floor.transform, new Vector3(FloorWidth - right / 2f, r.y + 1.5f, 0f), new Vector2(right, 3f));
+                Ground("GroundShaft", floor.transform, new Vector3(ElevatorX, r.y + 1.45f, 0f), new Vector2(3f, 2.9f));
                 Transform doors = Make.Node("ElevatorDoors", floor.transform, new Vector3(ElevatorX, r.y + 2.5f, 1f)).transform;
                 for (int d = 1; d <= 2; d++)
                 {
@@ -247,7 +250,10 @@ namespace Player
         {
             GameObject button = Make.Button("GiftButton", m_App.transform.Find("GUI"), new Vector3(-94.5f, 330f, 0f)).gameObject;
             button.SetActive(false);
-            XmasEvent xmas = Make.Node("XmasEvent", m_App.transform, typeof(XmasEvent)).GetComponent<XmasEvent>();
+            // The event listens from the scene's start, as remote config answers then; its button and
+            // the spots the gifts appear at belong to the game.
+            XmasEvent xmas = Make.Node("XmasEvent", m_Game.transform.parent, typeof(XmasEvent)).GetComponent<XmasEvent>();
+            Transform spots = Make.Node("GiftSpots", m_Game.transform).transform;
             xmas.m_ButtonObject = button.GetComponent<Button>();
             xmas.m_ButtonText = Make.UI("Count", button.transform, Vector3.zero, typeof(Text)).GetComponent<Text>();
             GameObject gift = Make.Node("Gift", m_Prefabs, typeof(GravityObject), typeof(GiftOpen));
@@ -263,7 +269,7 @@ namespace Player
             for (int i = 0; i < 9; i++)
             {
                 xmas.m_Gifts.Add(gift);
-                CameraAlign spot = Make.Node("GiftSpot" + i, xmas.transform, typeof(CameraAlign)).GetComponent<CameraAlign>();
+                CameraAlign spot = Make.Node("GiftSpot" + i, spots, typeof(CameraAlign)).GetComponent<CameraAlign>();
                 spot.m_AllignType = AllignType.All;
                 spot.m_OffsetX = -5f + i * 1.2f;
                 spot.m_OffsetY = 3f;

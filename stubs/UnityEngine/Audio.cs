@@ -112,17 +112,17 @@ namespace UnityEngine
 
         internal override void OnActivate()
         {
-            if (playOnAwake && clip != null && enabled) Play();
+            if (enabled && playOnAwake && clip != null) Play();
         }
 
-        internal override void OnDeactivate() { Stop(); }
-
-        /// <summary>Enabling a source that plays on awake starts it, as the engine does; disabling stops it.</summary>
+        /// <summary>Enabling the source plays it when it plays on awake; disabling it stops it.</summary>
         internal override void OnEnabledChanged(bool value)
         {
             if (value) OnActivate();
             else Stop();
         }
+
+        internal override void OnDeactivate() { Stop(); }
 
         /// <summary>Plays the clip from a new object at the point, which goes away when the clip ends.</summary>
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f)

@@ -38,7 +38,7 @@ public class DeviceTests
     [Fact]
     public void FurnitureOpensOnATapAndClosesOnTheNext()
     {
-        World.EnterFloor(0, "Left", true);
+        World.EnterFloor(0);
         GameObject g;
         g = Find(0, "Curtains");
         SwitchesAndBack(g, () => g.transform.localScale.ToString());
@@ -72,7 +72,7 @@ public class DeviceTests
     [Fact]
     public void WashroomAndClinicDevicesSwitchOnATapAndBackOnTheNext()
     {
-        World.EnterFloor(3, "Right", true);
+        World.EnterFloor(3, "Right");
         WCDoor door = Find(3, "WCDoor").GetComponent<WCDoor>();
         SwitchesAndBack(door.gameObject, () => door.m_Collider.size + " " + door.m_WCFloor.enabled + door.m_WCTrash.enabled, "WCDoorOpen", "WCDoorClose");
         World.Tap(door.gameObject);
@@ -98,7 +98,7 @@ public class DeviceTests
     [Fact]
     public void HeldDevicesActOnlyWhileTheFingerIsDownAndRevealedSpritesStay()
     {
-        World.EnterFloor(0, "Left", true);
+        World.EnterFloor(0);
         SpriteRenderer button = Find(0, "SwitchSpriteOnDown").GetComponent<SpriteRenderer>();
         Sprite idle = button.sprite;
         AudioSource music = Find(0, "EnableAudioOnDown").GetComponent<AudioSource>();
@@ -109,10 +109,10 @@ public class DeviceTests
         for (int i = 0; i < devices.Length; i++)
         {
             Assert.False(on[i](), devices[i].name);
-            World.Down(devices[i]);
+            World.Touch(World.On(devices[i]));
             World.Run(0.5f);
             Assert.True(on[i](), devices[i].name);
-            World.Up();
+            World.Release();
             Assert.Equal(i >= 3, on[i]());
         }
     }
@@ -120,7 +120,7 @@ public class DeviceTests
     [Fact]
     public void TimedDevicesSwitchBackByThemselves()
     {
-        World.EnterFloor(0, "Left", true);
+        World.EnterFloor(0);
         GameObject call = Find(0, "ToggleObjectActive/Light"), sparkle = Find(0, "EnableObjectOnClick/Sparkle");
         SpriteRenderer bell = Find(0, "SwitchSpriteOnClick").GetComponent<SpriteRenderer>();
         Sprite idle = bell.sprite;
@@ -140,7 +140,7 @@ public class DeviceTests
     [Fact]
     public void TheRadioStepsThroughThreeStationsAndOff()
     {
-        World.EnterFloor(0, "Left", true);
+        World.EnterFloor(0);
         Radio radio = Find(0, "Radio").GetComponent<Radio>();
         AudioSource a = radio.GetComponent<AudioSource>();
         ParticleSystem notes = radio.transform.Find("Particle2").GetComponent<ParticleSystem>();
@@ -161,7 +161,7 @@ public class DeviceTests
     [Fact]
     public void EitherDoorOfAPairKeepsTheirShelfReachable()
     {
-        World.EnterFloor(0, "Left", true);
+        World.EnterFloor(0);
         ShelvesDoubleDoor left = Find(0, "ShelvesDoubleDoor").GetComponent<ShelvesDoubleDoor>();
         GameObject right = Find(0, "ShelvesDoubleDoorRight");
         foreach ((GameObject door, bool reachable) in new[] { (left.gameObject, true), (right, true), (left.gameObject, true), (right, false) })
@@ -175,7 +175,7 @@ public class DeviceTests
     [Fact]
     public void TheFishReactToATapTheSmallOneOnlyWhenIdleAndTheDentistLampTurnsToThePatient()
     {
-        World.EnterFloor(3, "Right", true);
+        World.EnterFloor(3, "Right");
         GameObject mad = Find(3, "FishMad"), octopus = Find(3, "FishOctopus"), small = Find(3, "FishSmall");
         ParticleSystem angry = mad.transform.Find("Particle").GetComponent<ParticleSystem>();
         World.Tap(mad);
@@ -197,10 +197,9 @@ public class DeviceTests
         Assert.True(fish.IsTriggerSet("Hide") && small.GetComponent<AudioSource>().isPlaying);
 
         DentistLamp lamp = Find(3, "DentistLamp").GetComponent<DentistLamp>();
-        World.Down(lamp.gameObject);
-        World.Move(lamp.m_LookAtTarget.transform.position + new Vector3(-2f, 2f, 0f));
+        World.Drag(World.On(lamp.gameObject), lamp.m_LookAtTarget.transform.position + new Vector3(-2f, 2f, 0f));
         World.Run(0.4f);
-        World.Up();
+        World.Release();
         Vector2 down = lamp.transform.rotation * Vector3.down;
         Vector2 toPatient = ((Vector2)(lamp.m_LookAtTarget.transform.position - lamp.transform.position)).normalized;
         Assert.True(Vector2.Dot(down, toPatient) > 0.99f);
@@ -209,13 +208,12 @@ public class DeviceTests
     [Fact]
     public void DraggingSpinsTheDanglerWhichEasesBackToASlowSpin()
     {
-        World.EnterFloor(0, "Left", true);
+        World.EnterFloor(0);
         GameObject dangler = Find(0, "DanglerSpinning");
         Animator spin = dangler.GetComponent<Animator>();
-        World.Down(dangler);
-        World.Move(dangler.transform.position + new Vector3(-3f, 0f, 0f), 4);
+        World.Drag(World.On(dangler), dangler.transform.position + new Vector3(-3f, 0f, 0f), 4);
         Assert.Equal(12f, spin.GetFloat("Speed"));
-        World.Up();
+        World.Release();
         World.Run(1f);
         Assert.InRange(spin.GetFloat("Speed"), 7f, 9f);
         World.Run(2.5f);

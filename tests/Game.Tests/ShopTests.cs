@@ -12,7 +12,7 @@ public class ShopTests
     [Fact]
     public void TheATMPaysANoteAndTheOpenRegisterTakesItIntoItsDrawer()
     {
-        World.EnterFloor(0, "Left", true);
+        World.EnterFloor(0);
         ATM atm = Find("ATM").GetComponent<ATM>();
         World.Tap(atm.gameObject);
         GameObject note = Assert.Single(atm.m_CreatedMoney);
@@ -24,7 +24,7 @@ public class ShopTests
         World.Tap(cash);
         World.Run(0.5f);
         Assert.Equal(-1f, drawer.localPosition.y, 3);
-        World.Drag(note, drawer.position);
+        World.Carry(note, drawer.position);
         World.Run(0.5f);
         Assert.Equal(drawer, note.transform.parent);
         Assert.False(note.GetComponent<GravityObject>().m_UseGravity);
@@ -36,7 +36,7 @@ public class ShopTests
         Assert.Equal(drawer.position.y, note.transform.position.y, 1);
         World.Tap(drawer.gameObject);
         World.Run(0.5f);
-        World.Drag(note, drawer.position + new Vector3(2f, 1f, 0f));
+        World.Carry(note, drawer.position + new Vector3(2f, 1f, 0f));
         World.Run(1f);
         Assert.True(note.GetComponent<GravityObject>().m_UseGravity);
         Assert.Equal("GroundLeft", note.transform.parent.name);
@@ -46,22 +46,21 @@ public class ShopTests
     [Fact]
     public void TheRegisterPricesAnItemHeldOnItsScannerTheSameEachTime()
     {
-        World.EnterFloor(0, "Left", true);
+        World.EnterFloor(0);
         GameObject apple = Find("ShopApple"), cash = Find("CashRegister");
         TextMesh price = Find("CashRegister/Text").GetComponent<TextMesh>();
         GameObject light = Find("CashRegister/Light");
         string first = null;
         for (int i = 0; i < 2; i++)
         {
-            World.Down(apple);
-            World.Move(cash.transform.position);
+            World.Drag(World.On(apple), cash.transform.position);
             World.Run(0.6f);
             Assert.Matches(@"^\d\.\d9$", price.text);
             Assert.True(light.activeSelf);
             first = first ?? price.text;
             Assert.Equal(first, price.text);
-            World.Move(cash.transform.position + new Vector3(2f, 0f, 0f));
-            World.Up();
+            World.Drag(cash.transform.position, cash.transform.position + new Vector3(2f, 0f, 0f));
+            World.Release();
             World.Run(0.5f);
             Assert.False(light.activeSelf);
         }
@@ -70,7 +69,7 @@ public class ShopTests
     [Fact]
     public void TheATMKeepsItsTenNewestNotes()
     {
-        World.EnterFloor(0, "Left", true);
+        World.EnterFloor(0);
         ATM atm = Find("ATM").GetComponent<ATM>();
         World.Tap(atm.gameObject);
         GameObject oldest = atm.m_CreatedMoney[0];
@@ -82,7 +81,7 @@ public class ShopTests
     [Fact]
     public void TheDrinkBoxDropsItsThreeDrinksOneAtATime()
     {
-        World.EnterFloor(0, "Left", true);
+        World.EnterFloor(0);
         DrinkBoxGroup box = Find("DrinkMachine/Slots/DrinkBox").GetComponent<DrinkBoxGroup>();
         GameObject[] drinks = box.m_Drinks.ToArray();
         Vector3 tray = box.m_DropTarget.position, front = drinks[0].transform.position;
@@ -101,7 +100,7 @@ public class ShopTests
             if (i < 2) Assert.Equal((Vector2)front, (Vector2)drinks[i + 1].transform.position);
             if (i > 0) continue;
             // Taken from the tray, a drink turns upright and belongs to the floor.
-            World.Drag(drinks[0], tray + new Vector3(2f, 0.5f, 0f));
+            World.Carry(drinks[0], tray + new Vector3(2f, 0.5f, 0f));
             World.Run(1f);
             Assert.Equal(0f, drinks[0].transform.eulerAngles.z, 1);
             Assert.Equal("GroundLeft", drinks[0].transform.parent.name);
@@ -114,10 +113,10 @@ public class ShopTests
     [Fact]
     public void TheSnackMachineRestocksOnlyWhenEmptyTheNextTimeTheFloorShows()
     {
-        Hospital h = World.EnterFloor(0, "Left", true);
+        Hospital h = World.EnterFloor(0);
         Transform machine = Find("SnackMachine").transform;
         int Stock() { return machine.Find("Foods").Cast<Transform>().Sum(row => row.childCount); }
-        void TakeOne() { World.Drag(machine.Find("Foods").GetComponentInChildren<GravityObject>().gameObject, machine.position + new Vector3(-1.5f, -1f, 0f)); World.Run(1f); }
+        void TakeOne() { World.Carry(machine.Find("Foods").GetComponentInChildren<GravityObject>().gameObject, machine.position + new Vector3(-1.5f, -1f, 0f)); World.Run(1f); }
         void UpAndBack()
         {
             World.Click("BG/Game/App/GUI/Up/Up");
@@ -139,13 +138,13 @@ public class ShopTests
     [Fact]
     public void TheCartTiltsItsBagWhilePickedUp()
     {
-        World.EnterFloor(0, "Left", true);
+        World.EnterFloor(0);
         GameObject cart = Find("ShopCart");
         Transform bag = cart.transform.Find("ShopBagHolder");
-        World.Down(cart);
+        World.Touch(World.On(cart));
         World.Run(0.5f);
         Assert.Equal(90f, bag.localEulerAngles.z, 1);
-        World.Up();
+        World.Release();
         World.Run(0.5f);
         Assert.Equal(0f, bag.localEulerAngles.z, 1);
     }
@@ -153,7 +152,7 @@ public class ShopTests
     [Fact]
     public void TheTicketDispenserCountsAndWaitsUntilItsTicketIsTaken()
     {
-        World.EnterFloor(0, "Left", true);
+        World.EnterFloor(0);
         NrDispenser d = Find("NrDispenser").GetComponent<NrDispenser>();
         TextMesh text = Find("NrDispenser/Text").GetComponent<TextMesh>();
         SpriteRenderer play = Find("NrDispenser/NrDispencer_Play").GetComponent<SpriteRenderer>();
@@ -166,7 +165,7 @@ public class ShopTests
         World.Tap(d.gameObject);
         Assert.Equal("1", text.text);
 
-        World.Drag(ticket.gameObject, ticket.transform.position + new Vector3(1f, 0f, 0f));
+        World.Carry(ticket.gameObject, ticket.transform.position + new Vector3(1f, 0f, 0f));
         World.Run(1.2f);
         Assert.Equal("", text.text);
         Assert.True(play.enabled);

@@ -33,13 +33,13 @@ public class SpawningTests
     [Fact]
     public void AnAppleTakenFromTheBoxLeavesACopyAndAtMostThreeLieAbout()
     {
-        World.EnterFloor(0, "Left", true);
+        World.EnterFloor(0);
         ObjectInstanceLimiter box = Find("FruitBox").GetComponent<ObjectInstanceLimiter>();
         GameObject first = null;
         for (int i = 0; i < 4; i++)
         {
             GameObject apple = box.transform.Find("Apple").gameObject;
-            World.Drag(apple, apple.transform.position + new Vector3(1f + i * 0.6f, -1f, 0f));
+            World.Carry(apple, apple.transform.position + new Vector3(1f + i * 0.6f, -1f, 0f));
             World.Run(1f);
             first = first ?? apple;
             Assert.Equal("GroundLeft", apple.transform.parent.name);
@@ -56,9 +56,9 @@ public class SpawningTests
     [Fact]
     public void TheBandageRollUnrollsItsStripWhenTaken()
     {
-        World.EnterFloor(0, "Left", true);
+        World.EnterFloor(0);
         GameObject roll = Find("BandageBox/BandageRoll");
-        World.Drag(roll, roll.transform.position + new Vector3(1f, -1f, 0f));
+        World.Carry(roll, roll.transform.position + new Vector3(1f, -1f, 0f));
         World.Run(1f);
         Assert.True(roll.transform.Find("Strip").gameObject.activeSelf);
         Assert.False(Find("BandageBox/BandageRoll/Strip").activeSelf);
@@ -67,7 +67,7 @@ public class SpawningTests
     [Fact]
     public void ThePrinterPrintsOneSheetAtATimeAndDropsTheLastWhenTheNextComes()
     {
-        World.EnterFloor(0, "Left", true);
+        World.EnterFloor(0);
         GameObject printer = Find("Printer");
         Printer p = printer.GetComponent<Printer>();
         World.Tap(printer);
@@ -92,7 +92,7 @@ public class SpawningTests
     [Fact]
     public void AGiftOpensToItsPresentAndAPackBurstsLettingItsToyFall()
     {
-        World.EnterFloor(0, "Left", true);
+        World.EnterFloor(0);
         GameObject gift = Find("Gift"), teddy = Find("Gift/Teddy"), pack = Find("Pack"), ball = Find("Pack/Ball");
         World.Tap(gift);
         World.Tap(pack);
