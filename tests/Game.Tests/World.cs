@@ -26,7 +26,7 @@ public static class World
     }
 
     /// <summary>A new run of the app on the same device: nothing loaded, not even what the last run
-    /// kept across scenes, and the store connection it made gone.</summary>
+    /// kept across scenes, the store connection it made gone, no finger down.</summary>
     public static void NewRun()
     {
         foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>(true))
@@ -35,6 +35,8 @@ public static class World
             typeof(IAP).GetField(field, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
         InitRemoteConfigBase.m_DataFetched = false;
         Screen.SetResolution(1920, 1080, true);
+        // No finger left on the screen by the last test.
+        for (int finger = 0; finger < 5; finger++) Input.ReleaseTouch(finger);
     }
 
     /// <summary>A device that never ran the game: an empty data folder, nothing paid.</summary>
