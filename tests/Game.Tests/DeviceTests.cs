@@ -79,6 +79,16 @@ public class DeviceTests
         World.Run(1f);
         WCToiletToggle toilet = Find(3, "WCToilet").GetComponent<WCToiletToggle>();
         SwitchesAndBack(toilet.gameObject, () => Active(toilet.m_Garbage) + toilet.m_Snapper.enabled + toilet.m_Collider.size, "LidOpen", "LidClose");
+        // The flush shows pressed while held; it runs its water and then ignores presses for 2 s.
+        WC_Flush flush = Find(3, "WCFlush").GetComponent<WC_Flush>();
+        World.Touch(World.On(flush.gameObject));
+        Assert.True(flush.m_Active.enabled && flush.m_WaterL.isPlaying && flush.m_WaterR.isPlaying && flush.m_Playing);
+        Assert.False(flush.m_This.enabled);
+        World.Release();
+        Assert.True(flush.m_This.enabled && flush.m_Playing);
+        Assert.False(flush.m_Active.enabled);
+        World.Run(2f);
+        Assert.False(flush.m_Playing);
         WCLight light = Find(3, "WCLight").GetComponent<WCLight>();
         SwitchesAndBack(light.gameObject, () => Active(light.m_spriteOn) + Active(light.m_spriteOff) + Active(light.m_Darkness), "SwitchOn", "SwitchOff");
         WC_Sink sink = Find(3, "WC_Sink").GetComponent<WC_Sink>();
