@@ -181,6 +181,8 @@ namespace Player
         {
             GameObject d = Device("Dentist_Xray", f, p, new Vector2(0.6f, 0.6f), typeof(Dentist_Xray), typeof(ObjectBottom));
             Dentist_Xray x = d.GetComponent<Dentist_Xray>();
+            // Its hum lasts while the x-ray is on.
+            d.GetComponent<AudioSource>().loop = true;
             GameObject cam = Make.Node("Camera", d.transform, new Vector3(0f, -1f, -5f), typeof(Camera));
             cam.GetComponent<Camera>().targetTexture = new RenderTexture(32, 32, 0);
             cam.GetComponent<Camera>().enabled = false;

@@ -35,6 +35,8 @@ public static class World
             typeof(IAP).GetField(field, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
         InitRemoteConfigBase.m_DataFetched = false;
         Screen.SetResolution(1920, 1080, true);
+        Time.timeScale = 1f;
+        Time.captureFramerate = 0;
         // No finger left on the screen by the last test.
         for (int finger = 0; finger < 5; finger++) Input.ReleaseTouch(finger);
     }
