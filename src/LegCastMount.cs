@@ -50,7 +50,7 @@ public class LegCastMount : MountRefactor
         m_FootPart.localScale = Vector3.one;
 
         // With the cast body worn its own removal brings the shoes back, so they stay hidden here.
-        if (ct.m_Parent.m_UpperPart.name == "CastBody")
+        if (ct.m_Parent.m_UpperPart != null && ct.m_Parent.m_UpperPart.name == "CastBody")
             return;
 
         ShoeTrigger tr = ct.m_Parent.transform.Find("ShoeTrigger").GetComponent<ShoeTrigger>();

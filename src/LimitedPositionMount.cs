@@ -7,8 +7,9 @@ public class LimitedPositionMount : MountRefactor
     protected Vector3 m_StartPosition;
     protected TweenLocalPosition m_TweenReturn;
     public string m_MountGroup;
-    private void Awake()
+    protected override void Awake()
     {
+        base.Awake();
         // Captured in Awake so the return position and original parent are known before any mount
         // or drag moves the object.
         m_StartPosition = transform.localPosition;

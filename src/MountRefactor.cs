@@ -35,7 +35,7 @@ public class MountRefactor : GravityObject {
     /// Captured in Awake so the values predate any reparenting; Start may replace them with the
     /// manual values.
     /// </summary>
-    void Awake() {
+    protected virtual void Awake() {
         m_InitRotation = transform.localEulerAngles;
         m_InitScale = transform.localScale;
     }

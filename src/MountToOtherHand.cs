@@ -20,7 +20,7 @@ public class MountToOtherHand : AnimatingMount {
                 
                 // Looks up the left arm by a fixed hierarchy path on the character; renamed bones
                 // make this lookup fail.
-                m_OtherHand = t.GetComponent<CharacterTrigger>().m_Parent.transform.Find("Body1/Spine1/Spine2/Spine3/LefttArm1 1/LeftArm2 1/LeftArm3 1").GetComponent<CharacterTrigger>();
+                m_OtherHand = t.GetComponent<CharacterTrigger>().m_Parent.transform.Find("Body1/Spine1/Spine2/Spine3/LeftArm1 1/LeftArm2 1/LeftArm3 1").GetComponent<CharacterTrigger>();
                 transform.SetParent(m_OtherHand.transform);
             }
             else {

@@ -23,7 +23,7 @@ namespace Player
         }
 
         /// <summary>A catalogue entry with blank art; returns its ID (its index in m_Clothes).</summary>
-        static int Clothes(ClothesManager clothes, string name, BodyPart part, bool skirt)
+        internal static int Clothes(ClothesManager clothes, string name, BodyPart part, bool skirt)
         {
             TransformStruct bone = new TransformStruct { m_Scale = Vector3.one };
             Sprite s = Make.Blank(0.1f);

@@ -11,6 +11,9 @@ public class EffectTests
 {
     static GameObject Find(string name) { return Make.Find("BG/Game/Floors/Floor3/" + name); }
 
+    /// <summary>The particle systems made from the manager's prefabs (copies), not the rooms' own.</summary>
+    static ParticleSystem[] Made() { return System.Array.FindAll(Object.FindObjectsOfType<ParticleSystem>(), p => p.name.EndsWith("(Clone)")); }
+
     static void Playroom() { World.EnterFloor(3, "Right"); }
 
     [Fact]
@@ -160,7 +163,7 @@ public class EffectTests
             particles.CreateParticle(type, at, parent, 0.5f);
             particles.CreateParticle(type, at, Vector3.one * 2f, parent);
         }
-        ParticleSystem[] made = Object.FindObjectsOfType<ParticleSystem>();
+        ParticleSystem[] made = Made();
         Assert.Equal(3 * System.Enum.GetValues(typeof(ParticleType)).Length, made.Length);
         foreach (ParticleSystem p in made)
         {
@@ -169,9 +172,9 @@ public class EffectTests
             Assert.Equal(new Vector3((int)type, 12f, -1f), p.transform.parent == null ? p.transform.position : p.transform.localPosition);
         }
         World.Run(1f);
-        Assert.Equal(2 * made.Length / 3, Object.FindObjectsOfType<ParticleSystem>().Length);
+        Assert.Equal(2 * made.Length / 3, Made().Length);
         World.Run(1.1f);
-        Assert.Empty(Object.FindObjectsOfType<ParticleSystem>());
+        Assert.Empty(Made());
     }
 
     [Fact]

@@ -73,6 +73,17 @@ public static class World
         return h;
     }
 
+    /// <summary>A character made standing on a floor at x (its feet 0.3 in front of the back of the
+    /// floor strip), sick with the condition if one is given, started.</summary>
+    public static Character Character(Hospital h, int floor, float x, ConditionType condition = ConditionType.None)
+    {
+        float feet = Hospital.FloorRect(floor).y + 2.7f;
+        Character c = Characters.Make(h, "Patient", h.Floor(floor).transform, new Vector3(x, feet + Characters.Height / 2f * Characters.GameScale, 0f),
+            idleIndex: -1, sick: condition != ConditionType.None, condition: condition);
+        Run(Frame);
+        return c;
+    }
+
     /// <summary>The event system's click on a UI object, by path from its root.</summary>
     public static void Click(string path)
     {
