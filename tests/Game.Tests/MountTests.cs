@@ -96,6 +96,30 @@ public class MountTests
     }
 
     [Fact]
+    public void APartRefusesWhatIsNotItsTypeAndTheBodyAndHandsTakeTurns()
+    {
+        Hospital h = World.EnterFloor(1);
+        Character c = World.Character(h, 1, 14.5f);
+        MountRefactor hat = Item<MountRefactor>("Hat"), balloon = Item<MountRefactor>("Balloon"), necklace = Item<MountRefactor>("Necklace");
+        Put(hat, c.transform.Find(Right).position);
+        Assert.False(hat.m_IsMounted);
+
+        // Something on the body lets go of what the hands hold, and the other way round.
+        Put(balloon, c.transform.Find(Right).position);
+        Put(necklace, c.transform.Find(Body).position);
+        Assert.True(necklace.m_IsMounted);
+        Assert.False(balloon.m_IsMounted);
+        Assert.Null(c.m_RightTrigger.m_MountedObject);
+        MountRefactor gloves = Item<MountRefactor>("Gloves");
+        Put(gloves, c.transform.Find(Left).position);
+        Assert.True(gloves.m_IsMounted);
+        Assert.False(necklace.m_IsMounted);
+        Assert.Null(c.m_BodyTrigger.m_MountedObject);
+        World.Run(0.5f);
+        Assert.Equal(13.5f, necklace.GetComponent<ObjectBottom>().GetCenterPoint().y, 2);
+    }
+
+    [Fact]
     public void TheArmRisesForAHandItemHalfWayWhileItNearsAndFullyWhileItIsHeld()
     {
         Hospital h = World.EnterFloor(1);
