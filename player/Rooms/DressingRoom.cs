@@ -8,7 +8,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Player
 {
@@ -112,7 +111,7 @@ namespace Player
             Make.Button("Right", machine.transform, new Vector3(0.6f, -0.9f, -0.1f)).onClick.AddListener(() => l.SwitchLogo(1));
         }
 
-        /// <summary>The devices at the back, each with its tethered item, and the cash machine above.</summary>
+        /// <summary>The devices at the back, each with its tethered item, the desk phone and the cash machine.</summary>
         void Devices()
         {
             GameObject monitor = Device("HeartMonitor", new Vector3(9.5f, 13.0f, 0f), new Vector2(0.6f, 0.9f), true);
