@@ -26,7 +26,7 @@ public static class World
     }
 
     /// <summary>A new run of the app on the same device: nothing loaded, not even what the last run
-    /// kept across scenes, and the store connection it made gone.</summary>
+    /// kept across scenes, the store connection it made gone, no finger down.</summary>
     public static void NewRun()
     {
         foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>(true))
@@ -35,6 +35,10 @@ public static class World
             typeof(IAP).GetField(field, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
         InitRemoteConfigBase.m_DataFetched = false;
         Screen.SetResolution(1920, 1080, true);
+        Time.timeScale = 1f;
+        Time.captureFramerate = 0;
+        // No finger left on the screen by the last test.
+        for (int finger = 0; finger < 5; finger++) Input.ReleaseTouch(finger);
     }
 
     /// <summary>A device that never ran the game: an empty data folder, nothing paid.</summary>
@@ -73,6 +77,17 @@ public static class World
         return h;
     }
 
+    /// <summary>A character made standing on a floor at x (its feet 0.3 in front of the back of the
+    /// floor strip), sick with the condition if one is given, started.</summary>
+    public static Character Character(Hospital h, int floor, float x, ConditionType condition = ConditionType.None)
+    {
+        float feet = Hospital.FloorRect(floor).y + 2.7f;
+        Character c = Characters.Make(h, "Patient", h.Floor(floor).transform, new Vector3(x, feet + Characters.Height / 2f * Characters.GameScale, 0f),
+            idleIndex: -1, sick: condition != ConditionType.None, condition: condition);
+        Run(Frame);
+        return c;
+    }
+
     /// <summary>The event system's click on a UI object, by path from its root.</summary>
     public static void Click(string path)
     {
@@ -94,6 +109,15 @@ public static class World
         for (int i = 1; i <= steps; i++) Touch(Vector3.Lerp(from, to, (float)i / steps));
     }
 
+    /// <summary>Carries an object by its collider's centre to a world point, holds it there a moment
+    /// and lets go.</summary>
+    public static void Carry(GameObject target, Vector3 to)
+    {
+        Drag(On(target), to);
+        Run(0.3f);
+        Release();
+    }
+
     /// <summary>Finger 0 lifts, for one frame.</summary>
     public static void Release()
     {
@@ -101,10 +125,18 @@ public static class World
         Run(Frame);
     }
 
+    /// <summary>Where a finger lands on an object: its collider's centre (a box can sit off the
+    /// object's position), or its position.</summary>
+    public static Vector3 On(GameObject target)
+    {
+        Collider2D c = target.GetComponent<Collider2D>();
+        return c != null ? c.bounds.center : target.transform.position;
+    }
+
     /// <summary>A finger goes down on the object as the main camera shows it, and lifts.</summary>
     public static void Tap(GameObject target)
     {
-        Touch(target.transform.position);
+        Touch(On(target));
         Release();
         Run(Frame);
     }
