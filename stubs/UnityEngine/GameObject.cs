@@ -114,6 +114,7 @@ namespace UnityEngine
                 if (req != null && GetComponent(req) == null) AddComponent(req);
             }
             Component c = (Component)Activator.CreateInstance(type, true);
+            if (c is MonoBehaviour) FillSerializedDefaults(c);
             AttachComponent(c);
             if (!Engine.ActivationDeferred && activeInHierarchy) Engine.ActivateComponent(c);
             return c;

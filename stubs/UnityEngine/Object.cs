@@ -191,6 +191,27 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>What a script's fields hold once a scene has loaded it: the engine's serializer leaves
+        /// no serialized string, array, list or [Serializable] class field null.</summary>
+        internal static void FillSerializedDefaults(object target, int depth = 0)
+        {
+            if (depth > 6) return;
+            for (Type t = target.GetType(); t != null && t.Namespace == null; t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
+                    if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
+                    Type ft = f.FieldType;
+                    if (f.GetValue(target) != null || !IsSerializable(ft) || typeof(Object).IsAssignableFrom(ft) || ft.IsValueType) continue;
+                    if (typeof(Delegate).IsAssignableFrom(ft) || ft.Namespace != null && ft.Namespace.StartsWith("UnityEngine")) continue;
+                    object value = ft == typeof(string) ? "" : ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0) : Activator.CreateInstance(ft, true);
+                    f.SetValue(target, value);
+                    if (!ft.IsArray && ft != typeof(string) && !(value is IList)) FillSerializedDefaults(value, depth + 1);
+                }
+            }
+        }
+
         static bool IsSerializable(Type t)
         {
             if (t.IsArray) return t.GetArrayRank() == 1 && IsSerializable(t.GetElementType());
