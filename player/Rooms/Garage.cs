@@ -81,7 +81,6 @@ namespace Player
             Make.Tween<TweenLocalPosition>(mask, 0.4f);
             BreathMaskCar m = mask.GetComponent<BreathMaskCar>();
             m.m_Type = MountType.Mouth;
-            m.m_CustomParentPath = "";
             m.m_CanOrder = false;
             m.m_DisabledGravity = true;
             m.m_LimitRadius = true;

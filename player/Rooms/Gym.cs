@@ -204,13 +204,11 @@ namespace Player
             }
         }
 
-        /// <summary>A held item of the ArmsUp kind: its particle child, its sound, held in the right hand
-        /// (on the hand itself: a scene's unset path is empty).</summary>
+        /// <summary>A held item of the ArmsUp kind: its particle child, its sound, held in the right hand.</summary>
         static void Hand(ArmsUpMount item, string particle, string sound)
         {
             item.gameObject.layer = (int)Layers.Dragged;
             item.m_Type = MountType.RightHand;
-            item.m_CustomParentPath = "";
             Particles(particle, item.transform);
             Source(item.gameObject, sound, true);
         }

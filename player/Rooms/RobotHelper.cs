@@ -69,7 +69,6 @@ namespace Player
             BreathMaskCar m = mask.GetComponent<BreathMaskCar>();
             m.m_Robot = robot;
             m.m_Type = MountType.Mouth;
-            m.m_CustomParentPath = "";
             m.m_CanOrder = false;
             m.m_DisabledGravity = true;
             m.m_LimitRadius = true;

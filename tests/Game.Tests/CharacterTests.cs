@@ -5,10 +5,11 @@ using Xunit;
 /// <summary>J12: characters' faces, sounds, layers, blinking and bending, in the dressing room (floor 1).</summary>
 public class CharacterTests
 {
+    /// <summary>Every part on the layer, but the hair trigger, which keeps its own.</summary>
     static bool AllOnLayer(GameObject go, int layer)
     {
         foreach (Transform t in go.GetComponentsInChildren<Transform>(true))
-            if (t.gameObject.layer != layer) return false;
+            if (t.gameObject.layer != layer && t.gameObject.layer != Characters.HairLayer) return false;
         return true;
     }
 

@@ -8,14 +8,14 @@ public class RobotTests
 {
     static Robot Find() { return Make.Find("BG/Game/Floors/Floor3/Robot").GetComponent<Robot>(); }
 
-    /// <summary>A finger swipes along the top of the wall (nothing there to take) by dx pixels and
+    /// <summary>A finger swipes along the top edge of the wall (nothing there to take) by dx pixels and
     /// holds still before it lifts, so the camera does not coast.</summary>
     static void Pan(int dx)
     {
         int from = dx < 0 ? 1700 : 200;
         for (int i = 0; i <= 12; i++)
         {
-            Input.SetTouch(0, new Vector2(from + dx * i / 12, 1000f));
+            Input.SetTouch(0, new Vector2(from + dx * i / 12, 1060f));
             World.Run(1f / 60f);
         }
         World.Run(0.3f);

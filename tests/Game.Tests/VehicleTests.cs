@@ -74,12 +74,13 @@ public class VehicleTests
         World.Run(2f);
         Assert.Equal(Garage.Outside, car.transform.localPosition);
 
-        // Panned to the garage: a second later the ambulance drives in; its door does not open on the way.
+        // Panned to the garage (swipes along the wall's top edge): a second later the ambulance drives in;
+        // its door does not open on the way.
         for (int pan = 0; pan < 2; pan++)
         {
             for (int i = 0; i <= 12; i++)
             {
-                Input.SetTouch(0, new Vector2(1700f - 1300f * i / 12, 1000f));
+                Input.SetTouch(0, new Vector2(1700f - 1300f * i / 12, 1060f));
                 World.Run(1f / 60f);
             }
             World.Run(0.3f);
