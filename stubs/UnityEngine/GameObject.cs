@@ -57,7 +57,7 @@ namespace UnityEngine
                 old.m_Parent.m_Children[i] = t;
                 t.m_Parent = old.m_Parent;
             }
-            foreach (Transform c in old.m_Children) { c.m_Parent = t; t.m_Children.Add(c); }
+            foreach (Transform c in old.m_Children) { c.m_Parent = t; t.m_Children.Add(c); c.Invalidate(); }
             old.m_Destroyed = true;
             m_Transform = t;
             return t;
@@ -114,6 +114,7 @@ namespace UnityEngine
                 if (req != null && GetComponent(req) == null) AddComponent(req);
             }
             Component c = (Component)Activator.CreateInstance(type, true);
+            if (c is MonoBehaviour) FillSerializedDefaults(c);
             AttachComponent(c);
             if (!Engine.ActivationDeferred && activeInHierarchy) Engine.ActivateComponent(c);
             return c;
