@@ -2,8 +2,8 @@ using Player;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J10: characters seated and posed in the ward (floor 1, x 22..39), from the player's
-/// scene with touches.</summary>
+/// <summary>J10: characters seated and posed in the ward (floor 1, x 22..39) and in the storeroom's
+/// van (floor 3), from the player's scene with touches.</summary>
 public class SeatTests
 {
     const float Half = Characters.Height / 2f * Characters.GameScale;
