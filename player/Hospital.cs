@@ -239,7 +239,17 @@ namespace Player
             Make.Sprite(go, 2f);
             Make.Box(go, new Vector2(2f, 1f));
             Make.Tween<TweenScale>(go, 0.1f);
-            Make.Node(text, go.transform, new Vector3(0f, -0.8f, 0f), typeof(TextMesh));
+            GameObject info = Make.Node(text, go.transform, new Vector3(0f, -0.8f, 0f), typeof(TextMesh));
+            if (text == "TextNotAvailable")
+            {
+                // The ad button says what it unlocks, for how long (remote config's number), and
+                // when no ad can be shown.
+                info.AddComponent<LocalizedText>().m_TextKey = "NotAvailable";
+                Make.Node("TextUnlock", go.transform, new Vector3(0f, 0.8f, 0f), typeof(TextMesh), typeof(LocalizedTextReplaceNumber))
+                    .GetComponent<LocalizedTextReplaceNumber>().m_TextKey = "UnlockWithVideo";
+            }
+            else Make.Node("TextUnlock", go.transform, new Vector3(0f, 0.8f, 0f), typeof(TextMesh), typeof(LocalizedText))
+                .GetComponent<LocalizedText>().m_TextKey = "Unlock";
             InteractableObject io = go.GetComponent<InteractableObject>();
             io.m_CanOrder = false;
             return io;

@@ -179,6 +179,12 @@ namespace Player
             intro.m_GrownUpsButton = SlideButton("GrownUps", gui, new Vector3(-120f, 260f, 0f), new Vector3(120f, 260f, 0f));
             intro.m_ReloadButton = SlideButton("Reload", gui, new Vector3(2040f, 120f, 0f), new Vector3(1800f, 120f, 0f));
             intro.m_BackButton = SlideButton("Back", gui, new Vector3(-120f, 960f, 0f), new Vector3(120f, 960f, 0f));
+            foreach (Button b in new[] { intro.m_PlayButton, intro.m_MoreAppsButton, intro.m_GrownUpsButton, intro.m_BackButton })
+                Label(b.transform, b.name);
+            // The sign over the floor picker comes in the device language's art.
+            LocalizedSprite sign = Make.UI("Sign", gui, new Vector3(960f, 1000f, 0f), typeof(Image), typeof(LocalizedSprite)).GetComponent<LocalizedSprite>();
+            sign.sprite_en = Make.Blank(); sign.sprite_fr = Make.Blank(); sign.sprite_it = Make.Blank(); sign.sprite_de = Make.Blank();
+            sign.sprite_ru = Make.Blank(); sign.sprite_pt = Make.Blank(); sign.sprite_es = Make.Blank();
 
             Transform levels = Make.UI("Levels", gui, Vector3.zero).transform;
             levels.gameObject.SetActive(false);
@@ -191,6 +197,14 @@ namespace Player
                     m_RightButton = FloorButton("Floor" + i + "_Right", levels, new Vector3(1220f, 150f + i * 180f, 0f))
                 });
             }
+        }
+
+        /// <summary>A button's text, shown in the device language.</summary>
+        public static LocalizedText Label(Transform button, string key)
+        {
+            LocalizedText l = Make.UI("Label", button, Vector3.zero, typeof(Text), typeof(LocalizedText)).GetComponent<LocalizedText>();
+            l.m_TextKey = key;
+            return l;
         }
 
         static TweenSpriteColor Shadow(string name, Transform parent)

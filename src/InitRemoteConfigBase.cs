@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using Firebase.RemoteConfig;
 using UnityEngine;
 
 /// <summary>
@@ -12,6 +14,15 @@ public class InitRemoteConfigBase : MonoBehaviour
 	public static bool m_DataFetched;
 
 	public static event Action<bool> m_OnDataFetched;
+
+	/// <summary>
+	/// The in-app values, read until a fetch brings others: the floors unlock for 20 minutes after a
+	/// video (the number the unlock text shows).
+	/// </summary>
+	void Awake()
+	{
+		FirebaseRemoteConfig.SetDefaults(new Dictionary<string, object> { { "CrossPromoteUnlockTime", 20 } });
+	}
 
 	IEnumerator Start()
 	{

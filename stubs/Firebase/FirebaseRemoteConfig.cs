@@ -1,6 +1,6 @@
 // Stands in for Firebase Remote Config, which reads values that the game's makers set on a
-// server. There is no server here: every value is empty (false, "", 0) unless the player (the
-// host) or a test sets it with SetValue.
+// server. There is no server here: every value is the game's in-app default, or empty (false, "",
+// 0) when it has none, unless the player (the host) or a test sets it with SetValue.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -59,6 +59,17 @@ namespace Firebase.RemoteConfig
     public static class FirebaseRemoteConfig
     {
         private static readonly Dictionary<string, string> s_Values = new Dictionary<string, string>();
+        private static readonly Dictionary<string, string> s_Defaults = new Dictionary<string, string>();
+
+        /// <summary>The game's in-app values, read while nothing else is set for a key.</summary>
+        public static void SetDefaults(IDictionary<string, object> defaults)
+        {
+            lock (s_Values)
+            {
+                foreach (KeyValuePair<string, object> pair in defaults)
+                    s_Defaults[pair.Key] = Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
+            }
+        }
 
         public static ConfigValue GetValue(string key)
         {
@@ -71,7 +82,7 @@ namespace Firebase.RemoteConfig
             string value;
             lock (s_Values)
             {
-                if (key == null || !s_Values.TryGetValue(key, out value))
+                if (key == null || (!s_Values.TryGetValue(key, out value) && !s_Defaults.TryGetValue(key, out value)))
                 {
                     value = string.Empty;
                 }

@@ -90,14 +90,18 @@ public class TweenTests
     }
 
     [Fact]
-    public void TweenCameraRectBlendsTheViewportRect()
+    public void TweenCameraRectAndTweenFillAmountBlendTheirTargets()
     {
         GameObject go = Box();
         Camera camera = go.AddComponent<Camera>();
+        UnityEngine.UI.Image image = go.AddComponent<UnityEngine.UI.Image>();
         TweenCameraRect.Begin(go, 0.5f, new Rect(0f, 0f, 1f, 0.3f), new Rect(0f, 0f, 1f, 1f));
+        TweenFillAmount.Begin(go, 0.5f, 0.2f);
         World.Run(0.25f);
         Assert.InRange(camera.rect.height, 0.55f, 0.75f);
+        Assert.InRange(image.fillAmount, 0.5f, 0.7f);
         World.Run(0.5f);
         Assert.Equal(new Rect(0f, 0f, 1f, 0.3f), camera.rect);
+        Assert.Equal(0.2f, image.fillAmount, 4);
     }
 }

@@ -46,6 +46,7 @@ public static class World
     {
         string dir = Path.Combine(Path.GetTempPath(), "hospital-" + Guid.NewGuid().ToString("N"));
         Application.persistentDataPath = dir;
+        Application.systemLanguage = SystemLanguage.English;
         TestStore.ClearPaid();
         NewRun();
         return dir;
