@@ -79,6 +79,19 @@ namespace Player
             return clips;
         }
 
+        /// <summary>A floor item: its scripts, a blank sprite, a box collider (a trigger if asked), and its
+        /// foot line (ObjectBottom) at the box's lower edge.</summary>
+        public static GameObject Item(Transform parent, string name, Vector3 position, Vector2 size, bool trigger, params Type[] scripts)
+        {
+            GameObject go = Node(name, parent, position, scripts);
+            Sprite(go, Mathf.Max(size.x, size.y));
+            Box(go, size, trigger);
+            ObjectBottom bottom = go.GetComponent<ObjectBottom>() ?? go.AddComponent<ObjectBottom>();
+            bottom.m_Center = new Vector3(0f, -size.y / 2f, 0f);
+            bottom.m_Width = size.x;
+            return go;
+        }
+
         public static BoxCollider2D Box(GameObject go, Vector2 size, bool trigger = false)
         {
             BoxCollider2D c = go.AddComponent<BoxCollider2D>();

@@ -243,11 +243,7 @@ namespace Player
         /// <summary>A movable item, its bottom at its collider's lower edge.</summary>
         GameObject Item(string name, Vector3 position, Vector2 size, params Type[] components)
         {
-            GameObject go = Thing(name, m_Room, position, size, components);
-            ObjectBottom bottom = go.GetComponent<ObjectBottom>();
-            bottom.m_Center = new Vector3(0f, -size.y / 2f, 0f);
-            bottom.m_Width = size.x;
-            return go;
+            return Make.Item(m_Room, name, position, size, false, components);
         }
 
         /// <summary>A particle system that plays without emitting until a script turns emission on.</summary>

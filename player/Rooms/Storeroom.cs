@@ -49,13 +49,7 @@ namespace Player
 
         static GameObject Item(string name, Transform parent, Vector3 pos, Vector2 size, params Type[] components)
         {
-            GameObject go = Make.Node(name, parent, pos + new Vector3(0f, size.y / 2f, 0f), components);
-            Make.Sprite(go, Mathf.Max(size.x, size.y));
-            Make.Box(go, size);
-            ObjectBottom bottom = go.GetComponent<ObjectBottom>();
-            bottom.m_Center = new Vector3(0f, -size.y / 2f, 0f);
-            bottom.m_Width = size.x;
-            return go;
+            return Make.Item(parent, name, pos + new Vector3(0f, size.y / 2f, 0f), size, false, components);
         }
 
         /// <summary>A holder: a trigger of the given size standing on pos (its place; local to the

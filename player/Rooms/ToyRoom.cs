@@ -101,13 +101,7 @@ namespace Player
         /// <summary>A toy: sprite, box collider and its scripts, its bottom at the collider's lower edge.</summary>
         GameObject Item(string name, Vector3 position, Vector2 size, params System.Type[] scripts)
         {
-            GameObject go = Make.Node(name, m_Room, position, scripts);
-            Make.Sprite(go, Mathf.Max(size.x, size.y));
-            Make.Box(go, size);
-            ObjectBottom bottom = go.GetComponent<ObjectBottom>();
-            bottom.m_Center = new Vector3(0f, -size.y / 2f, 0f);
-            bottom.m_Width = size.x;
-            return go;
+            return Make.Item(m_Room, name, position, size, false, scripts);
         }
     }
 }

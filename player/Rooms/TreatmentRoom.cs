@@ -200,13 +200,7 @@ namespace Player
         /// bottom at the collider's lower edge.</summary>
         internal static GameObject Item(Transform parent, string name, Vector3 position, Vector2 size, bool trigger, params Type[] scripts)
         {
-            GameObject go = Make.Node(name, parent, position, scripts);
-            Make.Sprite(go, Mathf.Max(size.x, size.y));
-            Make.Box(go, size, trigger);
-            ObjectBottom bottom = go.GetComponent<ObjectBottom>() ?? go.AddComponent<ObjectBottom>();
-            bottom.m_Center = new Vector3(0f, -size.y / 2f, 0f);
-            bottom.m_Width = size.x;
-            return go;
+            return Make.Item(parent, name, position, size, trigger, scripts);
         }
 
         /// <summary>A particle system that runs without emitting until a script turns emission on.</summary>
