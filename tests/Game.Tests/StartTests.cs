@@ -52,6 +52,30 @@ public class StartTests
     }
 
     [Fact]
+    public void AfterAVisitReloadLoadsTheGameAgainAndTheTitlesPanelsOpen()
+    {
+        World.EnterFloor(1);
+        World.Click("BG/Game/App/GUI/Home");
+        World.Run(1.5f);
+        Transform intro = Find("BG/Intro").transform;
+        World.Click("BG/Intro/GUI/Reload");
+        World.Run(3f);
+        Assert.True(intro == null);
+        Assert.True(Find("BG/Intro").activeInHierarchy);
+        Assert.False(App._CanReload);
+
+        World.Click("BG/Intro/GUI/GrownUps");
+        Assert.True(GrownUps.m_Instance.m_Opened && Find("BG/Canvas/GrownUps/Panel").activeSelf);
+        Assert.Equal("For grown-ups", GrownUps.m_Instance.m_Texts[0].text);
+        World.Click("BG/Intro/GUI/MoreApps");
+        Assert.True(MoreAppsIOS.m_Instance.m_IsOpened);
+        // The store's page is open: Escape does not quit.
+        Input.PressKey(KeyCode.Escape);
+        World.Run(0.1f);
+        Assert.False(Application.quitRequested);
+    }
+
+    [Fact]
     public void EscapeOnTheTitleQuitsOnlyWithTheFloorPickerClosed()
     {
         World.StartGame();

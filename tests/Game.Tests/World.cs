@@ -34,6 +34,7 @@ public static class World
         foreach (string field in new[] { "m_StoreController", "m_StoreExtensionProvider" })
             typeof(IAP).GetField(field, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
         InitRemoteConfigBase.m_DataFetched = false;
+        typeof(Application).GetProperty("quitRequested").GetSetMethod(true).Invoke(null, new object[] { false });
         Screen.SetResolution(1920, 1080, true);
         Time.timeScale = 1f;
         Time.captureFramerate = 0;
