@@ -105,7 +105,7 @@ namespace Player
             Make.Tween<TweenLocalPosition>(m_Elevator, 1f);
             for (int i = 0; i < Floors; i++)
             {
-                GameObject button = Make.Node("Button" + i, m_Elevator.transform, new Vector3(1.2f, 4f - i * 0.4f, 0f), typeof(ElevatorButton));
+                GameObject button = Make.Node("Button" + i, m_Elevator.transform, new Vector3(1.2f, 4f - i * 0.4f, -0.1f), typeof(ElevatorButton));
                 Make.Sprite(button, 0.3f);
                 Make.Box(button, new Vector2(0.3f, 0.3f));
                 Make.Sprite(Make.Node("Outline", button.transform), 0.35f);

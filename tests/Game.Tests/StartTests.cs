@@ -111,6 +111,19 @@ public class StartTests
     }
 
     [Fact]
+    public void AFloorButtonInTheElevatorTakesItThere()
+    {
+        // From the right side the elevator's buttons are at the screen's left edge.
+        Hospital h = World.EnterFloor(1, "Right");
+        GameObject button = h.m_Elevator.transform.Find("Button3").gameObject;
+        World.Tap(button);
+        World.Run(3f);
+        Assert.Equal(3, App._Instance.m_Camera.m_CurrentFloor);
+        Assert.Equal(Hospital.FloorRect(3).y, h.m_Elevator.transform.position.y, 3);
+        Assert.False(Find("BG/Game/App/GUI/Up/Up").activeSelf);
+    }
+
+    [Fact]
     public void ADragPansTheCameraWhichCoastsAndStopsAtTheEdge()
     {
         World.EnterFloor(1);
