@@ -14,6 +14,7 @@ using System.IO;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 namespace Player
 {
@@ -102,7 +103,9 @@ namespace Player
                 case "show":
                     GameObject go = Named(Path(p));
                     Vector3 pos = go.transform.position;
-                    Console.WriteLine(Path(p) + ": " + (go.activeInHierarchy ? "active" : "inactive") + " at " + pos);
+                    Text text = go.GetComponentInChildren<Text>(true);
+                    Console.WriteLine(Path(p) + ": " + (go.activeInHierarchy ? "active" : "inactive") + " at " + pos
+                        + (text != null ? " \"" + text.text + "\"" : ""));
                     break;
                 default:
                     throw new ArgumentException("unknown command");

@@ -114,14 +114,44 @@ namespace Player
             grownUps.m_Texts = new Text[parts.Length];
             for (int i = 0; i < parts.Length; i++)
                 grownUps.m_Texts[i] = Make.UI(parts[i], grownUps.m_Panel.transform, new Vector3(0f, 250f - i * 60f, 0f), typeof(Text)).GetComponent<Text>();
-            grownUps.m_Languages.Add(new GrownUpLanguage
+            // Language, Title, Content, Content2, HowToPlay1 to 4, Footer, Instructions: one entry for each language the game ships.
+            string[][] languages =
             {
-                Language = "en", Title = "For grown-ups", Content = "A hospital to explore: four floors, an elevator and many rooms.",
-                Content2 = "No rules and no scores: children play as they like.", HowToPlay1 = "Drag characters and objects with a finger.",
-                HowToPlay2 = "Drop items on a character to put them on.", HowToPlay3 = "Tap devices, doors and drawers to switch them.",
-                HowToPlay4 = "Use the elevator buttons to change floor.", Footer = "Purchases are behind a grown-up question.",
-                Instructions = "Tap the cross to close."
-            });
+                new[] { "en", "For grown-ups", "A hospital to explore: four floors, an elevator and many rooms.",
+                    "No rules and no scores: children play as they like.", "Drag characters and objects with a finger.",
+                    "Drop items on a character to put them on.", "Tap devices, doors and drawers to switch them.",
+                    "Use the elevator buttons to change floor.", "Purchases are behind a grown-up question.", "Tap the cross to close." },
+                new[] { "fr", "Pour les parents", "Un hôpital à explorer : quatre étages, un ascenseur et de nombreuses pièces.",
+                    "Pas de règles ni de score : les enfants jouent comme ils veulent.", "Fais glisser les personnages et les objets avec un doigt.",
+                    "Dépose un objet sur un personnage pour le lui mettre.", "Touche les appareils, les portes et les tiroirs pour les actionner.",
+                    "Utilise les boutons de l'ascenseur pour changer d'étage.", "Les achats sont protégés par une question pour les parents.", "Touche la croix pour fermer." },
+                new[] { "de", "Für Erwachsene", "Ein Krankenhaus zum Entdecken: vier Etagen, ein Aufzug und viele Räume.",
+                    "Keine Regeln und keine Punkte: Kinder spielen, wie sie möchten.", "Ziehe Figuren und Gegenstände mit dem Finger.",
+                    "Lege Gegenstände auf eine Figur, um sie ihr anzuziehen.", "Tippe auf Geräte, Türen und Schubladen, um sie zu bedienen.",
+                    "Benutze die Aufzugknöpfe, um die Etage zu wechseln.", "Käufe sind durch eine Frage für Erwachsene geschützt.", "Tippe auf das Kreuz, um zu schließen." },
+                new[] { "it", "Per i grandi", "Un ospedale da esplorare: quattro piani, un ascensore e tante stanze.",
+                    "Niente regole né punteggi: i bambini giocano come vogliono.", "Trascina personaggi e oggetti con un dito.",
+                    "Lascia gli oggetti su un personaggio per farglieli indossare.", "Tocca apparecchi, porte e cassetti per azionarli.",
+                    "Usa i pulsanti dell'ascensore per cambiare piano.", "Gli acquisti sono protetti da una domanda per i grandi.", "Tocca la croce per chiudere." },
+                new[] { "pt", "Para adultos", "Um hospital para explorar: quatro andares, um elevador e muitas salas.",
+                    "Sem regras nem pontos: as crianças brincam como quiserem.", "Arraste personagens e objetos com um dedo.",
+                    "Solte objetos sobre um personagem para vesti-los.", "Toque em aparelhos, portas e gavetas para usá-los.",
+                    "Use os botões do elevador para mudar de andar.", "As compras ficam atrás de uma pergunta para adultos.", "Toque no X para fechar." },
+                new[] { "ru", "Для взрослых", "Больница, которую можно исследовать: четыре этажа, лифт и много комнат.",
+                    "Без правил и без очков: дети играют как хотят.", "Перетаскивайте персонажей и предметы пальцем.",
+                    "Положите предмет на персонажа, чтобы надеть его.", "Нажимайте на приборы, двери и ящики, чтобы включать их.",
+                    "Кнопки лифта переносят на другой этаж.", "Покупки защищены вопросом для взрослых.", "Нажмите на крестик, чтобы закрыть." },
+                new[] { "es", "Para adultos", "Un hospital para explorar: cuatro plantas, un ascensor y muchas salas.",
+                    "Sin reglas ni puntos: los niños juegan como quieren.", "Arrastra personajes y objetos con un dedo.",
+                    "Suelta objetos sobre un personaje para ponérselos.", "Toca aparatos, puertas y cajones para usarlos.",
+                    "Usa los botones del ascensor para cambiar de planta.", "Las compras están protegidas por una pregunta para adultos.", "Toca la cruz para cerrar." },
+            };
+            foreach (string[] l in languages)
+                grownUps.m_Languages.Add(new GrownUpLanguage
+                {
+                    Language = l[0], Title = l[1], Content = l[2], Content2 = l[3], HowToPlay1 = l[4], HowToPlay2 = l[5],
+                    HowToPlay3 = l[6], HowToPlay4 = l[7], Footer = l[8], Instructions = l[9]
+                });
             grownUps.m_Panel.SetActive(false);
 
             MoreAppsIOS moreApps = Make.UI("MoreApps", canvas, Vector3.zero, typeof(MoreAppsIOS)).GetComponent<MoreAppsIOS>();

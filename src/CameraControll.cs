@@ -377,6 +377,8 @@ public class CameraControll : MainComponent
 			m_Camera = transform.parent.parent.Find("Main Camera").GetComponent<Camera>();
 		}
 		m_Camera.transform.localPosition = new Vector3(side == Intro.FloorSide.Right ? 30 : 9, m_Camera.transform.localPosition.y, m_Camera.transform.localPosition.z);
+		// A new side ends what is left of an earlier drag's coast.
+		m_DragPower = 0;
 	}
 
 	private void ActivateCurrentFloor(int num)

@@ -63,6 +63,9 @@ public class Intro : MonoBehaviour
         }
 
 		EnableFloorButtons(true);
+
+		// Back from the game with the floor picker still out: a floor may have been bought there.
+		if (m_PlayClicked) EnableNeededLocks();
 	}
 
 	void Update()
@@ -228,6 +231,7 @@ public class Intro : MonoBehaviour
 
 		m_App.m_Camera.m_CurrentFloor = floor;
         m_App.m_Camera.FastElevatorSwitch(floor);
+		m_App.ReactivateButtons();
 		m_App.m_Camera.SetFloorSide(side);
 
 		Fader.ToBlack(delegate 

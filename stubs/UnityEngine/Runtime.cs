@@ -3,6 +3,7 @@
 // "Host:"); the scripts read them as they would on a device.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text.Json;
 
@@ -249,8 +250,18 @@ namespace UnityEngine
         public static int targetFrameRate { get; set; } = -1;
         public static bool runInBackground { get; set; }
 
-        /// <summary>Host: the device's language (English unless set).</summary>
-        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+        /// <summary>The device's language: the one the operating system gives the process (LANG here), English where it
+        /// names none of SystemLanguage's values. Host and tests may set it.</summary>
+        public static SystemLanguage systemLanguage { get; set; } = DeviceLanguage();
+
+        static SystemLanguage DeviceLanguage()
+        {
+            CultureInfo culture = CultureInfo.CurrentUICulture;
+            while (!culture.IsNeutralCulture && !culture.Equals(CultureInfo.InvariantCulture))
+                culture = culture.Parent;
+            SystemLanguage language;
+            return Enum.TryParse(culture.EnglishName, out language) ? language : SystemLanguage.English;
+        }
 
         /// <summary>These machines have no internet.</summary>
         public static NetworkReachability internetReachability { get { return NetworkReachability.NotReachable; } }
@@ -375,7 +386,15 @@ namespace UnityEngine
 
         public static string ToJson(object obj) { return ToJson(obj, false); }
         public static string ToJson(object obj, bool prettyPrint) { return obj == null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? s_Pretty : s_Options); }
-        public static T FromJson<T>(string json) { return JsonSerializer.Deserialize<T>(json, s_Options); }
-        public static object FromJson(string json, Type type) { return JsonSerializer.Deserialize(json, type, s_Options); }
+        public static T FromJson<T>(string json) { return (T)FromJson(json, typeof(T)); }
+
+        /// <summary>As the engine: an empty text gives null, a text that cannot be parsed throws ArgumentException.</summary>
+        public static object FromJson(string json, Type type)
+        {
+            if (string.IsNullOrEmpty(json))
+                return null;
+            try { return JsonSerializer.Deserialize(json, type, s_Options); }
+            catch (JsonException e) { throw new ArgumentException("JSON parse error: " + e.Message, e); }
+        }
     }
 }

@@ -61,6 +61,10 @@ public class PurchaseTests
         Answer(true);
         Assert.False(Locks.m_LockContent[2].activeSelf);
         Assert.Contains("\"UnlockedFloor3\":1", File.ReadAllText(Path.Combine(dir, "playerInfo.dat")));
+        // Home: the floor picker shows the bought floor unmarked.
+        World.Click("BG/Game/App/GUI/Home");
+        World.Run(1.5f);
+        Assert.False(Make.Find("BG/Intro/GUI/Levels/Floor3_Left/Locked").activeSelf);
 
         // A restart with the same data, the store's receipts out of reach.
         TestStore.ClearPaid();
@@ -69,6 +73,18 @@ public class PurchaseTests
         World.Run(1f);
         Assert.False(Make.Find("BG/Intro/GUI/Levels/Floor3_Left/Locked").activeSelf);
         Assert.True(Make.Find("BG/Intro/GUI/Levels/Floor4_Left/Locked").activeSelf);
+
+        // An empty record (IAP.Save writes one when the storage permission comes first) or a broken
+        // one: the game starts on a fresh record and the floors slide in.
+        foreach (string record in new[] { "", "{\"UnlockedFloor3\":" })
+        {
+            File.WriteAllText(Path.Combine(World.FreshDevice(), "playerInfo.dat"), record);
+            World.StartGame(false);
+            World.Click("BG/Intro/GUI/PlayScale/Play");
+            World.Run(1f);
+            Assert.True(Make.Find("BG/Intro/GUI/Levels").activeSelf);
+            Assert.True(Make.Find("BG/Intro/GUI/Levels/Floor3_Left/Locked").activeSelf);
+        }
     }
 
     [Fact]

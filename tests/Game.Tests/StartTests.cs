@@ -108,6 +108,14 @@ public class StartTests
         World.Run(3f);
         Assert.Equal(2, App._Instance.m_Camera.m_CurrentFloor);
         Assert.True(Find("BG/Game/App/GUI/Up/Up").activeSelf);
+
+        // From the title straight to the bottom floor: Down is greyed out there.
+        World.Click("BG/Game/App/GUI/Home");
+        World.Run(1.5f);
+        World.Click("BG/Intro/GUI/Levels/Floor1_Left");
+        World.Run(1.5f);
+        Assert.False(Find("BG/Game/App/GUI/Down/Down").activeSelf);
+        Assert.True(Find("BG/Game/App/GUI/Down/Down_Deactivated").activeSelf);
     }
 
     [Fact]
@@ -157,12 +165,23 @@ public class StartTests
     }
 
     [Fact]
-    public void HomeFadesBackToTheTitle()
+    public void HomeFadesBackToTheTitleAndTheNextSideOpensStill()
     {
         World.EnterFloor(1);
+        // A drag past the left edge, its coast cut short by Home.
+        foreach (int x in new[] { 600, 900, 1300, 1700 })
+        {
+            Input.SetTouch(0, new Vector2(x, 700f));
+            World.Run(1f / 60f);
+        }
+        Input.ReleaseTouch(0);
         World.Click("BG/Game/App/GUI/Home");
         World.Run(1.5f);
         Assert.True(Find("BG/Intro").activeSelf);
         Assert.False(Find("BG/Game").activeSelf);
+
+        World.Click("BG/Intro/GUI/Levels/Floor2_Right");
+        World.Run(2f);
+        Assert.Equal(30f, Camera.main.transform.position.x, 3);
     }
 }
