@@ -5,4 +5,15 @@
 /// </summary>
 public class CarBedAnimationSnapper : AnimationSnapper
 {
+	public CarSlidingDoor m_Door;
+
+	/// <summary>
+	/// A patient laid on it while the door is shut is locked in at once, as the door's shutting would.
+	/// </summary>
+	public override void OnSnapped(Snapper g)
+	{
+		base.OnSnapped(g);
+		if (!m_Door.m_isOpen)
+			m_Door.SavePatientColliders();
+	}
 }

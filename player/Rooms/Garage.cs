@@ -1,5 +1,6 @@
 // Floor 0, x 22..39: the garage (J23). The ambulance waits outside (beyond the floor's right end)
-// until the garage sign is first seen; then it drives in and parks. It has a front door over the
+// until the garage sign is first seen; then it drives in and parks, a patient from the selection panel
+// lying on its inner stretcher behind the shut sliding door. It has a front door over the
 // driver's seat (a driver starts the engine: sound, shake, exhaust), a sliding door over the inner
 // stretcher, a breath mask and a defibrillator. A wheelchair, a skateboard, a toy car on its rug with
 // two joysticks, and a paramedic. Sounds and art are blank placeholders.
@@ -71,6 +72,8 @@ namespace Player
             CarSlidingDoor slidingDoor = sliding.GetComponent<CarSlidingDoor>();
             slidingDoor.m_Car = car;
             slidingDoor.m_StretchersInner = stretcher;
+            stretcher.m_Door = slidingDoor;
+            car.m_Stretchers = stretcher;
             slidingDoor.m_SoundOpen = Make.Clip("SlidingDoorOpen");
             slidingDoor.m_SoundClose = Make.Clip("SlidingDoorClose");
 

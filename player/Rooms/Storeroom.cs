@@ -119,6 +119,7 @@ namespace Player
             // The inner bed is a bunk above the stretcher's place, clear of the back seat.
             CarBedAnimationSnapper bed = Ward.Seat<CarBedAnimationSnapper>(van.transform, "Bed", new Vector3(-0.8f, 2.5f, -0.5f), "Lay", 1f);
             door.m_StretchersInner = bed;
+            bed.m_Door = door;
             SnapperBackSeat seat = Ward.Seat<SnapperBackSeat>(van.transform, "BackSeat", new Vector3(0.9f, 0.5f, -0.5f), "Sit", 0.8f);
             seat.m_Door = door;
             seat.m_SnapObject = Characters.Make(m_Hospital, "Bather", m_Room, new Vector3(7.4f, Ground + 0.5f + Characters.Height / 2f * Characters.GameScale, 0f)).GetComponent<Snapper>();

@@ -107,18 +107,48 @@ public class VehicleTests
         CarSlidingDoor sliding = door.GetComponent<CarSlidingDoor>();
         Character c = Find("Paramedic").GetComponent<Character>();
         Vector3 edge = door.transform.position + new Vector3(0.6f, 0f, 0f);
+
+        // The ambulance brings a sick patient from the panel, lying shut in on the inner stretcher; the
+        // door's opening lets it out.
+        Character patient = sliding.m_StretchersInner.m_SnapObject.GetComponent<Character>();
+        Assert.False(patient.m_InGUI);
+        Assert.True(patient.m_SickMode.m_IsSick);
+        Assert.True(patient.GetComponent<Animator>().GetBool("Lie"));
+        Assert.False(Enabled(patient));
+        Assert.False(sliding.m_isOpen);
         World.Tap(door);
         Assert.True(sliding.m_isOpen);
+        Assert.True(Enabled(patient));
+        World.Drag(patient.transform.position, patient.transform.position + new Vector3(-6f, -1f, 0f));
+        World.Release();
+        Assert.False(sliding.m_StretchersInner.m_HoldingObject);
 
         // A patient on the inner stretcher lies down; shut in, it cannot be taken; let out, it can.
         Put(c, Find("Ambulance/Stretcher").transform.position);
         Assert.Same(c.gameObject, sliding.m_StretchersInner.m_SnapObject.gameObject);
         Assert.True(c.GetComponent<Animator>().GetBool("Lie"));
+        Assert.True(Enabled(c));
         World.Touch(edge);
         World.Release();
         Assert.False(sliding.m_isOpen);
         Assert.False(Enabled(c));
         World.Run(0.6f);
+        World.Touch(edge);
+        World.Release();
+        Assert.True(sliding.m_isOpen);
+        Assert.True(Enabled(c));
+        World.Run(0.6f);
+
+        // Laid on the stretcher through the shut door, it is shut in too, and the next opening lets it out.
+        World.Drag(c.transform.position, c.transform.position + new Vector3(-4f, -1f, 0f));
+        World.Release();
+        World.Run(1f);
+        World.Touch(edge);
+        World.Release();
+        Assert.False(sliding.m_isOpen);
+        Put(c, Find("Ambulance/Stretcher").transform.position);
+        Assert.Same(c.gameObject, sliding.m_StretchersInner.m_SnapObject.gameObject);
+        Assert.False(Enabled(c));
         World.Touch(edge);
         World.Release();
         Assert.True(sliding.m_isOpen);
