@@ -70,10 +70,11 @@ namespace Player
                 GameObject floor = Make.Node("Floor" + i, floors);
                 m_Floors.Add(floor);
                 // The floor strip things stand on, either side of the elevator shaft, and in the shaft
-                // just below the elevator's floor, for what may not ride it.
-                float left = ElevatorX - 1.5f, right = FloorWidth - ElevatorX - 1.5f;
-                Ground("GroundLeft", floor.transform, new Vector3(left / 2f, r.y + 1.5f, 0f), new Vector2(left, 3f));
-                Ground("GroundRight", floor.transform, new Vector3(FloorWidth - right / 2f, r.y + 1.5f, 0f), new Vector2(right, 3f));
+                // just below the elevator's floor, for what may not ride it. The side strips reach past the floor's
+                // ends by more than half the widest foot line (the stretcher's, 1.6): one let go at an end overhangs it.
+                float end = 1f, left = ElevatorX - 1.5f + end, right = FloorWidth - ElevatorX - 1.5f + end;
+                Ground("GroundLeft", floor.transform, new Vector3(left / 2f - end, r.y + 1.5f, 0f), new Vector2(left, 3f));
+                Ground("GroundRight", floor.transform, new Vector3(FloorWidth + end - right / 2f, r.y + 1.5f, 0f), new Vector2(right, 3f));
                 Ground("GroundShaft", floor.transform, new Vector3(ElevatorX, r.y + 1.45f, 0f), new Vector2(3f, 2.9f));
                 Transform doors = Make.Node("ElevatorDoors", floor.transform, new Vector3(ElevatorX, r.y + 2.5f, 1f)).transform;
                 for (int d = 1; d <= 2; d++)

@@ -290,7 +290,8 @@ namespace Player
             surgery.m_ClampPosMin = Make.Node("ClampMin", st, new Vector3(-1f, -1.6f, 0f)).transform;
             surgery.m_ClampPosMax = Make.Node("ClampMax", st, new Vector3(1f, -1f, 0f)).transform;
             surgery.m_Offset = new Vector3(0f, -1.2f, 0f);
-            surgery.m_Light = Make.Node("Light", st, new Vector3(0f, 0f, -0.05f), typeof(PolygonBuilding)).GetComponent<PolygonBuilding>();
+            // The mesh is made from the points' world positions: its node stands at the floor's origin.
+            surgery.m_Light = Make.Node("Light", f, new Vector3(0f, 0f, P(st).z - 0.05f), typeof(PolygonBuilding)).GetComponent<PolygonBuilding>();
             surgery.m_Light.m_GroundVertexes.Add(Make.Node("L", st, new Vector3(-0.2f, -0.3f, 0f)).transform);
             surgery.m_Light.m_GroundVertexes.Add(Make.Node("R", st, new Vector3(0.2f, -0.3f, 0f)).transform);
             surgery.m_Light.m_GroundVertexes.Add(Make.Node("R", surgery.m_LightCircle, new Vector3(0.3f, 0f, 0f)).transform);

@@ -137,7 +137,8 @@ namespace Player
             lamp.m_Offset = new Vector3(0f, -3.1f, 0f);
             lamp.m_ClampPosMin = Make.Node("LightMin", room, new Vector3(12.7f, 26.3f, 0f)).transform;
             lamp.m_ClampPosMax = Make.Node("LightMax", room, new Vector3(14.3f, 27.6f, 0f)).transform;
-            lamp.m_Light = Make.Node("Light", laser.transform, typeof(PolygonBuilding)).GetComponent<PolygonBuilding>();
+            // The mesh is made from the points' world positions: its node stands at the room's origin.
+            lamp.m_Light = Make.Node("Light", room, typeof(PolygonBuilding)).GetComponent<PolygonBuilding>();
             lamp.m_Light.m_GroundVertexes = new List<Transform>
             {
                 lamp.m_RotatingElement,

@@ -186,6 +186,12 @@ public class DragTests
         Assert.Equal(new Vector2(0.5f, 0.5f), blanket.size);
         World.Release();
         Assert.Equal(new Vector2(1f, 0.3f), blanket.size);
+
+        // Let go at the floor's end, its foot line (1 wide) reaches past its held box (0.5): the ground is under it.
+        World.Carry(blanket.gameObject, new Vector3(-1f, 18f, 0f));
+        World.Run(2f);
+        Assert.Same(Ground, blanket.transform.parent);
+        Assert.Equal(13.5f + 0.15f, blanket.transform.position.y, 2);
     }
 
     [Fact]
