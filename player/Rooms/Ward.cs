@@ -133,6 +133,7 @@ namespace Player
             Make.Box(clip, new Vector2(0.3f, 0.3f));
             HeartBeatClip heart = clip.GetComponent<HeartBeatClip>();
             heart.m_CanOrder = false;
+            heart.m_DisabledGravity = true;
             heart.m_Type = MountType.Body;
             heart.m_RunTrack = track;
             heart.m_RunTrackSpeed = button;

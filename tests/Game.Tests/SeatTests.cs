@@ -200,6 +200,13 @@ public class SeatTests
         Assert.Equal(0f, button.m_TargetSpeed);
         Assert.False(button.m_Audio.isPlaying);
         Assert.False(button.m_WindParticle.isPlaying);
+
+        // Let go on no one, the heart clip goes back to its place by the track.
+        HeartBeatClip clip = Ward<HeartBeatClip>("HeartClip");
+        Vector3 home = clip.transform.position;
+        World.Carry(clip.gameObject, home + new Vector3(-2.5f, -2f, 0f));
+        World.Run(1f);
+        Assert.True(Vector3.Distance(home, clip.transform.position) < 0.01f);
     }
 
     [Fact]
