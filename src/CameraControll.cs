@@ -357,7 +357,7 @@ public class CameraControll : MainComponent
 		// The 1 s delay makes the elevator move only after the camera's first stage.
 		m_ElevatorCollider.delay = 1f;
 		m_ElevatorCollider.from = m_ElevatorCollider.transform.localPosition;
-		m_ElevatorCollider.to = new Vector3(m_ElevatorCollider.transform.localPosition.x, floor * m_FloorRects[0].height + floor * 0.5f, m_ElevatorCollider.transform.localPosition.z);
+		m_ElevatorCollider.to = new Vector3(m_ElevatorCollider.transform.localPosition.x, m_CurrentFloor * m_FloorRects[0].height + m_CurrentFloor * 0.5f, m_ElevatorCollider.transform.localPosition.z);
 		m_ElevatorCollider.Reset();
 		m_ElevatorCollider.enabled = true;
 
@@ -366,7 +366,7 @@ public class CameraControll : MainComponent
 		OrderedObject[] ls = m_ElevatorCollider.GetComponentsInChildren<OrderedObject>();
 		for(int i = 0; i < ls.Length; i++)
 		{
-			ls[i].m_Floor = floor;
+			ls[i].m_Floor = m_CurrentFloor;
 		}
 	}
 

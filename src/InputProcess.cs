@@ -161,7 +161,8 @@ public class InputProcess : MainComponent
 
 	bool MouseDown(int index)
 	{
-		if(IsInGUIArea() && App._Instance.m_CharSelectionR.m_Opened)
+		// The GUI strip is checked at this finger's own position, not at the newest touch's.
+		if(m_MousePos[index].y / Screen.height < 0.3f && App._Instance.m_CharSelectionR.m_Opened)
 		{
 			m_Ray = App._Instance.m_CharSelectionR.m_Camera.ScreenPointToRay(m_MousePos[index]);
 		} else

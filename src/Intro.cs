@@ -138,6 +138,7 @@ public class Intro : MonoBehaviour
 		{
 			ButtonSound();
 			BackButtonAnimation();
+			m_PlayClicked = false;
 		});
 
         m_PlayButton.onClick.AddListener(() =>
