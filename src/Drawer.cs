@@ -45,7 +45,9 @@ public class Drawer : InteractableObject {
 		}
 		else
 		{
-			// Opening shows the holder at once, while closing hides it only after the tween ends.
+			// Opening shows the holder at once, while closing hides it only after the tween ends; a
+			// close still running loses its handler, so it cannot hide the holder of the open drawer.
+			m_DrawerTween.onFinished = null;
 			transform.Find("HoldParent").gameObject.SetActive(true);
 		}
 		m_DrawerTween.Reset();

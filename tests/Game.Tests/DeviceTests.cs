@@ -46,6 +46,15 @@ public class DeviceTests
         SwitchesAndBack(c2, () => c2.GetComponent<Animator>().GetBool("Open").ToString());
         GameObject d = Find(0, "Drawer");
         SwitchesAndBack(d, () => d.transform.localPosition + Active(d.transform.Find("HoldParent").gameObject), "DrawerOpen", "DrawerClose");
+        // Opened again while it is still shutting, the drawer keeps its holder shown.
+        foreach (float wait in new[] { 1f, 0.1f, 1f })
+        {
+            World.Tap(d);
+            World.Run(wait);
+        }
+        Assert.Equal("shown", Active(d.transform.Find("HoldParent").gameObject));
+        World.Tap(d);
+        World.Run(1f);
         GameObject d2 = Find(0, "DrawerOpen");
         SwitchesAndBack(d2, () => d2.GetComponent<DrawerOpen>().m_InnerHolder.enabled.ToString(), "DrawerOn", "DrawerOff");
         GameObject glass = Find(0, "GlassDoorSound");
