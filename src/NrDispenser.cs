@@ -52,9 +52,9 @@ public class NrDispenser : InteractableObject
         {
             m_LastTicket.ActionUp(Vector3.zero);
         }
-        // The ticket is created as a child of the dispenser from the template's local position,
-        // then moved under the current floor object.
-        GameObject obj = Instantiate(m_TicketReference, m_TicketReference.transform.localPosition, m_TicketReference.transform.rotation,transform);
+        // The ticket is created as a child of the dispenser at the template's position, then moved
+        // under the current floor object.
+        GameObject obj = Instantiate(m_TicketReference, m_TicketReference.transform.position, m_TicketReference.transform.rotation,transform);
         m_LastTicket = obj.GetComponent<InteractableObject>();
         m_LastTicket.transform.SetParent(App._Instance.GetCurrentFloorObject().transform);
         m_LastTicket.AddEvent(ActionType.Down, m_LastTicket.gameObject, () =>

@@ -156,11 +156,14 @@ public class ShopTests
         NrDispenser d = Find("NrDispenser").GetComponent<NrDispenser>();
         TextMesh text = Find("NrDispenser/Text").GetComponent<TextMesh>();
         SpriteRenderer play = Find("NrDispenser/NrDispencer_Play").GetComponent<SpriteRenderer>();
-        World.Tap(d.gameObject);
+        World.Touch(World.On(d.gameObject));
+        World.Release();
+        // The ticket is printed at the dispenser's slot, wherever the dispenser stands.
+        GravityObject ticket = Find("NrTicket(Clone)").GetComponent<GravityObject>();
+        Assert.Equal(new Vector2(12.4f, 5.6f), (Vector2)ticket.transform.position);
         World.Run(0.6f);
         Assert.Equal("1", text.text);
         Assert.False(play.enabled);
-        GravityObject ticket = Find("NrTicket(Clone)").GetComponent<GravityObject>();
         Assert.Equal(new Vector3(12.4f, 5.2f, -2f), ticket.transform.position);
         World.Tap(d.gameObject);
         Assert.Equal("1", text.text);
