@@ -32,7 +32,8 @@ public class Radio : InteractableObject
         {
             m_Audio.clip = m_Sounds[m_Index];
             m_Audio.Play();
-            m_Particle2.enabled = true;
+            if (m_Particle)
+                m_Particle2.enabled = true;
         }
     }
 
@@ -57,16 +58,19 @@ public class Radio : InteractableObject
         {
             m_Index = -1;
             m_Audio.Stop();
-            // If no "Particle2" child exists, m_Particle stays null and only the emission struct
-            // copy is touched.
-            m_Particle2.enabled = false;
+            // Without a "Particle2" child there are no notes to stop or colour.
+            if (m_Particle)
+                m_Particle2.enabled = false;
         }
         else
         {
             m_Audio.clip = m_Sounds[m_Index];
             m_Audio.Play();
-            m_Particle2.enabled = true;
-            m_Particle.startColor = m_Colors[m_Index];
+            if (m_Particle)
+            {
+                m_Particle2.enabled = true;
+                m_Particle.startColor = m_Colors[m_Index];
+            }
         }
         // Only the sprite at the current index is lit; at -1 every "on" sprite is hidden and every
         // "off" sprite is shown.

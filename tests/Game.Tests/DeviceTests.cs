@@ -175,6 +175,18 @@ public class DeviceTests
         World.Tap(radio.gameObject);
         Assert.False(a.isPlaying || notes.emission.enabled);
         Assert.All(radio.m_SpritesOff, s => Assert.True(s.enabled));
+
+        // A radio built without the notes' particle steps through its stations and off all the same.
+        radio.gameObject.SetActive(false);
+        Radio bare = UnityEngine.Object.Instantiate(radio.gameObject, radio.transform.parent).GetComponent<Radio>();
+        UnityEngine.Object.DestroyImmediate(bare.transform.Find("Particle2").gameObject);
+        bare.gameObject.SetActive(true);
+        for (int press = 0; press < 4; press++)
+        {
+            World.Tap(bare.gameObject);
+            Assert.Equal(press < 3, bare.GetComponent<AudioSource>().isPlaying);
+            Assert.Equal(press < 3, bare.m_SpritesOn[press % 3].enabled);
+        }
     }
 
     [Fact]
