@@ -329,7 +329,7 @@ public class Robot : GravityObject
 		finalPos = new Vector3(-0.85f * s, 0, 0);
 
 		m_IconObjs[m_Index].SetActive(true);
-		m_IconObjs[m_Index].transform.position = finalPos;
+		m_IconObjs[m_Index].transform.localPosition = finalPos;
 		TweenLocalPosition.Begin(m_IconObjs[m_Index], 0.3f, 0.5f, finalPos, initialPos);
 	}
 	
@@ -352,7 +352,7 @@ public class Robot : GravityObject
 		m_Index = 0;
 		
 		m_IconObjs[m_Index].SetActive(true);
-		m_IconObjs[m_Index].transform.position = finalPos;
+		m_IconObjs[m_Index].transform.localPosition = finalPos;
 		TweenLocalPosition.Begin(m_IconObjs[m_Index], 0.3f, 0.5f, finalPos, initialPos);
 	}
 
