@@ -27,8 +27,9 @@ public class WCDoor : InteractableObject
     {
         base.ActionDown(mousePosition);
 
-        // The collider is sized for the state being entered: closed gets offset (-0.26,-0.34) and
-        // size 0.55x3.9, open gets offset (1.10,0) and size 2.2x3.2.
+        // The collider is sized for the state being entered: open gets offset (-0.26,-0.34) and
+        // size 0.55x3.9 (the door turned edge-on at its hinge), closed gets offset (1.10,0) and
+        // size 2.2x3.2 (the whole door, covering the washroom).
         m_Collider.offset = m_Open ? new Vector2(1.10f, 0) : new Vector2(-0.26f, -0.34f);
         m_Collider.size = m_Open ? new Vector2(2.2f, 3.2f) : new Vector2(0.55f, 3.9f);
         m_Open = !m_Open;
