@@ -133,8 +133,11 @@ public class AnimationToPNG : MonoBehaviour {
             yield return new WaitForEndOfFrame();
 
             if(useRenderTexture) {
-                blackCamRenderTexture = new RenderTexture(Screen.width, Screen.height, 24);
-                whiteCamRenderTexture = new RenderTexture(Screen.width, Screen.height, 24);
+                // Made once and drawn into every frame; LateUpdate frees them when capture is done.
+                if(!blackCamRenderTexture)
+                    blackCamRenderTexture = new RenderTexture(Screen.width, Screen.height, 24);
+                if(!whiteCamRenderTexture)
+                    whiteCamRenderTexture = new RenderTexture(Screen.width, Screen.height, 24);
 
                 blackCam.targetTexture = blackCamRenderTexture;
                 blackCam.Render();

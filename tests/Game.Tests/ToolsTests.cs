@@ -21,9 +21,18 @@ public class ToolsTests
             capture.folder = folder;
             capture.framesToCapture = 2;
         });
-        World.Run(0.5f);
+        List<RenderTexture> targets = new List<RenderTexture>();
+        for (int frame = 0; frame < 30; frame++)
+        {
+            World.Run(1f / 60f);
+            foreach (GameObject cam in new[] { capture.m_BlackCam, capture.m_WhiteCam })
+                if (cam.GetComponent<Camera>().targetTexture != null) targets.Add(cam.GetComponent<Camera>().targetTexture);
+        }
         Time.captureFramerate = 0;
         Assert.True(capture.done);
+        // Every render texture the cameras drew into is freed once the capture ends.
+        Assert.NotEmpty(targets);
+        Assert.All(targets, t => Assert.True(t == null));
         // The folder in use is taken, so the capture went to the next free name.
         string[] files = Directory.GetFiles(folder + "1", "*.png");
         Assert.Equal(2, files.Length);
