@@ -132,6 +132,11 @@ public class AnimationToPNG : MonoBehaviour {
             // ReadPixels needs the frame to be fully rendered.
             yield return new WaitForEndOfFrame();
 
+            // The last frame's textures are freed before this frame's replace them.
+            DestroyImmediate(texb);
+            DestroyImmediate(texw);
+            DestroyImmediate(outputtex);
+
             if(useRenderTexture) {
                 // Made once and drawn into every frame; LateUpdate frees them when capture is done.
                 if(!blackCamRenderTexture)
