@@ -250,9 +250,12 @@ public class CreateCube : MonoBehaviour {
         }
     }
     /// <summary>
-    /// Also runs in edit mode; every run appends four more child points.
+    /// Also runs in edit mode; the four child points are made only by the first run, so a later one
+    /// (entering play mode, reloading the scene) keeps the points already saved.
     /// </summary>
     void Start () {
+        if(m_GroundVertexes.Count > 0)
+            return;
         AddPoint(ref m_GroundVertexes, new Vector3(0, 0, 0), IconManager.LabelIcon.Gray);
         AddPoint(ref m_GroundVertexes, new Vector3(2, 0, 0), IconManager.LabelIcon.Gray);
         AddPoint(ref m_GroundVertexes, new Vector3(1, 1, 0), IconManager.LabelIcon.Gray);

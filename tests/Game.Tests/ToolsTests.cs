@@ -45,6 +45,22 @@ public class ToolsTests
     }
 
     [Fact]
+    public void ACubeStartedAgainWithItsSavedPointsKeepsItsFourCorners()
+    {
+        CreateCube cube = null;
+        World.Load(() => cube = new GameObject("Cube").AddComponent<CreateCube>());
+        World.Run(0.1f);
+        // A copy carries the points the first start made, as the scene does when play starts.
+        CreateCube copy = Object.Instantiate(cube);
+        World.Run(0.1f);
+        Assert.Equal(4, copy.m_GroundVertexes.Count);
+        Assert.Equal(4, copy.transform.childCount);
+        copy.CreateMesh();
+        Mesh mesh = copy.GetComponent<MeshFilter>().sharedMesh;
+        Assert.Equal(mesh.vertexCount, mesh.uv.Length);
+    }
+
+    [Fact]
     public void AConcaveOutlineIsTriangulatedToExactlyItsArea()
     {
         PolygonBuilding building = null;
