@@ -323,11 +323,12 @@ public class PolygonBuilding : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Recomputes UVs from the x/y bounding box of the existing vertices.
+	/// Computes a UV for every vertex from the x/y bounding box of the vertices, also for a mesh
+	/// built without UVs.
 	/// </summary>
 	public void PlanarUVMapping () {
 		Mesh mesh = GetComponent <MeshFilter> ().sharedMesh;
-		Vector2 [] uv = mesh.uv;
+		Vector2 [] uv = new Vector2 [mesh.vertexCount];
 		Vector3 [] vertices = mesh.vertices;
 
 		Vector3 minUV = vertices[0];

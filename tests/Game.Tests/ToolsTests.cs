@@ -89,6 +89,14 @@ public class ToolsTests
             area -= cross / 2f;
         }
         Assert.Equal(6f, area, 4);
+
+        // The quick build sets no UVs; planar mapping spreads them over the outline's bounds.
+        building.OptimizedMeshCreation(points);
+        building.PlanarUVMapping();
+        mesh = building.GetComponent<MeshFilter>().sharedMesh;
+        Assert.Equal(mesh.vertexCount, mesh.uv.Length);
+        for (int i = 0; i < mesh.vertexCount; i++)
+            Assert.Equal(new Vector2(mesh.vertices[i].x / 4f, mesh.vertices[i].y / 3f), mesh.uv[i]);
     }
 
     [Fact]
