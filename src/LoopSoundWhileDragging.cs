@@ -18,6 +18,8 @@ public class LoopSoundWhileDragging : InteractableObject
     public override void ActionDown(Vector3 mousePosition)
     {
         base.ActionDown(mousePosition);
+        // The speed of a new drag is counted from where it starts.
+        m_LastPosition = transform.position;
 
         if (m_Audio != null)
         {
