@@ -41,8 +41,7 @@ public class DrinkBoxGroup : InteractableObject {
 
     public override void ActionDown(Vector3 mousePosition) {
         base.ActionDown(mousePosition);
-        // m_CanCreate stays false until the forward-slide tween finishes. After the last drink
-        // nothing sets it back.
+        // m_CanCreate stays false until the forward-slide tween finishes, or the last drink drops.
         if (m_CanCreate) {
             m_CanCreate = false;
             StartCoroutine(Animate());
@@ -87,6 +86,7 @@ public class DrinkBoxGroup : InteractableObject {
         else if (m_drinksRemain == 1) {
             obj = m_Drinks[0];
             m_Drinks[0] = null;
+            m_CanCreate = true;
         }
         else {
             // Reached on the press after the last drink. Disabling the collider stops further
