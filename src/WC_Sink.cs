@@ -11,9 +11,8 @@ public class WC_Sink : InteractableObject
     {
         if (m_On)
         {
-            // m_On is set to the state before toggling, so it ends up showing on when the water is
-            // turned off; as written, this is the reverse of the water state.
-            m_On.SetActive(m_Water.isPlaying);
+            // Shown when the water is about to be turned on, hidden when it is turned off.
+            m_On.SetActive(!m_Water.isPlaying);
             App._Instance.m_Sounds.PlayOneShot(CustomSoundType.SnapSound);
         }
         if (!m_Water.isPlaying)
