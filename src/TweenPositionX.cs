@@ -47,8 +47,9 @@ public class TweenPositionX : UITweener
 		comp.from = from;
 		comp.to = to;
 		comp.method = method;
-		// Runs the caller's callback, if any, then destroys the first TweenPositionX found on go.
-		comp.onFinished = () => { if(finished != null) finished();Destroy(go.GetComponent<TweenPositionX>());};
+		// Runs the caller's callback, if any, then, if destroyafter, destroys the first TweenPositionX
+		// found on go.
+		comp.onFinished = () => { if(finished != null) finished(); if(destroyafter) Destroy(go.GetComponent<TweenPositionX>());};
 
 		if (duration <= 0)
 		{

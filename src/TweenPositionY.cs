@@ -56,9 +56,9 @@ public class TweenPositionY : UITweener
         // FinalZ is the ordered z at the target y plus groundZ; an ordered z of 5 with groundZ 0.1
         // gives 5.1. go must have an OrderedObject, otherwise this throws.
         comp.FinalZ = (go.GetComponent<OrderedObject>().GetOrderedPosition(new Vector3(go.transform.position.x, to, 0), ZLayer.Idle, floor) + new Vector3(0, 0, groundZ)).z;
-		// The component removes itself after the caller's callback, so each Begin leaves no
-		// TweenPositionY behind.
-		comp.onFinished = () => { if(finished != null) finished();Destroy(go.GetComponent<TweenPositionY>());};
+		// With destroyafter the component removes itself after the caller's callback, so that Begin
+		// leaves no TweenPositionY behind.
+		comp.onFinished = () => { if(finished != null) finished(); if(destroyafter) Destroy(go.GetComponent<TweenPositionY>());};
 
 		if (duration <= 0)
 		{
@@ -81,7 +81,7 @@ public class TweenPositionY : UITweener
         comp.floor = floor;
         comp.groundZ = groundZ;
         comp.FinalZ = (go.GetComponent<OrderedObject>().GetOrderedPosition(new Vector3(go.transform.position.x, to, 0), ZLayer.Idle, floor) + new Vector3(0, 0, groundZ)).z;
-        comp.onFinished = () => { if (finished != null) finished(); Destroy(go.GetComponent<TweenPositionY>()); };
+        comp.onFinished = () => { if (finished != null) finished(); if (destroyafter) Destroy(go.GetComponent<TweenPositionY>()); };
         // The same setup as the overload above, plus maxValue handed to onMaxValue.
         comp.onMaxValue = maxValue;
 
@@ -111,7 +111,7 @@ public class TweenPositionY_NoOrder : UITweener
 	/// <summary>
 	/// Current position.
 	/// </summary>
-	public float positiony { get { return cachedTransform.position.y; } set { cachedTransform.localPosition = new Vector3(cachedTransform.localPosition.x, value,cachedTransform.localPosition.z); } }
+	public float positiony { get { return cachedTransform.localPosition.y; } set { cachedTransform.localPosition = new Vector3(cachedTransform.localPosition.x, value,cachedTransform.localPosition.z); } }
 	/// <summary>
 	/// Tween the value.
 	/// </summary>
