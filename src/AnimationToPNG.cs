@@ -248,6 +248,9 @@ public class CreateCube : MonoBehaviour {
             gameObject.AddComponent<MeshFilter>();
             m_MeshFilter = GetComponent<MeshFilter>();
         }
+        // A filter already on the object is taken when the Inspector names none.
+        if(m_MeshFilter == null)
+            m_MeshFilter = GetComponent<MeshFilter>();
     }
     /// <summary>
     /// Also runs in edit mode; the four child points are made only by the first run, so a later one

@@ -14,14 +14,14 @@ public class DrawPolyCollider : MonoBehaviour {
 			//Draw polycollider outline
 			Vector2[] vertexes = polyCollider.points;
 			Gizmos.color = m_Color;
-			// The offset is added after TransformPoint, so it is applied in world units without
-			// this transform's scale or rotation.
-			Vector3 offset = polyCollider.offset;
+			// The offset is in the collider's local space, like the points, so it is added before
+			// TransformPoint and takes this transform's scale and rotation.
+			Vector2 offset = polyCollider.offset;
 			for (int i=0; i<vertexes.Length-1; i++) {
-				Gizmos.DrawLine(transform.TransformPoint(vertexes[i]) + offset, transform.TransformPoint(vertexes[i+1]) + offset);
+				Gizmos.DrawLine(transform.TransformPoint(vertexes[i] + offset), transform.TransformPoint(vertexes[i+1] + offset));
 			}
 			// Closing edge from the last point back to the first.
-			Gizmos.DrawLine(transform.TransformPoint(vertexes[vertexes.Length-1]) + offset, transform.TransformPoint(vertexes[0]) + offset);
+			Gizmos.DrawLine(transform.TransformPoint(vertexes[vertexes.Length-1] + offset), transform.TransformPoint(vertexes[0] + offset));
 		} else {
 			BoxCollider2D boxCollider = GetComponent<BoxCollider2D>();
 			if (boxCollider != null) {
