@@ -132,9 +132,17 @@ public class AnimationToPNG : MonoBehaviour {
             // ReadPixels needs the frame to be fully rendered.
             yield return new WaitForEndOfFrame();
 
+            // The last frame's textures are freed before this frame's replace them.
+            DestroyImmediate(texb);
+            DestroyImmediate(texw);
+            DestroyImmediate(outputtex);
+
             if(useRenderTexture) {
-                blackCamRenderTexture = new RenderTexture(Screen.width, Screen.height, 24);
-                whiteCamRenderTexture = new RenderTexture(Screen.width, Screen.height, 24);
+                // Made once and drawn into every frame; LateUpdate frees them when capture is done.
+                if(!blackCamRenderTexture)
+                    blackCamRenderTexture = new RenderTexture(Screen.width, Screen.height, 24);
+                if(!whiteCamRenderTexture)
+                    whiteCamRenderTexture = new RenderTexture(Screen.width, Screen.height, 24);
 
                 blackCam.targetTexture = blackCamRenderTexture;
                 blackCam.Render();
@@ -240,11 +248,17 @@ public class CreateCube : MonoBehaviour {
             gameObject.AddComponent<MeshFilter>();
             m_MeshFilter = GetComponent<MeshFilter>();
         }
+        // A filter already on the object is taken when the Inspector names none.
+        if(m_MeshFilter == null)
+            m_MeshFilter = GetComponent<MeshFilter>();
     }
     /// <summary>
-    /// Also runs in edit mode; every run appends four more child points.
+    /// Also runs in edit mode; the four child points are made only by the first run, so a later one
+    /// (entering play mode, reloading the scene) keeps the points already saved.
     /// </summary>
     void Start () {
+        if(m_GroundVertexes.Count > 0)
+            return;
         AddPoint(ref m_GroundVertexes, new Vector3(0, 0, 0), IconManager.LabelIcon.Gray);
         AddPoint(ref m_GroundVertexes, new Vector3(2, 0, 0), IconManager.LabelIcon.Gray);
         AddPoint(ref m_GroundVertexes, new Vector3(1, 1, 0), IconManager.LabelIcon.Gray);

@@ -46,6 +46,15 @@ public class DeviceTests
         SwitchesAndBack(c2, () => c2.GetComponent<Animator>().GetBool("Open").ToString());
         GameObject d = Find(0, "Drawer");
         SwitchesAndBack(d, () => d.transform.localPosition + Active(d.transform.Find("HoldParent").gameObject), "DrawerOpen", "DrawerClose");
+        // Opened again while it is still shutting, the drawer keeps its holder shown.
+        foreach (float wait in new[] { 1f, 0.1f, 1f })
+        {
+            World.Tap(d);
+            World.Run(wait);
+        }
+        Assert.Equal("shown", Active(d.transform.Find("HoldParent").gameObject));
+        World.Tap(d);
+        World.Run(1f);
         GameObject d2 = Find(0, "DrawerOpen");
         SwitchesAndBack(d2, () => d2.GetComponent<DrawerOpen>().m_InnerHolder.enabled.ToString(), "DrawerOn", "DrawerOff");
         GameObject glass = Find(0, "GlassDoorSound");
@@ -166,6 +175,18 @@ public class DeviceTests
         World.Tap(radio.gameObject);
         Assert.False(a.isPlaying || notes.emission.enabled);
         Assert.All(radio.m_SpritesOff, s => Assert.True(s.enabled));
+
+        // A radio built without the notes' particle steps through its stations and off all the same.
+        radio.gameObject.SetActive(false);
+        Radio bare = UnityEngine.Object.Instantiate(radio.gameObject, radio.transform.parent).GetComponent<Radio>();
+        UnityEngine.Object.DestroyImmediate(bare.transform.Find("Particle2").gameObject);
+        bare.gameObject.SetActive(true);
+        for (int press = 0; press < 4; press++)
+        {
+            World.Tap(bare.gameObject);
+            Assert.Equal(press < 3, bare.GetComponent<AudioSource>().isPlaying);
+            Assert.Equal(press < 3, bare.m_SpritesOn[press % 3].enabled);
+        }
     }
 
     [Fact]

@@ -21,9 +21,18 @@ public class ToolsTests
             capture.folder = folder;
             capture.framesToCapture = 2;
         });
-        World.Run(0.5f);
+        List<RenderTexture> targets = new List<RenderTexture>();
+        for (int frame = 0; frame < 30; frame++)
+        {
+            World.Run(1f / 60f);
+            foreach (GameObject cam in new[] { capture.m_BlackCam, capture.m_WhiteCam })
+                if (cam.GetComponent<Camera>().targetTexture != null) targets.Add(cam.GetComponent<Camera>().targetTexture);
+        }
         Time.captureFramerate = 0;
         Assert.True(capture.done);
+        // Every render texture the cameras drew into is freed once the capture ends.
+        Assert.NotEmpty(targets);
+        Assert.All(targets, t => Assert.True(t == null));
         // The folder in use is taken, so the capture went to the next free name.
         string[] files = Directory.GetFiles(folder + "1", "*.png");
         Assert.Equal(2, files.Length);
@@ -33,6 +42,22 @@ public class ToolsTests
         Assert.Equal(36, png[23]);
         // Half the screen height in world units, not the integer division's width-based size.
         Assert.Equal(36f / (2f * capture.pixelsToWorldUnit), capture.m_BlackCam.GetComponent<Camera>().orthographicSize, 4);
+    }
+
+    [Fact]
+    public void ACubeStartedAgainWithItsSavedPointsKeepsItsFourCorners()
+    {
+        CreateCube cube = null;
+        World.Load(() => cube = new GameObject("Cube").AddComponent<CreateCube>());
+        World.Run(0.1f);
+        // A copy carries the points the first start made, as the scene does when play starts.
+        CreateCube copy = Object.Instantiate(cube);
+        World.Run(0.1f);
+        Assert.Equal(4, copy.m_GroundVertexes.Count);
+        Assert.Equal(4, copy.transform.childCount);
+        copy.CreateMesh();
+        Mesh mesh = copy.GetComponent<MeshFilter>().sharedMesh;
+        Assert.Equal(mesh.vertexCount, mesh.uv.Length);
     }
 
     [Fact]
@@ -64,6 +89,14 @@ public class ToolsTests
             area -= cross / 2f;
         }
         Assert.Equal(6f, area, 4);
+
+        // The quick build sets no UVs; planar mapping spreads them over the outline's bounds.
+        building.OptimizedMeshCreation(points);
+        building.PlanarUVMapping();
+        mesh = building.GetComponent<MeshFilter>().sharedMesh;
+        Assert.Equal(mesh.vertexCount, mesh.uv.Length);
+        for (int i = 0; i < mesh.vertexCount; i++)
+            Assert.Equal(new Vector2(mesh.vertices[i].x / 4f, mesh.vertices[i].y / 3f), mesh.uv[i]);
     }
 
     [Fact]
