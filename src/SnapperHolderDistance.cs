@@ -14,6 +14,9 @@ public class SnapperHolderDistance : SnapperHolder {
         go.GetComponent<GravityObject>().EnableGravity(false);
         go.EnableOrder(false);
         m_HoldingObject = true;
+        m_SnapObject = go;
+        if(m_SnapObject != null)
+            m_SnapObject.m_Parent = this;
         MoveToHolder(go.gameObject, go.m_Offset + m_MyOffset);
 
         go.AddEvent(ActionType.Down, gameObject, () => {
@@ -23,9 +26,5 @@ public class SnapperHolderDistance : SnapperHolder {
             RemoveSnapDelegate(go);
             OnTriggerEnter2D(go.GetComponent<Collider2D>());
         }, 1f);
-
-        m_SnapObject = go;
-        if(m_SnapObject != null)
-            m_SnapObject.m_Parent = this;
     }
 }

@@ -127,6 +127,20 @@ public class SnapTests
     }
 
     [Fact]
+    public void ABasketSetToSnapAtOnceSparklesOverItsFirstApple()
+    {
+        World.EnterFloor(3);
+        SnapperHolderDistance basket = Store("Basket").GetComponent<SnapperHolderDistance>();
+        GameObject apple = Store("Apple");
+        basket.m_TransitionSpeed = 0f;
+        basket.m_HasEffect = true;
+        basket.m_Effect = ParticleType.MagicDust;
+        Put(apple, basket.transform.position + new Vector3(0f, 0.2f, 0f));
+        Assert.Same(basket.transform, apple.transform.parent);
+        Assert.Contains(apple.transform.position - Vector3.forward, Object.FindObjectsOfType<ParticleSystem>().Where(p => p.name == "MagicDust(Clone)").Select(p => p.transform.position));
+    }
+
+    [Fact]
     public void TheMedKitTakesToolsInTheirPlacesOnlyWhileOpenAndTheBagOnlyItsMedicine()
     {
         World.EnterFloor(3);
