@@ -26,7 +26,8 @@ public class GravityManager : MainComponent
 
 	public float GetMinimumDistance(List<RaycastHit2D> rays)
 	{
-		return rays.Min((x) => x.distance);
+		// A ray that hits nothing is not the nearest ground; with no hit at all this is 0.
+		return rays.Where((x) => x.collider != null).Select((x) => x.distance).DefaultIfEmpty().Min();
 	}
 
 	public float GetMaximumDistance(List<RaycastHit2D> rays)
@@ -43,7 +44,7 @@ public class GravityManager : MainComponent
 
 	public RaycastHit2D GetMinimumDistanceRay(List<RaycastHit2D> rays)
 	{
-		return rays.FirstOrDefault((x) => x.distance == GetMinimumDistance(rays));
+		return rays.FirstOrDefault((x) => x.collider != null && x.distance == GetMinimumDistance(rays));
 	}
 
 	void OrderObject(GravityObject go, RaycastHit2D hit)

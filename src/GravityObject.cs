@@ -100,9 +100,9 @@ public class GravityObject : MovingObject
         float minDistance = float.MaxValue;
         for (int i = 0; i < hits.Count; i++)
         {
-            // With <=, on equal distances the later ray wins. A missed ray has distance 0 and a
-            // null collider, so it counts as nearest.
-            if (hits[i].distance <= minDistance)
+            // With <=, on equal distances the later ray wins. A missed ray (distance 0, null
+            // collider) is skipped.
+            if (hits[i].collider != null && hits[i].distance <= minDistance)
             {
                 minDistance = hits[i].distance;              
             }
@@ -117,7 +117,7 @@ public class GravityObject : MovingObject
         float minDistance = float.MaxValue;
         for (int i = 0; i < hits.Count; i++)
         {
-            if (hits[i].distance <= minDistance)
+            if (hits[i].collider != null && hits[i].distance <= minDistance)
             {
                 minDistance = hits[i].distance;
                 minIndex = i;
