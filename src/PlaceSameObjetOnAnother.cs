@@ -67,7 +67,7 @@ public class PlaceSameObjetOnAnother : GravityObject
         }
 
         // Cycle
-        if (m_SnappedBelow == this || m_SnappedBelow == this)
+        if (m_SnappedBelow == this || psooa.m_SnappedBelow == this)
         {
             return;
         }
@@ -113,9 +113,12 @@ public class PlaceSameObjetOnAnother : GravityObject
             return;
         }
 
-        // Decrements for every matching exit, before the snapped-below check, so it stays balanced
-        // with the entry count.
-        m_InTrigger--;
+        // Decrements before the snapped-below check, but not for an item that something else sits
+        // on: its entry was skipped, so this stays balanced with the entry count.
+        if (psooa.m_SnappedTop == null || psooa.m_SnappedTop == this)
+        {
+            m_InTrigger--;
+        }
 
         // Not is snapped
         if (psooa != m_SnappedBelow)

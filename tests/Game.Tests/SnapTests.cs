@@ -318,6 +318,32 @@ public class SnapTests
     }
 
     [Fact]
+    public void ACupCarriedFromTheFootOfAStackUpOntoItsTopCupStacksThere()
+    {
+        World.EnterFloor(3);
+        PlaceSameObjetOnAnother cup1 = Store("Cup1").GetComponent<PlaceSameObjetOnAnother>(), cup2 = Store("Cup2").GetComponent<PlaceSameObjetOnAnother>();
+        GameObject copy = Object.Instantiate(cup2.gameObject, cup2.transform.parent);
+        copy.name = "Cup3";
+        copy.transform.position = cup2.transform.position - new Vector3(1.3f, 0f, 0f);
+        PlaceSameObjetOnAnother cup3 = copy.GetComponent<PlaceSameObjetOnAnother>();
+        Put(cup2.gameObject, cup1.transform.position);
+        World.Run(0.5f);
+        Assert.Same(cup1, cup2.m_SnappedBelow);
+
+        // It touches the bottom cup (taken), then only the top one, and is let go there.
+        Vector3 foot = cup1.transform.position + new Vector3(-0.25f, -0.3f, 0f), top = cup2.transform.position;
+        World.Drag(World.On(copy), foot);
+        World.Run(0.3f);
+        World.Drag(foot, top);
+        World.Run(0.3f);
+        World.Release();
+        World.Run(0.5f);
+        Assert.Same(cup2, cup3.m_SnappedBelow);
+        Assert.Same(cup3, cup2.m_SnappedTop);
+        Assert.Equal(cup2.transform.Find("SnapPoint").position, cup3.transform.position);
+    }
+
+    [Fact]
     public void CupsStackThePlateKeepsWhatFitsTheBinTakesTheRestAndTheRiceItsToppings()
     {
         World.EnterFloor(3);
