@@ -115,10 +115,10 @@ public class InertableObject : GravityObject
             m_DragPowerList.Add(0);
         }
 
-        // Keeps the power before averaging; above 0.3 in size it counts as a real throw.
-        m_InitialDragPower = m_DragPower;
         m_DragPower = GetAvarageDragPower();
         m_DragPower = Mathf.Clamp(m_DragPower, -1, 1);
+        // Keeps the power the slide starts with; above 0.3 in size it counts as a real throw.
+        m_InitialDragPower = m_DragPower;
 
 		base.ActionUp(mousePosition);
 	}

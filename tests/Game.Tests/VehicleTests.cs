@@ -192,6 +192,16 @@ public class VehicleTests
         Assert.False(c.GetComponent<Animator>().GetBool("SkateRide"));
         Assert.False(board.transform.Find("Particle2").GetComponent<ParticleSystem>().emission.enabled);
 
+        // A short flick (three small moves) throws it too, with the rider riding.
+        from = board.transform.position + new Vector3(0f, -0.15f, 0f);
+        World.Drag(from, from + new Vector3(0.2f, 0f, 0f), 3);
+        World.Release();
+        start = board.transform.position.x;
+        World.Run(0.2f);
+        Assert.True(c.GetComponent<Animator>().GetBool("SkateRide"));
+        Assert.True(board.transform.position.x > start + 0.1f);
+        World.Run(2f);
+
         GameObject chair = Find("Wheelchair");
         Transform wheel = chair.transform.Find("WheelL");
         World.Drag(chair.transform.position + new Vector3(0f, -0.3f, 0f), chair.transform.position + new Vector3(2f, -0.3f, 0f), 4);
