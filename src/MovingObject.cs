@@ -40,6 +40,8 @@ public class MovingObject : InteractableObject {
     public override void ActionDown( Vector3 mousePosition )
     {
         base.ActionDown(mousePosition);
+        // Recorded even when dragging is off: CanClick measures the move from here.
+        m_StartDragPosition = transform.position;
         if (!m_CanDrag)
         {
             return;
@@ -47,7 +49,6 @@ public class MovingObject : InteractableObject {
 
         // Stores the grab point relative to the pivot so the object does not jump to the cursor.
         m_StartDragOffset = Camera.main.ScreenToWorldPoint(mousePosition) - transform.position;
-        m_StartDragPosition = transform.position;
     }
 
     public override void ActionUp( Vector3 mousePosition )

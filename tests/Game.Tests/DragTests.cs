@@ -107,6 +107,17 @@ public class DragTests
     }
 
     [Fact]
+    public void AnObjectThatMayNotBeDraggedStillTakesATap()
+    {
+        World.EnterFloor(0);
+        GameObject pack = Make.Find("BG/Game/Floors/Floor0/Pack");
+        pack.GetComponent<MovingObject>().m_CanDrag = false;
+        World.Tap(pack);
+        World.Run(1f);
+        Assert.False(pack);
+    }
+
+    [Fact]
     public void OnlyToysThatMayChangeFloorRideTheElevator()
     {
         Hospital h = World.EnterFloor(1);
