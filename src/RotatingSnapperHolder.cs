@@ -11,7 +11,7 @@ public class RotatingSnapperHolder : SnapperHolder
         PlaySnapSound();
         PlayEffect();
         g.transform.SetParent(transform);
-        g.transform.localRotation = transform.localRotation;
+        g.transform.rotation = transform.rotation;
         g.transform.localPosition = g.GetComponent<Snapper>().m_Offset + m_MyOffset;
     }
 }

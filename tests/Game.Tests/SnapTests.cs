@@ -85,7 +85,7 @@ public class SnapTests
         Put(bag, stand.position + new Vector3(0f, 0.2f, 0f));
         Assert.Same(stand, bag.transform.parent);
         Assert.Equal(new Vector3(0f, 0.2f, -0.1f), bag.transform.localPosition);
-        Assert.Equal(20f, bag.transform.localEulerAngles.z, 3);
+        Assert.Equal(20f, bag.transform.eulerAngles.z, 3);
         Assert.True(bag.GetComponent<BloodBag>().m_StateUp.activeSelf);
         World.Drag(bag.transform.position, new Vector3(6.2f, 40.8f, 0f));
         World.Release();
