@@ -12,9 +12,8 @@ public class WiredObject : GravityObject {
 
         float dist = Vector2.Distance(transform.position, m_CenterObj.position);
         if(dist > m_Radius * 0.8f) {
-            // t is always 0.8, so this is 80% of the current distance; e.g. radius 5 at distance 6
-            // moves to 4.8.
-            Vector3 pos = Vector3.Lerp(m_CenterObj.position, transform.position, (m_Radius * 0.8f) / m_Radius);
+            // Moves it in along the line to 80% of the radius; e.g. radius 5 at distance 6 moves to 4.
+            Vector3 pos = Vector3.Lerp(m_CenterObj.position, transform.position, (m_Radius * 0.8f) / dist);
             TweenPosition.Begin(gameObject, 0.5f, pos, transform.position, null, UITweener.Method.EaseOut);
         }
     }

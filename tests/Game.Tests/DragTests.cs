@@ -251,7 +251,13 @@ public class DragTests
         Vector2 socket = Toy("Socket").transform.position;
         World.Drag(lamp.transform.position, new Vector3(8f, 12f, 0f));
         Assert.Equal(3f, Vector2.Distance(socket, lamp.transform.position), 2);
-        // Put down at the cord's full length, it is pulled back in to 80%.
+        // Put down at the cord's full length, or nearer but past 80% of it, it is pulled back in to 80%.
+        World.Release();
+        World.Run(1f);
+        Assert.Equal(2.4f, Vector2.Distance(socket, lamp.transform.position), 2);
+        World.Drag(lamp.transform.position, new Vector3(3.6f, 12.7f, 0f));
+        World.Run(0.3f);
+        Assert.InRange(Vector2.Distance(socket, lamp.transform.position), 2.7f, 3f);
         World.Release();
         World.Run(1f);
         Assert.Equal(2.4f, Vector2.Distance(socket, lamp.transform.position), 2);
