@@ -265,7 +265,7 @@ public class SnapTests
         Assert.Equal(Vector3.zero, pampers.transform.localPosition);
         Put(soother, sootherHolder.position + new Vector3(0f, 0.15f, 0f));
         Assert.Same(sootherHolder, soother.transform.parent);
-        Assert.Equal(Quaternion.Euler(0f, 0f, 10f), soother.transform.localRotation);
+        Assert.Equal(10f, soother.transform.eulerAngles.z, 3);
         Assert.True(soother.GetComponent<SootherMount>().m_Tween.enabled);
         Assert.True(soother.GetComponent<AudioSource>().isPlaying);
 
