@@ -51,14 +51,14 @@ public class AngleDependingOnGround : GravityObject {
 
 	private void CalculateRotation() {
 
-		// If nothing is hit within 100 units, hit.collider is null and the check below throws.
+		// If nothing is hit within 100 units, hit.collider is null and the targets stay as they are.
 		RaycastHit2D hit = Physics2D.Raycast(m_Bottom.GetCenterPoint(), -Vector2.up, 100F, m_Mask);
 
 		for (int i = 0; i < m_Rotations.Count; i++) {
 
 			// True when the hit layer's bit is already set in the entry's mask. A later matching
 			// entry overrides an earlier one.
-			if (m_Rotations[i].m_Mask == (m_Rotations[i].m_Mask | 1 << hit.collider.gameObject.layer)) {
+			if (hit.collider != null && m_Rotations[i].m_Mask == (m_Rotations[i].m_Mask | 1 << hit.collider.gameObject.layer)) {
 				m_TargetAngle = m_Rotations[i].m_Angle;
 				m_TargetCenter = m_Rotations[i].m_GroundCenter;
 				m_TargetWidth = m_Rotations[i].m_GroundWidth;

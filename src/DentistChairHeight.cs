@@ -63,8 +63,8 @@ public class DentistChairHeight : InteractableObject
     public override void ActionUp(Vector3 mousePosition)
     {
         // A press shorter than half a second counts as a tap: the chair keeps moving for ten more
-        // frames and the coroutine stops the sound itself.
-        if (Time.time - m_PressedTime < 0.5f)
+        // frames and the coroutine stops the sound itself, unless it reached an end in the press.
+        if (Time.time - m_PressedTime < 0.5f && m_NextDirection == MoveDirection.None)
             StartCoroutine(CoroutineMovement());
         else
             m_Audio.Stop();

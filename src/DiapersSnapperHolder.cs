@@ -104,7 +104,7 @@ public class DiapersSnapperHolder : SnapperHolder
         position.y -= r.distance;
 
         // Below the current floor the result is clamped to 0.2 above the floor instead.
-        if (transform.position.y < App._Instance.m_Camera.GetCurrentFloorRect().y)
+        if (position.y < App._Instance.m_Camera.GetCurrentFloorRect().y)
         {
             position.y = App._Instance.m_Camera.GetCurrentFloorRect().y + 0.2f;
         }

@@ -15,13 +15,13 @@ public class RandomGroundPosition : MonoBehaviour
 		float topLimit = transform.position.y + m_Center.y + m_Height / 2;
 		float bottomLimit = transform.position.y + m_Center.y - m_Height / 2;
 
-		// If hitpointY falls below bottomLimit, the range is inverted.
+		// If hitpointY falls below bottomLimit, the result is hitpointY.
 		if (hitpointY < topLimit)
         {
 			topLimit = hitpointY;
         }
 
-		return Random.Range (bottomLimit, topLimit);
+		return Random.Range (Mathf.Min(bottomLimit, topLimit), topLimit);
 	}
 
     public float GetRandomHeight ()

@@ -43,7 +43,7 @@ public class ResonanceChairHorizontal : InteractableObject {
 	protected override void Start()
 	{
 		base.Start();
-		m_Anim.Play(m_AnimName, 0, m_Value);
+		m_Anim.Play(m_AnimName, m_AnimLayer, m_Value);
 		m_Audio = GetComponent<AudioSource>();
 	}
 

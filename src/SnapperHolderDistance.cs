@@ -9,15 +9,18 @@ public class SnapperHolderDistance : SnapperHolder {
     /// </summary>
     protected override void SnapDelegate (Snapper go, bool init = false) {
         // Comparing as Vector2 ignores z.
-        if(Vector2.Distance(transform.position, go.transform.position) > m_MinDistance)
+        if(Vector2.Distance(transform.position, go.transform.position) > m_MinDistance) {
+            if(init)
+                m_SkippedStartSnap = true;
             return;
+        }
         go.GetComponent<GravityObject>().EnableGravity(false);
         go.EnableOrder(false);
         m_HoldingObject = true;
         m_SnapObject = go;
         if(m_SnapObject != null)
             m_SnapObject.m_Parent = this;
-        MoveToHolder(go.gameObject, go.m_Offset + m_MyOffset);
+        MoveToHolder(go.gameObject, go.m_Offset + m_MyOffset, init);
 
         go.AddEvent(ActionType.Down, gameObject, () => {
             go.EnableOrder(true);

@@ -7,6 +7,8 @@ public class SnapperToiletSeat : AnimationSnapper {
         // Unlike the back seat, snaps from Start also need the door to be open.
         if(m_Door.m_Open)
             base.SnapDelegate(go, init);
+        else if(init)
+            m_SkippedStartSnap = true;
     }
     protected override void PlaySnapSound () {
         base.PlaySnapSound();
