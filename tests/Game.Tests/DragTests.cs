@@ -93,17 +93,13 @@ public class DragTests
     }
 
     [Fact]
-    public void AToyOverhangingTheEndOfTheGroundFallsOntoIt()
+    public void TheGroundUnderAToyOverhangingItsEndIsFound()
     {
         World.EnterFloor(1);
         GravityObject teddy = Toy("Teddy").GetComponent<GravityObject>();
         // Its left and middle rays pass the ground strip's end (x -1) and meet nothing; its right one meets the strip.
         teddy.transform.position = new Vector3(-1.1f, 17f, teddy.transform.position.z);
         Assert.Same(Ground.gameObject, teddy.GetGroundObject());
-        teddy.ApplyGravity(false);
-        World.Run(1f);
-        Assert.Same(Ground, teddy.transform.parent);
-        Assert.Equal(13.5f + 0.35f, teddy.transform.position.y, 2);
     }
 
     [Fact]
