@@ -93,6 +93,27 @@ public class DragTests
     }
 
     [Fact]
+    public void TheGroundUnderAToyOverhangingItsEndIsFound()
+    {
+        World.EnterFloor(1);
+        GravityObject teddy = Toy("Teddy").GetComponent<GravityObject>();
+        // Its left and middle rays pass the ground strip's end (x -1) and meet nothing; its right one meets the strip.
+        teddy.transform.position = new Vector3(-1.1f, 17f, teddy.transform.position.z);
+        Assert.Same(Ground.gameObject, teddy.GetGroundObject());
+    }
+
+    [Fact]
+    public void AnObjectThatMayNotBeDraggedStillTakesATap()
+    {
+        World.EnterFloor(0);
+        GameObject pack = Make.Find("BG/Game/Floors/Floor0/Pack");
+        pack.GetComponent<MovingObject>().m_CanDrag = false;
+        World.Tap(pack);
+        World.Run(1f);
+        Assert.False(pack);
+    }
+
+    [Fact]
     public void OnlyToysThatMayChangeFloorRideTheElevator()
     {
         Hospital h = World.EnterFloor(1);
@@ -226,7 +247,13 @@ public class DragTests
         Vector2 socket = Toy("Socket").transform.position;
         World.Drag(lamp.transform.position, new Vector3(8f, 12f, 0f));
         Assert.Equal(3f, Vector2.Distance(socket, lamp.transform.position), 2);
-        // Put down at the cord's full length, it is pulled back in to 80%.
+        // Put down at the cord's full length, or nearer but past 80% of it, it is pulled back in to 80%.
+        World.Release();
+        World.Run(1f);
+        Assert.Equal(2.4f, Vector2.Distance(socket, lamp.transform.position), 2);
+        World.Drag(lamp.transform.position, new Vector3(3.6f, 12.7f, 0f));
+        World.Run(0.3f);
+        Assert.InRange(Vector2.Distance(socket, lamp.transform.position), 2.7f, 3f);
         World.Release();
         World.Run(1f);
         Assert.Equal(2.4f, Vector2.Distance(socket, lamp.transform.position), 2);

@@ -85,7 +85,7 @@ public class SnapTests
         Put(bag, stand.position + new Vector3(0f, 0.2f, 0f));
         Assert.Same(stand, bag.transform.parent);
         Assert.Equal(new Vector3(0f, 0.2f, -0.1f), bag.transform.localPosition);
-        Assert.Equal(20f, bag.transform.localEulerAngles.z, 3);
+        Assert.Equal(20f, bag.transform.eulerAngles.z, 3);
         Assert.True(bag.GetComponent<BloodBag>().m_StateUp.activeSelf);
         World.Drag(bag.transform.position, new Vector3(6.2f, 40.8f, 0f));
         World.Release();
@@ -124,6 +124,20 @@ public class SnapTests
         Assert.False(photo);
         Assert.False(light.m_HoldingObject);
         Assert.Equal(0.7f, light.transform.Find("Mask").GetComponent<MeshRenderer>().material.GetFloat("_Alpha"));
+    }
+
+    [Fact]
+    public void ABasketSetToSnapAtOnceSparklesOverItsFirstApple()
+    {
+        World.EnterFloor(3);
+        SnapperHolderDistance basket = Store("Basket").GetComponent<SnapperHolderDistance>();
+        GameObject apple = Store("Apple");
+        basket.m_TransitionSpeed = 0f;
+        basket.m_HasEffect = true;
+        basket.m_Effect = ParticleType.MagicDust;
+        Put(apple, basket.transform.position + new Vector3(0f, 0.2f, 0f));
+        Assert.Same(basket.transform, apple.transform.parent);
+        Assert.Contains(apple.transform.position - Vector3.forward, Object.FindObjectsOfType<ParticleSystem>().Where(p => p.name == "MagicDust(Clone)").Select(p => p.transform.position));
     }
 
     [Fact]
@@ -251,7 +265,7 @@ public class SnapTests
         Assert.Equal(Vector3.zero, pampers.transform.localPosition);
         Put(soother, sootherHolder.position + new Vector3(0f, 0.15f, 0f));
         Assert.Same(sootherHolder, soother.transform.parent);
-        Assert.Equal(Quaternion.Euler(0f, 0f, 10f), soother.transform.localRotation);
+        Assert.Equal(10f, soother.transform.eulerAngles.z, 3);
         Assert.True(soother.GetComponent<SootherMount>().m_Tween.enabled);
         Assert.True(soother.GetComponent<AudioSource>().isPlaying);
 
@@ -301,6 +315,32 @@ public class SnapTests
         SeatTests.DropOn(bather, tub.transform.position);
         Assert.False(bather.m_Animator.GetBool("Bath"));
         Assert.False(tub.m_HoldingObject);
+    }
+
+    [Fact]
+    public void ACupCarriedFromTheFootOfAStackUpOntoItsTopCupStacksThere()
+    {
+        World.EnterFloor(3);
+        PlaceSameObjetOnAnother cup1 = Store("Cup1").GetComponent<PlaceSameObjetOnAnother>(), cup2 = Store("Cup2").GetComponent<PlaceSameObjetOnAnother>();
+        GameObject copy = Object.Instantiate(cup2.gameObject, cup2.transform.parent);
+        copy.name = "Cup3";
+        copy.transform.position = cup2.transform.position - new Vector3(1.3f, 0f, 0f);
+        PlaceSameObjetOnAnother cup3 = copy.GetComponent<PlaceSameObjetOnAnother>();
+        Put(cup2.gameObject, cup1.transform.position);
+        World.Run(0.5f);
+        Assert.Same(cup1, cup2.m_SnappedBelow);
+
+        // It touches the bottom cup (taken), then only the top one, and is let go there.
+        Vector3 foot = cup1.transform.position + new Vector3(-0.25f, -0.3f, 0f), top = cup2.transform.position;
+        World.Drag(World.On(copy), foot);
+        World.Run(0.3f);
+        World.Drag(foot, top);
+        World.Run(0.3f);
+        World.Release();
+        World.Run(0.5f);
+        Assert.Same(cup2, cup3.m_SnappedBelow);
+        Assert.Same(cup3, cup2.m_SnappedTop);
+        Assert.Equal(cup2.transform.Find("SnapPoint").position, cup3.transform.position);
     }
 
     [Fact]
