@@ -48,6 +48,7 @@ public class Character : GravityObject
     public GameObject m_UpperPart;
     [HideInInspector] public string m_AnimationStateName = string.Empty;
     float m_DragLayerWeight;
+    Coroutine m_LayerWeightRoutine;
     Vector2 m_AnimationDragPower;
     public bool m_AnimationStateValue;
     [HideInInspector] public Animator m_Animator;
@@ -368,7 +369,9 @@ public class Character : GravityObject
         }
         if (m_InGUI)
         {
-            StartCoroutine(MoveToLayerWeight(1));
+            if (m_LayerWeightRoutine != null)
+                StopCoroutine(m_LayerWeightRoutine);
+            m_LayerWeightRoutine = StartCoroutine(MoveToLayerWeight(1));
         }
         // The floor may only change if no limiter is active at the moment of grabbing.
         m_CanChangeFloor = m_LimiterCount <= 0;
@@ -435,7 +438,9 @@ public class Character : GravityObject
     public override void ActionUp(Vector3 mousePosition)
     {
         App._Instance.m_BubblesController.RequestHideBubble(this);
-        StartCoroutine(MoveToLayerWeight(0));
+        if (m_LayerWeightRoutine != null)
+            StopCoroutine(m_LayerWeightRoutine);
+        m_LayerWeightRoutine = StartCoroutine(MoveToLayerWeight(0));
         SetLayerRecursively(gameObject, (int)Layers.Default);
         for (int i = 0; i < m_MountObjects.Count; i++)
         {

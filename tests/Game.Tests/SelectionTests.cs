@@ -113,4 +113,17 @@ public class SelectionTests
         Assert.Equal(mainX, main.position.x, 3);
         Assert.True(panel.position.x < panelX - 1f);
     }
+
+    [Fact]
+    public void ACharacterTouchedBrieflyInThePanelLetsItsDragPoseGoAgain()
+    {
+        CharSelectionRefactor s = Open();
+        Character c = s.m_CharactersInGUI[3];
+        Input.SetTouch(0, s.m_Camera.WorldToScreenPoint(c.transform.position));
+        World.Run(0.1f);
+        Input.ReleaseTouch(0);
+        World.Run(1f);
+        Assert.Equal(0f, c.m_Animator.GetLayerWeight(3));
+        Assert.False(c.m_Animator.enabled);
+    }
 }
