@@ -259,6 +259,8 @@ public class CharacterTrigger : InteractableObject {
                     transform.Find("Hand").GetComponent<SpriteRenderer>().flipY = false;
                 }
 
+                // The press that released it here no longer releases it from this slot.
+                mount.RemoveEvent(ActionType.Down, gameObject);
                 mount.m_Floor = m_Parent.m_Floor;
                 // Reparents under the floor container for the character's floor so the item stays
                 // in the world once dropped.

@@ -120,6 +120,22 @@ public class MountTests
     }
 
     [Fact]
+    public void ABagTakenOffTheLeftHandAndGivenToTheRightComesOffAgain()
+    {
+        Hospital h = World.EnterFloor(1);
+        Character c = World.Character(h, 1, 14.5f);
+        MountRefactor bag = Item<MountRefactor>("Bag");
+        Put(bag, c.transform.Find(Left).position);
+        PullOff(bag);
+        Put(bag, c.transform.Find(Right).position);
+        Assert.Same(bag, c.m_RightTrigger.m_MountedObject);
+        Assert.Same(c.transform.Find(Left), bag.transform.parent);
+        PullOff(bag);
+        Assert.False(bag.m_IsMounted);
+        Assert.Null(c.m_RightTrigger.m_MountedObject);
+    }
+
+    [Fact]
     public void TheArmRisesForAHandItemHalfWayWhileItNearsAndFullyWhileItIsHeld()
     {
         Hospital h = World.EnterFloor(1);
