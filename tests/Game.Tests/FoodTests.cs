@@ -123,6 +123,32 @@ public class FoodTests
     }
 
     [Fact]
+    public void ALoafTakenBackOutOfTheFoodMachineIsNotSwappedAndTheOneLeftInItIs()
+    {
+        World.EnterFloor(2, "Right");
+        GameObject machine = Kitchen("FoodMachine"), first = Kitchen("Bread");
+        Vector3 place = first.transform.position, otherPlace = place + new Vector3(0.6f, 0f, 0f);
+        GameObject second = Object.Instantiate(first, otherPlace, Quaternion.identity, first.transform.parent);
+        World.Run(0.1f);
+        World.Drag(place, machine.transform.position);
+        // A second finger carries the other loaf in, and the first takes its loaf out and lets go.
+        for (int i = 0; i <= 10; i++)
+        {
+            Input.SetTouch(1, Camera.main.WorldToScreenPoint(Vector3.Lerp(otherPlace, machine.transform.position, i / 10f)));
+            World.Run(1f / 60f);
+        }
+        World.Drag(machine.transform.position, place);
+        World.Release();
+        World.Run(0.5f);
+        Assert.False(first == null);
+        Assert.False(second == null);
+        Input.ReleaseTouch(1);
+        World.Run(0.5f);
+        Assert.True(second == null);
+        Assert.False(first == null);
+    }
+
+    [Fact]
     public void TheBabyDrinksItsMilkTheKetchupPoursAndTheCoffeeMachineFillsACup()
     {
         World.EnterFloor(2, "Right");
