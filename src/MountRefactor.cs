@@ -110,6 +110,10 @@ public class MountRefactor : GravityObject {
         transform.localScale = m_Scale;
         transform.localPosition = new Vector3(m_Position.x * -1, m_Position.y, m_Position.z * -1);
         EnableColliders(false);
+
+		if (ct.m_Parent.m_SickMode != null) {
+			ct.m_Parent.m_SickMode.Heal(m_HealingType);
+		}
     }
 
     /// <summary>

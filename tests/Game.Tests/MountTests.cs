@@ -259,6 +259,18 @@ public class MountTests
     }
 
     [Fact]
+    public void AMirroredThingHealsWhatItHealsLikeAnyOther()
+    {
+        Hospital h = World.EnterFloor(1);
+        Character c = World.Character(h, 1, 14.5f, ConditionType.Flu);
+        CustomArmsUpMount umbrella = Item<CustomArmsUpMount>("Umbrella");
+        umbrella.m_HealingType = ConditionType.Flu;
+        Put(umbrella, c.transform.Find(Right).position);
+        Assert.True(umbrella.m_IsMounted);
+        Assert.False(c.m_SickMode.m_IsSick);
+    }
+
+    [Fact]
     public void TheHandsetTalksOnTheCordAndGoesBackOnItsBase()
     {
         Hospital h = World.EnterFloor(1);
