@@ -16,7 +16,8 @@ public class LegCastMount : MountRefactor
     }
 
     /// <summary>
-    /// The foot piece moves onto the character's Leg3 bone and its shoe on that side is hidden.
+    /// The foot piece moves onto the character's Leg3 bone and its shoe on that side, if it wears
+    /// shoes, is hidden.
     /// </summary>
     public override void ApplyMountVisual(CharacterTrigger ct)
     {
@@ -27,10 +28,11 @@ public class LegCastMount : MountRefactor
         m_FootPart.localPosition = m_FootPosition;
 
         ShoeTrigger tr = ct.m_Parent.transform.Find("ShoeTrigger").GetComponent<ShoeTrigger>();
+        if (tr.m_CurrentShoe == null)
+            return;
 
         if (m_Type == MountType.LeftLeg)
         {
-            // Throws when no shoe is worn, since m_CurrentShoe is not null-checked.
             tr.m_CurrentShoe.m_LeftShoe.gameObject.SetActive(false);
         }
 
@@ -54,6 +56,8 @@ public class LegCastMount : MountRefactor
             return;
 
         ShoeTrigger tr = ct.m_Parent.transform.Find("ShoeTrigger").GetComponent<ShoeTrigger>();
+        if (tr.m_CurrentShoe == null)
+            return;
 
         if (m_Type == MountType.LeftLeg)
         {

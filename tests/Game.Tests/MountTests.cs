@@ -271,6 +271,22 @@ public class MountTests
     }
 
     [Fact]
+    public void TheLegCastGoesOnAndComesOffABarefootCharacter()
+    {
+        Hospital h = World.EnterFloor(1);
+        Character c = World.Character(h, 1, 14.5f);
+        c.transform.Find("ShoeTrigger").GetComponent<ShoeTrigger>().m_CurrentShoe = null;
+        LegCastMount leg = Item<LegCastMount>("LegCast");
+        CharacterTrigger slot = c.transform.Find(RightLeg).GetComponent<CharacterTrigger>();
+        Put(leg, slot.transform.position);
+        Assert.Same(leg, slot.m_MountedObject);
+        Assert.False(leg.m_UseGravity);
+        PullOff(leg);
+        Assert.Null(slot.m_MountedObject);
+        Assert.Same(leg.transform, leg.transform.Find("Cast_Leg_R2").parent);
+    }
+
+    [Fact]
     public void TheHandsetTalksOnTheCordAndGoesBackOnItsBase()
     {
         Hospital h = World.EnterFloor(1);
