@@ -152,7 +152,10 @@ public class LiquidContainer : InteractableObject
                 }
                 else if (m_ActionToDo == "Give")
                 {
-                    m_Other.SetColor(m_Material.color);
+                    if(!m_IsBloodBag)
+                        m_Other.SetColor(m_Material.color);
+                    else
+                        m_Other.SetColor(m_Blood1.color);
                 }
                 else if (m_ActionToDo == "Fill")
                 {
@@ -162,7 +165,10 @@ public class LiquidContainer : InteractableObject
                 if (GetComponent<DripLiquid>())
                 {
                     ParticleSystem.MainModule main = GetComponent<DripLiquid>().m_Dripping.main;
-                    main.startColor = m_Material.color;
+                    if(!m_IsBloodBag)
+                        main.startColor = m_Material.color;
+                    else
+                        main.startColor = m_Blood1.color;
                 }
             }
 

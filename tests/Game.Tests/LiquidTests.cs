@@ -169,4 +169,30 @@ public class LiquidTests
         Assert.Same(hook, bag.transform.parent);
         Assert.True(bag.m_Value < kept);
     }
+
+    [Fact]
+    public void ADrippingBloodBagPoursIntoTheBagOnTheStandAndDripsItsBlood()
+    {
+        World.EnterFloor(2);
+        Transform room = Make.Find("BG/Game/Floors/Floor2/TreatmentRoom").transform;
+        LiquidContainer bag = room.Find("BagHolder/BloodBag").GetComponent<LiquidContainer>();
+        GameObject full = Make.Item(room, "FullBag", new Vector3(11f, 24.25f, 0f), new Vector2(0.4f, 0.5f), true, typeof(GravityObject), typeof(DripLiquid));
+        foreach (string state in new[] { "BloodPack_Down", "BloodPack_Up" })
+            Make.Node("PotWater", Make.Node(state, full.transform).transform, typeof(MeshRenderer));
+        DripLiquid drip = full.GetComponent<DripLiquid>();
+        drip.m_IsBloodBag = drip.m_CanSpillWater = true;
+        drip.m_Type = LiquidContainer.LiquidType.Medical;
+        drip.m_Value = 1f;
+        drip.m_Dripping = Make.Node("Dripping", full.transform, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+        World.Run(0.1f);
+        Color blood = new Color(0.6f, 0f, 0f);
+        drip.SetColor(blood);
+
+        World.Drag(full.transform.position, bag.transform.position);
+        World.Run(1f);
+        Assert.InRange(bag.m_Value, 0.3f, 0.8f);
+        Assert.Equal(blood, bag.transform.Find("BloodPack_Up/PotWater").GetComponent<MeshRenderer>().material.color);
+        Assert.Equal(blood, drip.m_Dripping.main.startColor.color);
+        World.Release();
+    }
 }
