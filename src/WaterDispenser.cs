@@ -42,9 +42,8 @@ public class WaterDispenser : InteractableObject
             if (fw != null)
             {
                 StartCoroutine(EnableParticles(hit.collider.gameObject));
-                // A glass already under the spout is filled, but a new cup is still spawned
-                // afterwards.
-                yield return null;
+                // A glass already under the spout is filled instead of a new cup.
+                yield break;
             }
         }
 
@@ -69,8 +68,9 @@ public class WaterDispenser : InteractableObject
         yield return new WaitForSeconds(0.4f);
         ParticleSystem.EmissionModule emission = m_Particle.emission;
         emission.enabled = true;
-        // The object passed in must have a FillableWaterGlass component, or this throws.
-        FillableWaterGlass glass = g.GetComponent<FillableWaterGlass>();
+        // The object passed in must carry a FillWaterToGlass (the new cup, or the FillableWater
+        // found under the spout), or this throws.
+        FillWaterToGlass glass = g.GetComponent<FillWaterToGlass>();
         ParticleSystem.MainModule main = m_Particle.main;
         main.startColor = m_Color;
         glass.SetColor(main.startColor.color);

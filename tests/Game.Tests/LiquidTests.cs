@@ -139,6 +139,26 @@ public class LiquidTests
     }
 
     [Fact]
+    public void TheDispenserFillsTheTeacupHeldUnderItsSpoutInsteadOfHandingOutAGlass()
+    {
+        World.EnterFloor(2, "Right");
+        WaterDispenser dispenser = Kitchen("WaterDispenser").GetComponent<WaterDispenser>();
+        FillableWater teacup = Kitchen("TeaCup").GetComponent<FillableWater>();
+        Vector3 under = dispenser.transform.Find("Particle").position + new Vector3(0f, -0.3f, 0f);
+        World.Drag(teacup.transform.position, under);
+        // Held near the screen's edge the camera pans a moment; the finger keeps the cup there.
+        for (int i = 0; i < 60; i++) World.Touch(under);
+        Input.SetTouch(1, Camera.main.WorldToScreenPoint(World.On(dispenser.gameObject)));
+        World.Run(1f / 60f);
+        Input.ReleaseTouch(1);
+        World.Run(2.5f);
+        Assert.Equal(1f, teacup.m_Value, 2);
+        Assert.Equal(dispenser.m_Color, teacup.transform.Find("PotWater").GetComponent<SpriteRenderer>().color);
+        Assert.Null(dispenser.transform.Find("GlassReference(Clone)"));
+        World.Release();
+    }
+
+    [Fact]
     public void TheDripNeedleOnAHandFillsAnEmptyBagWithBloodAndEmptiesAFullOne()
     {
         World.EnterFloor(2);
