@@ -692,7 +692,7 @@ public class Character : GravityObject
             {
                 m_AudioSource.AddComponent<AudioController>().m_MaxVolume = type == ExpressionType.Talk || type == ExpressionType.Open || type == ExpressionType.Eat ? 0.45f : m_Volume;
             }
-            StartCoroutine(ResetExpressionState(ac.length, del));
+            StartCoroutine(ResetExpressionState(ac != null ? ac.length : 0, del));
         }
         else
         {
@@ -759,8 +759,8 @@ public class Character : GravityObject
         {
             AudioClip ac = m_EmotionSound[(int)type].GetSound();
             m_AudioSource = App._Instance.m_Sounds.CreateAudioShot(ac, type == ExpressionType.Talk || type == ExpressionType.Open || type == ExpressionType.Eat ? 0.6f : m_Volume, false);
-            AudioSource source = m_AudioSource.GetComponent<AudioSource>();
-            StartCoroutine(ResetExpressionState(ac.length, null));
+            AudioSource source = m_AudioSource != null ? m_AudioSource.GetComponent<AudioSource>() : null;
+            StartCoroutine(ResetExpressionState(ac != null ? ac.length : 0, null));
             m_EmotionsPlayer.Play(type.ToString());
             while (source != null)
             {
