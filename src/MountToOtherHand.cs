@@ -37,6 +37,9 @@ public class MountToOtherHand : AnimatingMount {
                 base.SetParent(t);
             }
         }
+        else {
+            base.SetParent(t);
+        }
         
     }
 
