@@ -147,8 +147,8 @@ public class FillWaterToGlass : InteractableObject
         if (!m_Entered)
             return;
 
-        // Any container leaving clears the current target, not only the one being poured into.
-        if (c.GetComponent<FillWaterToGlass>())
+        // Only the target being poured into clears it when it leaves.
+        if (c.GetComponent<FillWaterToGlass>() == m_Glass)
         {
             TweenRotation.Begin(gameObject, 0.2f, Vector3.zero);
             PlayWaterSound(false);

@@ -417,6 +417,12 @@ public class LiquidContainer : InteractableObject
             return;
         }
 
+        // Only the linked target's leaving ends the link.
+        if (c != m_OtherC)
+        {
+            return;
+        }
+
         if (c.GetComponent<LiquidContainer>())
         {
             if (m_Pressed)
