@@ -149,6 +149,9 @@ public class MouthOpen : InteractableObject {
                 m_Character.StopSound();
                 m_Character.PlayFacialExpressionFast(ExpressionType.Neutral);
             }
+            else {
+                return;
+            }
 
             m_StillInTrigger = false;
             m_InTriggerObject = null;
@@ -167,6 +170,7 @@ public class MouthOpen : InteractableObject {
                 mo.RemoveEvent(ActionType.Up, gameObject);
                 m_Character.StopSound();
                 m_Character.PlayFacialExpressionFast(ExpressionType.Neutral);
+                m_StillInTrigger = false;
             }
         }
     }
