@@ -143,7 +143,8 @@ public class MouthOpen : InteractableObject {
     void OnTriggerExit2D(Collider2D c) {
         if(c.CompareTag("Food") || c.CompareTag("ToothBrush")) {
             MovingObject mo = c.GetComponent<MovingObject>();
-            // A foreign item passing by leaves the face alone unless held or tracked.
+            // A foreign item passing by leaves the face and the mouth state alone unless held or
+            // tracked.
             if(mo.m_Pressed || mo == m_InTriggerObject) {
                 mo.RemoveEvent(ActionType.Up, gameObject);
                 m_Character.StopSound();
