@@ -48,6 +48,7 @@ public class Character : GravityObject
     public GameObject m_UpperPart;
     [HideInInspector] public string m_AnimationStateName = string.Empty;
     float m_DragLayerWeight;
+    Coroutine m_LayerWeightRoutine;
     Vector2 m_AnimationDragPower;
     public bool m_AnimationStateValue;
     [HideInInspector] public Animator m_Animator;
@@ -368,7 +369,9 @@ public class Character : GravityObject
         }
         if (m_InGUI)
         {
-            StartCoroutine(MoveToLayerWeight(1));
+            if (m_LayerWeightRoutine != null)
+                StopCoroutine(m_LayerWeightRoutine);
+            m_LayerWeightRoutine = StartCoroutine(MoveToLayerWeight(1));
         }
         // The floor may only change if no limiter is active at the moment of grabbing.
         m_CanChangeFloor = m_LimiterCount <= 0;
@@ -435,7 +438,9 @@ public class Character : GravityObject
     public override void ActionUp(Vector3 mousePosition)
     {
         App._Instance.m_BubblesController.RequestHideBubble(this);
-        StartCoroutine(MoveToLayerWeight(0));
+        if (m_LayerWeightRoutine != null)
+            StopCoroutine(m_LayerWeightRoutine);
+        m_LayerWeightRoutine = StartCoroutine(MoveToLayerWeight(0));
         SetLayerRecursively(gameObject, (int)Layers.Default);
         for (int i = 0; i < m_MountObjects.Count; i++)
         {
@@ -687,7 +692,7 @@ public class Character : GravityObject
             {
                 m_AudioSource.AddComponent<AudioController>().m_MaxVolume = type == ExpressionType.Talk || type == ExpressionType.Open || type == ExpressionType.Eat ? 0.45f : m_Volume;
             }
-            StartCoroutine(ResetExpressionState(ac.length, del));
+            StartCoroutine(ResetExpressionState(ac != null ? ac.length : 0, del));
         }
         else
         {
@@ -754,8 +759,8 @@ public class Character : GravityObject
         {
             AudioClip ac = m_EmotionSound[(int)type].GetSound();
             m_AudioSource = App._Instance.m_Sounds.CreateAudioShot(ac, type == ExpressionType.Talk || type == ExpressionType.Open || type == ExpressionType.Eat ? 0.6f : m_Volume, false);
-            AudioSource source = m_AudioSource.GetComponent<AudioSource>();
-            StartCoroutine(ResetExpressionState(ac.length, null));
+            AudioSource source = m_AudioSource != null ? m_AudioSource.GetComponent<AudioSource>() : null;
+            StartCoroutine(ResetExpressionState(ac != null ? ac.length : 0, null));
             m_EmotionsPlayer.Play(type.ToString());
             while (source != null)
             {

@@ -139,6 +139,26 @@ public class LiquidTests
     }
 
     [Fact]
+    public void TheDispenserFillsTheTeacupHeldUnderItsSpoutInsteadOfHandingOutAGlass()
+    {
+        World.EnterFloor(2, "Right");
+        WaterDispenser dispenser = Kitchen("WaterDispenser").GetComponent<WaterDispenser>();
+        FillableWater teacup = Kitchen("TeaCup").GetComponent<FillableWater>();
+        Vector3 under = dispenser.transform.Find("Particle").position + new Vector3(0f, -0.3f, 0f);
+        World.Drag(teacup.transform.position, under);
+        // Held near the screen's edge the camera pans a moment; the finger keeps the cup there.
+        for (int i = 0; i < 60; i++) World.Touch(under);
+        Input.SetTouch(1, Camera.main.WorldToScreenPoint(World.On(dispenser.gameObject)));
+        World.Run(1f / 60f);
+        Input.ReleaseTouch(1);
+        World.Run(2.5f);
+        Assert.Equal(1f, teacup.m_Value, 2);
+        Assert.Equal(dispenser.m_Color, teacup.transform.Find("PotWater").GetComponent<SpriteRenderer>().color);
+        Assert.Null(dispenser.transform.Find("GlassReference(Clone)"));
+        World.Release();
+    }
+
+    [Fact]
     public void TheDripNeedleOnAHandFillsAnEmptyBagWithBloodAndEmptiesAFullOne()
     {
         World.EnterFloor(2);
@@ -168,5 +188,31 @@ public class LiquidTests
         World.Run(0.5f);
         Assert.Same(hook, bag.transform.parent);
         Assert.True(bag.m_Value < kept);
+    }
+
+    [Fact]
+    public void ADrippingBloodBagPoursIntoTheBagOnTheStandAndDripsItsBlood()
+    {
+        World.EnterFloor(2);
+        Transform room = Make.Find("BG/Game/Floors/Floor2/TreatmentRoom").transform;
+        LiquidContainer bag = room.Find("BagHolder/BloodBag").GetComponent<LiquidContainer>();
+        GameObject full = Make.Item(room, "FullBag", new Vector3(11f, 24.25f, 0f), new Vector2(0.4f, 0.5f), true, typeof(GravityObject), typeof(DripLiquid));
+        foreach (string state in new[] { "BloodPack_Down", "BloodPack_Up" })
+            Make.Node("PotWater", Make.Node(state, full.transform).transform, typeof(MeshRenderer));
+        DripLiquid drip = full.GetComponent<DripLiquid>();
+        drip.m_IsBloodBag = drip.m_CanSpillWater = true;
+        drip.m_Type = LiquidContainer.LiquidType.Medical;
+        drip.m_Value = 1f;
+        drip.m_Dripping = Make.Node("Dripping", full.transform, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+        World.Run(0.1f);
+        Color blood = new Color(0.6f, 0f, 0f);
+        drip.SetColor(blood);
+
+        World.Drag(full.transform.position, bag.transform.position);
+        World.Run(1f);
+        Assert.InRange(bag.m_Value, 0.3f, 0.8f);
+        Assert.Equal(blood, bag.transform.Find("BloodPack_Up/PotWater").GetComponent<MeshRenderer>().material.color);
+        Assert.Equal(blood, drip.m_Dripping.main.startColor.color);
+        World.Release();
     }
 }

@@ -120,6 +120,22 @@ public class MountTests
     }
 
     [Fact]
+    public void ABagTakenOffTheLeftHandAndGivenToTheRightComesOffAgain()
+    {
+        Hospital h = World.EnterFloor(1);
+        Character c = World.Character(h, 1, 14.5f);
+        MountRefactor bag = Item<MountRefactor>("Bag");
+        Put(bag, c.transform.Find(Left).position);
+        PullOff(bag);
+        Put(bag, c.transform.Find(Right).position);
+        Assert.Same(bag, c.m_RightTrigger.m_MountedObject);
+        Assert.Same(c.transform.Find(Left), bag.transform.parent);
+        PullOff(bag);
+        Assert.False(bag.m_IsMounted);
+        Assert.Null(c.m_RightTrigger.m_MountedObject);
+    }
+
+    [Fact]
     public void TheArmRisesForAHandItemHalfWayWhileItNearsAndFullyWhileItIsHeld()
     {
         Hospital h = World.EnterFloor(1);
@@ -240,6 +256,34 @@ public class MountTests
         PullOff(leg);
         Assert.True(shoe.activeSelf);
         Assert.Same(leg.transform, foot.parent);
+    }
+
+    [Fact]
+    public void AMirroredThingHealsWhatItHealsLikeAnyOther()
+    {
+        Hospital h = World.EnterFloor(1);
+        Character c = World.Character(h, 1, 14.5f, ConditionType.Flu);
+        CustomArmsUpMount umbrella = Item<CustomArmsUpMount>("Umbrella");
+        umbrella.m_HealingType = ConditionType.Flu;
+        Put(umbrella, c.transform.Find(Right).position);
+        Assert.True(umbrella.m_IsMounted);
+        Assert.False(c.m_SickMode.m_IsSick);
+    }
+
+    [Fact]
+    public void TheLegCastGoesOnAndComesOffABarefootCharacter()
+    {
+        Hospital h = World.EnterFloor(1);
+        Character c = World.Character(h, 1, 14.5f);
+        c.transform.Find("ShoeTrigger").GetComponent<ShoeTrigger>().m_CurrentShoe = null;
+        LegCastMount leg = Item<LegCastMount>("LegCast");
+        CharacterTrigger slot = c.transform.Find(RightLeg).GetComponent<CharacterTrigger>();
+        Put(leg, slot.transform.position);
+        Assert.Same(leg, slot.m_MountedObject);
+        Assert.False(leg.m_UseGravity);
+        PullOff(leg);
+        Assert.Null(slot.m_MountedObject);
+        Assert.Same(leg.transform, leg.transform.Find("Cast_Leg_R2").parent);
     }
 
     [Fact]
